@@ -1,0 +1,18 @@
+namespace Game.RockBlaster {
+    class Rock {
+        public int health;
+        public float x, y, vx, vy;
+
+        public Rock(int x, int y, float vx, float vy, int health) {
+            Initialise(x, y, vx, vy, health);
+        }
+
+        public void Initialise(int x, int y, float vx, float vy, int health) {
+            this.x = x;
+            this.y = y;
+            this.vx = vx;
+            this.vy = vy;
+            this.health = health;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System.Runtime.InteropServices;
+
+namespace Game
+{
+    public static class Libc
+    {
+
+        [DllImport("libc.so.6", SetLastError = true)]
+        public static extern string setlocale(int category, string locale);
+
+        public const int LC_ALL = 0;
+
+    }
+}
