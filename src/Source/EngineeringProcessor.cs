@@ -40,20 +40,20 @@ namespace Game
                 switch (entity.type)
                 {
                     case Constant.TYPE_ROCK:
-                        x = GameState.bodyPosX + Graphics2D.ROCK_MID_X;
-                        z = GameState.bodyPosZ + Graphics2D.ROCK_MID_Z;
+                        x = GameState.bodyPosX + Constant.ROCK_MID_X;
+                        z = GameState.bodyPosZ + Constant.ROCK_MID_Z;
                         break;
                     case Constant.TYPE_VOLCANIC:
-                        x = GameState.bodyPosX + Graphics2D.VOLCANIC_MID_X;
-                        z = GameState.bodyPosZ + Graphics2D.VOLCANIC_MID_Z;
+                        x = GameState.bodyPosX + Constant.VOLCANIC_MID_X;
+                        z = GameState.bodyPosZ + Constant.VOLCANIC_MID_Z;
                         break;
                     case Constant.TYPE_ICE:
-                        x = GameState.bodyPosX + Graphics2D.ICE_MID_X + (GameState.flipSide ? Graphics2D.ICE_MID_X : 0);
-                        z = GameState.bodyPosZ + Graphics2D.ICE_MID_Z;
+                        x = GameState.bodyPosX + Constant.ICE_MID_X + (GameState.flipSide ? Constant.ICE_MID_X : 0);
+                        z = GameState.bodyPosZ + Constant.ICE_MID_Z;
                         break;
                     case Constant.TYPE_CLASS_M:
-                        x = GameState.bodyPosX + Graphics2D.CLASSM_MID_X + (GameState.flipSide ? Graphics2D.CLASSM_MID_X : 0);
-                        z = GameState.bodyPosZ + Graphics2D.CLASSM_MID_Z;
+                        x = GameState.bodyPosX + Constant.CLASSM_MID_X + (GameState.flipSide ? Constant.CLASSM_MID_X : 0);
+                        z = GameState.bodyPosZ + Constant.CLASSM_MID_Z;
                         break;
                     default:
                         x = 0;

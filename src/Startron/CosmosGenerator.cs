@@ -38,7 +38,7 @@ namespace Game
         private static string[] messages;
 
         private static readonly Random random = new Random();
-        private static Canamari.System[] systems;
+        private static System[] systems;
 
         public static void Start()
         {
@@ -78,7 +78,7 @@ namespace Game
         {
             AddMessage(ProgramState.language.GetText("generateCosmosStart"));
 
-            systems = new Canamari.System[256];
+            systems = new System[256];
             systemCount = 0;
             totalRockyPlanetCount = 0;
             totalGasPlanetCount = 0;
@@ -131,7 +131,7 @@ namespace Game
             {
                 if (systems[i] != null)
                 {
-                    foreach (Canamari.Entity entity in systems[i].entities)
+                    foreach (Entity entity in systems[i].entities)
                     {
                         if (entity.type == 3 && entity.hasCivilisation)
                         {
@@ -152,7 +152,7 @@ namespace Game
             {
                 if (systems[i] != null)
                 {
-                    foreach (Canamari.Entity entity in systems[i].entities)
+                    foreach (Entity entity in systems[i].entities)
                     {
                         if (entity.type == 3 && entity.hasCivilisation)
                         {
@@ -176,7 +176,7 @@ namespace Game
                 if (systems[i] != null)
                 {
                     byte planetCounter = 0;
-                    foreach (Canamari.Entity entity in systems[i].entities)
+                    foreach (Entity entity in systems[i].entities)
                     {
                         if (entity.type == 3)
                         {
@@ -189,7 +189,7 @@ namespace Game
                         systems[i].name = "Grogoth";
                         GameState.grogSystem = i;
                         systems[i].type = 1;
-                        foreach (Canamari.Entity entity in systems[i].entities)
+                        foreach (Entity entity in systems[i].entities)
                         {
                             if (entity.type == 3)
                             {
@@ -244,7 +244,7 @@ namespace Game
             }
             if (mostEasternSystemIndex > -1)
             {
-                foreach (Canamari.Entity entity in systems[mostEasternSystemIndex].entities)
+                foreach (Entity entity in systems[mostEasternSystemIndex].entities)
                 {
                     if (entity.type == 3 && !entity.hasCivilisation)
                     {
@@ -268,7 +268,7 @@ namespace Game
             }
             if (mostWesternSystemIndex > -1)
             {
-                foreach (Canamari.Entity entity in systems[mostWesternSystemIndex].entities)
+                foreach (Entity entity in systems[mostWesternSystemIndex].entities)
                 {
                     if (entity.type == 3 && !entity.hasCivilisation)
                     {
@@ -409,11 +409,11 @@ namespace Game
 
         private static void FindConnection(int systemIndex, byte direction)
         {
-            Canamari.System system = systems[systemIndex];
+            System system = systems[systemIndex];
             int nearestSystemIndex = FindNearestUnconnectedSystemInDirection(systemIndex, direction);
             if (nearestSystemIndex > -1)
             {
-                Canamari.System nearestSystem = systems[nearestSystemIndex];
+                System nearestSystem = systems[nearestSystemIndex];
 
                 int dx = nearestSystem.x - system.x;
                 int dz = nearestSystem.z - system.z;
@@ -489,7 +489,7 @@ namespace Game
 
         private static int FindNearestUnconnectedSystemInDirection(int systemIndex, byte direction)
         {
-            Canamari.System system = systems[systemIndex];
+            System system = systems[systemIndex];
             int sx = system.x;
             int sz = system.z;
 
@@ -530,7 +530,7 @@ namespace Game
             return systemCount - 1;
         }
 
-        private static Canamari.System GenerateSystem(int x, int z)
+        private static System GenerateSystem(int x, int z)
         {
             bool isFirst = systemCount == 0;
 
@@ -567,25 +567,25 @@ namespace Game
                 type = (byte)random.Next(isFirst ? 9 : 8, 16);
             }
 
-            Canamari.System system = new Canamari.System(name, type, 0, x, z);
+            System system = new System(name, type, 0, x, z);
             GenerateEntities(system, isFirst);
             return system;
         }
 
         private static string GenerateSystemName()
         {
-            string name = GenerationConstant.SYSTEM_NAME_PREFIXES[random.Next(GenerationConstant.SYSTEM_NAME_PREFIXES.Length)];
+            string name = Constant.SYSTEM_NAME_PREFIXES[random.Next(Constant.SYSTEM_NAME_PREFIXES.Length)];
 
             int suffixCount = random.Next(1, 4);
             for (int i = 0; i < suffixCount; i++)
             {
-                name += GenerationConstant.SYSTEM_NAME_SUFFIXES[random.Next(GenerationConstant.SYSTEM_NAME_SUFFIXES.Length)];
+                name += Constant.SYSTEM_NAME_SUFFIXES[random.Next(Constant.SYSTEM_NAME_SUFFIXES.Length)];
             }
 
             return name;
         }
 
-        private static void GenerateEntities(Canamari.System system, bool first)
+        private static void GenerateEntities(System system, bool first)
         {
             bool lithrogenRocks = false;
             int moonCount = 0;
@@ -594,18 +594,18 @@ namespace Game
 
             int entityNumber = GetEntityNumberForSystem(system.type);
             byte placeEntity = placeExtraNextTime;
-            system.entities = new Canamari.Entity[entityNumber + (placeEntity == 0 ? 0 : 1)];
+            system.entities = new Entity[entityNumber + (placeEntity == 0 ? 0 : 1)];
 
             if (first)
             {
                 planetCount++;
-                system.entities[0] = new Canamari.Entity(GameState.doggos ? "Doggus Prime" : "Cattus Prime", 3, (byte)random.Next(4), 80, 0);
+                system.entities[0] = new Entity(GameState.doggos ? "Doggus Prime" : "Cattus Prime", 3, (byte)random.Next(4), 80, 0);
                 system.entities[0].ratingScience = 100;
                 system.entities[0].ratingTourism = 50;
                 system.entities[0].ratingProduction = 10;
                 GenerateBarrenPlanetMap(system.entities[0], true, first);
                 GeneratePlanetPetroopStation(system.entities[0], true);
-                system.entities[1] = new Canamari.Entity("Space Dock 1", 7, 0, 200, 1);
+                system.entities[1] = new Entity("Space Dock 1", 7, 0, 200, 1);
                 system.hasStation = true;
                 GenerateStationMap(system, system.entities[1]);
             }
@@ -696,7 +696,7 @@ namespace Game
                 while (!coolBreakoutDuplicateLoop)
                 {
                     coolBreakoutDuplicateLoop = true;
-                    foreach (Canamari.Entity entity in system.entities)
+                    foreach (Entity entity in system.entities)
                     {
                         if (entity != null && entity.angle == breakout)
                         {
@@ -709,11 +709,11 @@ namespace Game
 
                 if (type == 6)
                 {
-                    system.entities[i] = new Canamari.Entity(name, type, subType, distance, breakout, true, 0, 100, 100);
+                    system.entities[i] = new Entity(name, type, subType, distance, breakout, true, 0, 100, 100);
                 }
                 else
                 {
-                    system.entities[i] = new Canamari.Entity(name, type, subType, distance, breakout);
+                    system.entities[i] = new Entity(name, type, subType, distance, breakout);
                 }
 
                 switch (system.entities[i].type)
@@ -759,11 +759,11 @@ namespace Game
             switch (placeEntity)
             {
                 case 8:
-                    system.entities[entityNumber] = new Canamari.Entity(LanguageUtil.GenerateUnknownName(), 8, 0, random.Next(40, 180), random.Next(36) * 10, true, 30, 4, 100);
+                    system.entities[entityNumber] = new Entity(LanguageUtil.GenerateUnknownName(), 8, 0, random.Next(40, 180), random.Next(36) * 10, true, 30, 4, 100);
                     placeExtraNextTime = 0;
                     break;
                 case 9:
-                    system.entities[entityNumber] = new Canamari.Entity(LanguageUtil.GenerateUnknownName(), 9, 0, random.Next(40, 180), random.Next(36) * 10, false, 20, 100, 25);
+                    system.entities[entityNumber] = new Entity(LanguageUtil.GenerateUnknownName(), 9, 0, random.Next(40, 180), random.Next(36) * 10, false, 20, 100, 25);
                     placeExtraNextTime = 0;
                     break;
             }
@@ -783,7 +783,7 @@ namespace Game
             };
         }
 
-        private static byte GetEntityForSystem(Canamari.System system)
+        private static byte GetEntityForSystem(System system)
         {
             int chance = random.Next(100);
 
@@ -861,10 +861,10 @@ namespace Game
             }
         }
 
-        private static Canamari.Entity[] SortEntitiesByAngle(Canamari.Entity[] entities)
+        private static Entity[] SortEntitiesByAngle(Entity[] entities)
         {
             int count = 0;
-            Canamari.Entity[] sortedEntities = new Canamari.Entity[entities.Length];
+            Entity[] sortedEntities = new Entity[entities.Length];
             for (int i = 0; i < entities.Length; i++)
             {
                 int lowestIndex = -1;
@@ -872,7 +872,7 @@ namespace Game
 
                 for (int j = 0; j < entities.Length; j++)
                 {
-                    Canamari.Entity entity = entities[j];
+                    Entity entity = entities[j];
                     if (entity != null)
                     {
                         if (entity.angle <= lowestValue)
@@ -894,7 +894,7 @@ namespace Game
             return sortedEntities;
         }
 
-        private static void GenerateRocksMap(Canamari.Entity entity)
+        private static void GenerateRocksMap(Entity entity)
         {
             // Generate some rocks
             int hexCount = 1;
@@ -914,8 +914,8 @@ namespace Game
                     {
                         for (int k = 1; k < random.Next(10); k++)
                         {
-                            int x = (int)(centerx + Math.Cos(j * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * k);
-                            int y = (int)(centery + Math.Sin(j * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * k);
+                            int x = (int)(centerx + Math.Cos(j * Constant.DEGREES_TO_RADIANS) * k);
+                            int y = (int)(centery + Math.Sin(j * Constant.DEGREES_TO_RADIANS) * k);
 
                             if (x >= 0 && x < 63 && y >= 0 && y < 31)
                             {
@@ -981,8 +981,8 @@ namespace Game
                     {
                         for (int l = 1; l < 6; l++)
                         {
-                            int x = (int)(planetCenterx + Math.Cos(k * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * l);
-                            int y = (int)(planetCentery + Math.Sin(k * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * l);
+                            int x = (int)(planetCenterx + Math.Cos(k * Constant.DEGREES_TO_RADIANS) * l);
+                            int y = (int)(planetCentery + Math.Sin(k * Constant.DEGREES_TO_RADIANS) * l);
 
                             if (x >= 0 && x < 63 && y >= 0 && y < 31)
                             {
@@ -1005,7 +1005,7 @@ namespace Game
             }
         }
 
-        private static void GenerateMoonMap(Canamari.Entity entity)
+        private static void GenerateMoonMap(Entity entity)
         {
             // Make a big ol' meteor crater
             int meteorCraterCenterX = 32;
@@ -1015,8 +1015,8 @@ namespace Game
             {
                 for (int j = 1; j < 32; j++)
                 {
-                    int x = (int)(Math.Sin(i * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * j);
-                    int y = (int)(-Math.Cos(i * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * j * 0.5);
+                    int x = (int)(Math.Sin(i * Constant.DEGREES_TO_RADIANS) * j);
+                    int y = (int)(-Math.Cos(i * Constant.DEGREES_TO_RADIANS) * j * 0.5);
 
                     byte meteorCraterPosition = 98;
                     if (meteorCraterCenterY + y < meteorCraterDepth || meteorCraterCenterY + y > 32 - meteorCraterDepth)
@@ -1123,8 +1123,8 @@ namespace Game
                 int rockSmudgeSize = random.Next(3, 12);
                 for (int j = 0; j < 360; j += 5)
                 {
-                    int x = (int)(rockSmudgeCenterX + Math.Cos(j * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * rockSmudgeSize);
-                    int y = (int)(rockSmudgeCenterY + 0.5 * Math.Sin(j * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * rockSmudgeSize);
+                    int x = (int)(rockSmudgeCenterX + Math.Cos(j * Constant.DEGREES_TO_RADIANS) * rockSmudgeSize);
+                    int y = (int)(rockSmudgeCenterY + 0.5 * Math.Sin(j * Constant.DEGREES_TO_RADIANS) * rockSmudgeSize);
 
                     if (x > 0 && y > 0 && x < 127 && y < 31)
                     {
@@ -1137,7 +1137,7 @@ namespace Game
             }
         }
 
-        public static void GenerateBarrenPlanetMap(Canamari.Entity entity, bool hasCivilisation, bool first)
+        public static void GenerateBarrenPlanetMap(Entity entity, bool hasCivilisation, bool first)
         {
             // Make a floor, ceiling, horizon lines and ripcord
             int planetCenterx = 64;
@@ -1148,8 +1148,8 @@ namespace Game
             {
                 for (int j = 1; j < 64; j++)
                 {
-                    int x = (int)(Math.Sin(i * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * j);
-                    int y = (int)(-Math.Cos(i * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * j * 0.5);
+                    int x = (int)(Math.Sin(i * Constant.DEGREES_TO_RADIANS) * j);
+                    int y = (int)(-Math.Cos(i * Constant.DEGREES_TO_RADIANS) * j * 0.5);
 
                     byte planetPosition = 99;
                     if (planetCentery + y < planetInnerDepth || planetCentery + y > 64 - planetInnerDepth)
@@ -1330,8 +1330,8 @@ namespace Game
                 int rockSmudgeSize = random.Next(3, 12);
                 for (int j = 0; j < 360; j += 5)
                 {
-                    int x = (int)(rockSmudgeCenterX + Math.Cos(j * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * rockSmudgeSize);
-                    int y = (int)(rockSmudgeCenterY + 0.5 * Math.Sin(j * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * rockSmudgeSize);
+                    int x = (int)(rockSmudgeCenterX + Math.Cos(j * Constant.DEGREES_TO_RADIANS) * rockSmudgeSize);
+                    int y = (int)(rockSmudgeCenterY + 0.5 * Math.Sin(j * Constant.DEGREES_TO_RADIANS) * rockSmudgeSize);
 
                     if (x > 0 && y > 0 && x < 255 && y < 63)
                     {
@@ -1359,7 +1359,7 @@ namespace Game
             }
         }
 
-        public static void GenerateWaterWorldPlanetMap(Canamari.Entity entity, bool hasCivilisation, bool first)
+        public static void GenerateWaterWorldPlanetMap(Entity entity, bool hasCivilisation, bool first)
         {
             // Make a floor, ceiling, horizon lines and ripcord
             int planetCenterx = 64;
@@ -1371,8 +1371,8 @@ namespace Game
             {
                 for (int j = 1; j < 64; j++)
                 {
-                    int x = (int)(Math.Sin(i * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * j);
-                    int y = (int)(-Math.Cos(i * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * j * 0.5);
+                    int x = (int)(Math.Sin(i * Constant.DEGREES_TO_RADIANS) * j);
+                    int y = (int)(-Math.Cos(i * Constant.DEGREES_TO_RADIANS) * j * 0.5);
 
                     byte planetPosition = 1;
                     if (planetCentery + y < planetInnerDepth || planetCentery + y > 64 - planetInnerDepth)
@@ -1402,15 +1402,15 @@ namespace Game
                 int centreY = random.Next(0, 64);
                 for (int j = 0; j < random.Next(30); j++)
                 {
-                    centreX += (int)(Math.Sin(random.Next(360) * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * brushSize);
-                    centreY += (int)(-Math.Cos(random.Next(360) * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * brushSize * 0.5);
+                    centreX += (int)(Math.Sin(random.Next(360) * Constant.DEGREES_TO_RADIANS) * brushSize);
+                    centreY += (int)(-Math.Cos(random.Next(360) * Constant.DEGREES_TO_RADIANS) * brushSize * 0.5);
 
                     for (int k = 0; k < 360; k++)
                     {
                         for (int l = 1; l < brushSize; l++)
                         {
-                            int x = (int)(Math.Sin(k * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * l);
-                            int y = (int)(-Math.Cos(k * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * l * 0.5);
+                            int x = (int)(Math.Sin(k * Constant.DEGREES_TO_RADIANS) * l);
+                            int y = (int)(-Math.Cos(k * Constant.DEGREES_TO_RADIANS) * l * 0.5);
                             byte terrainPos = entity.GetGround(centreX + x, centreY + y);
                             if (terrainPos != 0)
                             {
@@ -1606,7 +1606,7 @@ namespace Game
             }
         }
 
-        public static void GeneratePlanetPetroopStation(Canamari.Entity entity, bool first)
+        public static void GeneratePlanetPetroopStation(Entity entity, bool first)
         {
             if (random.Next(10) == 0 || first)
             {
@@ -1628,7 +1628,7 @@ namespace Game
             }
         }
 
-        private static void GeneratePetroopStation(Canamari.Entity entity, short x, short z)
+        private static void GeneratePetroopStation(Entity entity, short x, short z)
         {
             for (int i = x - 2; i <= x + 2; i++)
             {
@@ -1651,7 +1651,7 @@ namespace Game
             entity.SetAirRaw(x - 1, z + 1, 126);
         }
 
-        private static void GenerateGasGiantMap(Canamari.Entity entity)
+        private static void GenerateGasGiantMap(Entity entity)
         {
             int hexCount = 3;
             byte[] groundHexes = new byte[hexCount];
@@ -1669,8 +1669,8 @@ namespace Game
 
             for (; depth > 1; depth--)
             {
-                int centreY = (int)(64 + Math.Cos(rotation * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * depth);
-                int holeY = (int)(32 + Math.Sin(rotation * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * depth * 0.5);
+                int centreY = (int)(64 + Math.Cos(rotation * Constant.DEGREES_TO_RADIANS) * depth);
+                int holeY = (int)(32 + Math.Sin(rotation * Constant.DEGREES_TO_RADIANS) * depth * 0.5);
 
                 if (random.Next(2) == 0)
                 {
@@ -1750,7 +1750,7 @@ namespace Game
             }
         }
 
-        public static void GenerateStationMap(Canamari.System system, Canamari.Entity entity)
+        public static void GenerateStationMap(System system, Entity entity)
         {
             int centreX = 16;
             int centreY = 8;
@@ -1764,8 +1764,8 @@ namespace Game
                     {
                         for (int j = 10; j < 14; j++)
                         {
-                            int x = (int)(Math.Sin(i * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * j);
-                            int y = (int)(-Math.Cos(i * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * j * 0.5);
+                            int x = (int)(Math.Sin(i * Constant.DEGREES_TO_RADIANS) * j);
+                            int y = (int)(-Math.Cos(i * Constant.DEGREES_TO_RADIANS) * j * 0.5);
 
                             entity.SetGroundRaw(centreX + x, centreY + y, 134);
                         }
@@ -1790,8 +1790,8 @@ namespace Game
                     {
                         for (int j = 1; j < 16; j++)
                         {
-                            int x = (int)(Math.Sin(i * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * j);
-                            int y = (int)(-Math.Cos(i * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * j * 0.5);
+                            int x = (int)(Math.Sin(i * Constant.DEGREES_TO_RADIANS) * j);
+                            int y = (int)(-Math.Cos(i * Constant.DEGREES_TO_RADIANS) * j * 0.5);
 
                             entity.SetGroundRaw(centreX + x, centreY + y, 134);
                         }
@@ -1811,8 +1811,8 @@ namespace Game
                         {
                             for (int j = 1; j < planetDiam; j++)
                             {
-                                int x = (int)(Math.Sin(i * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * j);
-                                int y = (int)(-Math.Cos(i * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * j * 0.5);
+                                int x = (int)(Math.Sin(i * Constant.DEGREES_TO_RADIANS) * j);
+                                int y = (int)(-Math.Cos(i * Constant.DEGREES_TO_RADIANS) * j * 0.5);
 
                                 entity.SetGroundRaw(centreX + planetDiam + x, centreY - planetRad + y, 130);
                             }
@@ -1843,8 +1843,8 @@ namespace Game
                     }
                     for (int i = 0; i < 360; i += 5)
                     {
-                        int x = centreX + (int)(Math.Sin(i * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * rad);
-                        int y = centreY + (int)(-Math.Cos(i * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * rad * 0.5);
+                        int x = centreX + (int)(Math.Sin(i * Constant.DEGREES_TO_RADIANS) * rad);
+                        int y = centreY + (int)(-Math.Cos(i * Constant.DEGREES_TO_RADIANS) * rad * 0.5);
                         if (y > inner && y < outer)
                         {
                             entity.SetGroundRaw(x, y, 130);
@@ -1852,8 +1852,8 @@ namespace Game
                     }
                     for (int i = 0; i < 360; i += 5)
                     {
-                        int x = centreX + (int)(Math.Sin(i * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * rad * 0.5);
-                        int y = centreY + (int)(-Math.Cos(i * GenerationConstant.DEGREES_TO_RADIANS_MULTIPLIER) * rad * 0.5);
+                        int x = centreX + (int)(Math.Sin(i * Constant.DEGREES_TO_RADIANS) * rad * 0.5);
+                        int y = centreY + (int)(-Math.Cos(i * Constant.DEGREES_TO_RADIANS) * rad * 0.5);
                         if (y > inner && y < outer)
                         {
                             entity.SetGroundRaw(x, y, 130);
@@ -2053,10 +2053,10 @@ namespace Game
             {
                 attempts -= 1;
                 int systemIndex = random.Next(systemCount);
-                Canamari.System system = systems[systemIndex];
+                System system = systems[systemIndex];
                 if (systemIndex > 0 && system.entities.Length != 0)
                 {
-                    Canamari.Entity entity = system.entities[random.Next(system.entities.Length)];
+                    Entity entity = system.entities[random.Next(system.entities.Length)];
                     if (entity.hasLithrogen && entity.type >= 1 && entity.type <= 4)
                     {
                         byte looper = 0;
@@ -2081,10 +2081,10 @@ namespace Game
             {
                 attempts -= 1;
                 int systemIndex = random.Next(systemCount);
-                Canamari.System system = systems[systemIndex];
+                System system = systems[systemIndex];
                 if (systemIndex > 0 && system.entities.Length != 0)
                 {
-                    Canamari.Entity entity = system.entities[random.Next(system.entities.Length)];
+                    Entity entity = system.entities[random.Next(system.entities.Length)];
                     if (entity.type >= 1 && entity.type <= 4)
                     {
                         byte looper = 0;
@@ -2110,10 +2110,10 @@ namespace Game
             {
                 attempts -= 1;
                 int systemIndex = random.Next(systemCount);
-                Canamari.System system = systems[systemIndex];
+                System system = systems[systemIndex];
                 if (systemIndex > 0 && system.entities.Length != 0)
                 {
-                    Canamari.Entity entity = system.entities[random.Next(system.entities.Length)];
+                    Entity entity = system.entities[random.Next(system.entities.Length)];
                     if (entity.type >= 1 && entity.type <= 4)
                     {
                         byte looper = 0;
@@ -2138,10 +2138,10 @@ namespace Game
             {
                 attempts -= 1;
                 int systemIndex = random.Next(systemCount);
-                Canamari.System system = systems[systemIndex];
+                System system = systems[systemIndex];
                 if (systemIndex > 0 && system.entities.Length != 0)
                 {
-                    Canamari.Entity entity = system.entities[random.Next(system.entities.Length)];
+                    Entity entity = system.entities[random.Next(system.entities.Length)];
                     if (entity.type >= 1 && entity.type <= 4)
                     {
                         byte looper = 0;
@@ -2166,10 +2166,10 @@ namespace Game
             {
                 attempts -= 1;
                 int systemIndex = random.Next(systemCount);
-                Canamari.System system = systems[systemIndex];
+                System system = systems[systemIndex];
                 if (systemIndex > 0 && system.entities.Length != 0)
                 {
-                    Canamari.Entity entity = system.entities[random.Next(system.entities.Length)];
+                    Entity entity = system.entities[random.Next(system.entities.Length)];
                     if (entity.type == 1)
                     {
                         byte looper = 0;
@@ -2194,10 +2194,10 @@ namespace Game
             {
                 attempts -= 1;
                 int systemIndex = random.Next(systemCount);
-                Canamari.System system = systems[systemIndex];
+                System system = systems[systemIndex];
                 if (systemIndex > 0 && system.entities.Length != 0)
                 {
-                    Canamari.Entity entity = system.entities[random.Next(system.entities.Length)];
+                    Entity entity = system.entities[random.Next(system.entities.Length)];
                     if (entity.hasCivilisation && entity.type == 3)
                     {
                         byte looper = 0;
@@ -2222,10 +2222,10 @@ namespace Game
             {
                 attempts -= 1;
                 int systemIndex = random.Next(systemCount);
-                Canamari.System system = systems[systemIndex];
+                System system = systems[systemIndex];
                 if (systemIndex > 0 && system.entities.Length != 0)
                 {
-                    Canamari.Entity entity = system.entities[random.Next(system.entities.Length)];
+                    Entity entity = system.entities[random.Next(system.entities.Length)];
                     if (entity.type >= 1 && entity.type <= 4)
                     {
                         byte looper = 0;
@@ -2250,10 +2250,10 @@ namespace Game
             {
                 attempts -= 1;
                 int systemIndex = random.Next(systemCount);
-                Canamari.System system = systems[systemIndex];
+                System system = systems[systemIndex];
                 if (systemIndex > 0 && system.entities.Length != 0)
                 {
-                    Canamari.Entity entity = system.entities[random.Next(system.entities.Length)];
+                    Entity entity = system.entities[random.Next(system.entities.Length)];
                     if (entity.type >= 1 && entity.type <= 4)
                     {
                         byte looper = 0;
@@ -2278,10 +2278,10 @@ namespace Game
             {
                 attempts -= 1;
                 int systemIndex = random.Next(systemCount);
-                Canamari.System system = systems[systemIndex];
+                System system = systems[systemIndex];
                 if (systemIndex > 0 && system.entities.Length != 0)
                 {
-                    Canamari.Entity entity = system.entities[random.Next(system.entities.Length)];
+                    Entity entity = system.entities[random.Next(system.entities.Length)];
                     if (entity.hasLithrogen && entity.type == 3)
                     {
                         byte looper = 0;
@@ -2306,10 +2306,10 @@ namespace Game
             {
                 attempts -= 1;
                 int systemIndex = random.Next(systemCount);
-                Canamari.System system = systems[systemIndex];
+                System system = systems[systemIndex];
                 if (systemIndex > 0 && system.entities.Length != 0)
                 {
-                    Canamari.Entity entity = system.entities[random.Next(system.entities.Length)];
+                    Entity entity = system.entities[random.Next(system.entities.Length)];
                     if (entity.type >= 1 && entity.type <= 4)
                     {
                         byte looper = 0;
@@ -2334,10 +2334,10 @@ namespace Game
             {
                 attempts -= 1;
                 int systemIndex = random.Next(systemCount);
-                Canamari.System system = systems[systemIndex];
+                System system = systems[systemIndex];
                 if (systemIndex > 0 && system.entities.Length != 0)
                 {
-                    Canamari.Entity entity = system.entities[random.Next(system.entities.Length)];
+                    Entity entity = system.entities[random.Next(system.entities.Length)];
                     if (entity.type >= 1 && entity.type <= 4)
                     {
                         byte looper = 0;
@@ -2362,10 +2362,10 @@ namespace Game
             {
                 attempts -= 1;
                 int systemIndex = random.Next(systemCount);
-                Canamari.System system = systems[systemIndex];
+                System system = systems[systemIndex];
                 if (systemIndex > 0 && system.entities.Length != 0)
                 {
-                    Canamari.Entity entity = system.entities[random.Next(system.entities.Length)];
+                    Entity entity = system.entities[random.Next(system.entities.Length)];
                     if (entity.type == 2)
                     {
                         byte looper = 0;
@@ -2385,7 +2385,7 @@ namespace Game
             }
         }
 
-        private static void GenerateDevMoon(Canamari.Entity entity)
+        private static void GenerateDevMoon(Entity entity)
         {
             byte count = 1;
             for (int x = 0; x < entity.GetEditableWidth(); x++)

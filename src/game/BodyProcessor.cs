@@ -1,5 +1,4 @@
 using System;
-using Interop;
 
 namespace Game
 {
@@ -281,7 +280,7 @@ namespace Game
                                 {
                                     if (input.tKey || input.backSpaceKey)
                                     {
-                                        if (ActionUtil.CanPerform(GA.CONSTRUCT))
+                                        if (ActionUtil.CanPerform(Constant.ACTION_CONSTRUCT))
                                         {
                                             Deconstruct(inSystem, entity, playerTileX, playerTileZ);
                                         }
@@ -292,7 +291,7 @@ namespace Game
                                     }
                                     else if (input.mKey)
                                     {
-                                        if (ActionUtil.CanPerform(GA.MINE))
+                                        if (ActionUtil.CanPerform(Constant.ACTION_MINE))
                                         {
                                             Mine(entity);
                                         }
@@ -307,7 +306,7 @@ namespace Game
                                         {
                                             if (input.lKey)
                                             {
-                                                if (ActionUtil.CanPerform(GA.HARVEST))
+                                                if (ActionUtil.CanPerform(Constant.ACTION_HARVEST))
                                                 {
                                                     Collect(entity, playerTileX, playerTileZ);
                                                 }
@@ -378,7 +377,7 @@ namespace Game
         {
             if (!ProgramState.typing)
             {
-                if (ActionUtil.CanPerform(GA.MOVE))
+                if (ActionUtil.CanPerform(Constant.ACTION_MOVE))
                 {
                     if (input.upKey || input.wKey)
                     {
@@ -637,7 +636,7 @@ namespace Game
                         {
                             if (input.enterKey || input.spaceKey)
                             {
-                                if (ActionUtil.CanPerform(GA.HARVEST))
+                                if (ActionUtil.CanPerform(Constant.ACTION_HARVEST))
                                 {
                                     BeamUp(entity, playerTileX, playerTileZ);
                                 }
@@ -751,7 +750,7 @@ namespace Game
 
                     if (canPlace)
                     {
-                        if (ActionUtil.CanPerform(GA.BUILD))
+                        if (ActionUtil.CanPerform(Constant.ACTION_BUILD))
                         {
                             beeper.BeepAcknowledge();
                             BuildTemplate(entity, playerTileX, playerTileZ, buildTemplate);

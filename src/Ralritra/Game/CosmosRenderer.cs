@@ -56,11 +56,11 @@ namespace Game
                         while (drawY >= ProgramState.screenHeight)
                             drawY -= ProgramState.screenHeight;
                         Graphics2D.DrawCharacter(
-                            colour: SpaceDrawUtil.GetGalaxyColour(index % 7),
-                            background: ProgramState.wipeColour,
-                            c: SpaceDrawUtil.GetGalaxyCharacter(index % 10),
-                            x: drawX,
-                            y: drawY
+                            SpaceDrawUtil.GetGalaxyColour(index % 7),
+                            ProgramState.wipeColour,
+                            SpaceDrawUtil.GetGalaxyCharacter(index % 10),
+                            drawX,
+                            drawY
                         );
                     }
                 }
@@ -74,10 +74,10 @@ namespace Game
         {
             var transmission = GameUtil.GetCurrentTransmission();
             SpaceDrawUtil.DrawGalaxy(
-                x: 0 - cosmosPosX + ProgramState.midScreenX,
-                y: 0 - cosmosPosZ + ProgramState.midScreenY,
-                radius: 120,
-                angle: GameState.lerpedGalaxyAngle
+                0 - cosmosPosX + ProgramState.midScreenX,
+                0 - cosmosPosZ + ProgramState.midScreenY,
+                120,
+                GameState.lerpedGalaxyAngle
             );
             for (var i = 0; i < GameState.systemCount; i++)
             {
@@ -94,19 +94,19 @@ namespace Game
                         var drawMidX = (drawX2 + drawX) / 2;
                         var drawMidY = (drawY2 + drawY) / 2;
                         Graphics2D.DrawLine(
-                            colour: Constant.ARROW_SPACE,
-                            x1: drawX,
-                            y1: drawY,
-                            x2: drawMidX,
-                            y2: drawMidY,
+                            Constant.ARROW_SPACE,
+                            drawX,
+                            drawY,
+                            drawMidX,
+                            drawMidY,
                             0
                         );
                         Graphics2D.DrawLine(
-                            colour: Constant.ARROW_SPACE,
-                            x1: drawMidX,
-                            y1: drawMidY,
-                            x2: drawX2,
-                            y2: drawY2,
+                            Constant.ARROW_SPACE,
+                            drawMidX,
+                            drawMidY,
+                            drawX2,
+                            drawY2,
                             1
                         );
                     }
@@ -121,19 +121,19 @@ namespace Game
                         var drawMidX = (drawX2 + drawX) / 2;
                         var drawMidY = (drawY2 + drawY) / 2;
                         Graphics2D.DrawLine(
-                            colour: Constant.ARROW_SPACE,
-                            x1: drawX2,
-                            y1: drawY2,
-                            x2: drawMidX,
-                            y2: drawMidY,
+                            Constant.ARROW_SPACE,
+                            drawX2,
+                            drawY2,
+                            drawMidX,
+                            drawMidY,
                             0
                         );
                         Graphics2D.DrawLine(
-                            colour: Constant.ARROW_SPACE,
-                            x1: drawMidX,
-                            y1: drawMidY,
-                            x2: drawX,
-                            y2: drawY,
+                            Constant.ARROW_SPACE,
+                            drawMidX,
+                            drawMidY,
+                            drawX,
+                            drawY,
                             1
                         );
                     }
@@ -148,19 +148,19 @@ namespace Game
                         var drawMidX = (drawX2 + drawX) / 2;
                         var drawMidY = (drawY2 + drawY) / 2;
                         Graphics2D.DrawLine(
-                            colour: Constant.ARROW_SPACE,
-                            x1: drawX,
-                            y1: drawY,
-                            x2: drawMidX,
-                            y2: drawMidY,
+                            Constant.ARROW_SPACE,
+                            drawX,
+                            drawY,
+                            drawMidX,
+                            drawMidY,
                             0
                         );
                         Graphics2D.DrawLine(
-                            colour: Constant.ARROW_SPACE,
-                            x1: drawMidX,
-                            y1: drawMidY,
-                            x2: drawX2,
-                            y2: drawY2,
+                            Constant.ARROW_SPACE,
+                            drawMidX,
+                            drawMidY,
+                            drawX2,
+                            drawY2,
                             1
                         );
                     }
@@ -175,19 +175,19 @@ namespace Game
                         var drawMidX = (drawX2 + drawX) / 2;
                         var drawMidY = (drawY2 + drawY) / 2;
                         Graphics2D.DrawLine(
-                            colour: Constant.ARROW_SPACE,
-                            x1: drawX2,
-                            y1: drawY2,
-                            x2: drawMidX,
-                            y2: drawMidY,
+                            Constant.ARROW_SPACE,
+                            drawX2,
+                            drawY2,
+                            drawMidX,
+                            drawMidY,
                             0
                         );
                         Graphics2D.DrawLine(
-                            colour: Constant.ARROW_SPACE,
-                            x1: drawMidX,
-                            y1: drawMidY,
-                            x2: drawX,
-                            y2: drawY,
+                            Constant.ARROW_SPACE,
+                            drawMidX,
+                            drawMidY,
+                            drawX,
+                            drawY,
                             1
                         );
                     }
@@ -202,11 +202,11 @@ namespace Game
             {
                 isCurrentMidScreen = false;
                 Graphics2D.DrawLine(
-                    colour: Constant.NAVIGATION,
-                    x1: ProgramState.midScreenX - GameState.cosmosPanX,
-                    y1: ProgramState.midScreenY - GameState.cosmosPanZ,
-                    x2: drawCurrentX,
-                    y2: drawCurrentY
+                    Constant.NAVIGATION,
+                    ProgramState.midScreenX - GameState.cosmosPanX,
+                    ProgramState.midScreenY - GameState.cosmosPanZ,
+                    drawCurrentX,
+                    drawCurrentY
                 );
             }
             if (isCurrentMidScreen && ProgramState.showUi)
@@ -218,26 +218,26 @@ namespace Game
                     var drawCenterX = (drawToX + drawCurrentX) / 2;
                     var drawCenterY = (drawToY + drawCurrentY) / 2;
                     Graphics2D.DrawLine(
-                        colour: Constant.ARROW_HIGHLIGHT,
-                        x1: drawCurrentX,
-                        y1: drawCurrentY,
-                        x2: drawCenterX,
-                        y2: drawCenterY,
+                        Constant.ARROW_HIGHLIGHT,
+                        drawCurrentX,
+                        drawCurrentY,
+                        drawCenterX,
+                        drawCenterY,
                         0
                     );
                     Graphics2D.DrawLine(
-                        colour: Constant.ARROW_HIGHLIGHT,
-                        x1: drawCenterX,
-                        y1: drawCenterY,
-                        x2: drawToX,
-                        y2: drawToY,
+                        Constant.ARROW_HIGHLIGHT,
+                        drawCenterX,
+                        drawCenterY,
+                        drawToX,
+                        drawToY,
                         1
                     );
                     Graphics2D.DrawCharacter(
-                        colour: Constant.NAVIGATION,
-                        c: '↑',
-                        x: drawCenterX,
-                        y: drawCenterY
+                        Constant.NAVIGATION,
+                        '↑',
+                        drawCenterX,
+                        drawCenterY
                     );
                 }
                 if (inSystem.s > -1 && GameState.systems[inSystem.s] != null)
@@ -247,26 +247,26 @@ namespace Game
                     var drawCenterX = (drawToX + drawCurrentX) / 2;
                     var drawCenterY = (drawToY + drawCurrentY) / 2;
                     Graphics2D.DrawLine(
-                        colour: Constant.ARROW_HIGHLIGHT,
-                        x1: drawToX,
-                        y1: drawToY,
-                        x2: drawCenterX,
-                        y2: drawCenterY,
+                        Constant.ARROW_HIGHLIGHT,
+                        drawToX,
+                        drawToY,
+                        drawCenterX,
+                        drawCenterY,
                         0
                     );
                     Graphics2D.DrawLine(
-                        colour: Constant.ARROW_HIGHLIGHT,
-                        x1: drawCenterX,
-                        y1: drawCenterY,
-                        x2: drawCurrentX,
-                        y2: drawCurrentY,
+                        Constant.ARROW_HIGHLIGHT,
+                        drawCenterX,
+                        drawCenterY,
+                        drawCurrentX,
+                        drawCurrentY,
                         1
                     );
                     Graphics2D.DrawCharacter(
-                        colour: Constant.NAVIGATION,
-                        c: '↓',
-                        x: drawCenterX,
-                        y: drawCenterY
+                        Constant.NAVIGATION,
+                        '↓',
+                        drawCenterX,
+                        drawCenterY
                     );
                 }
                 if (inSystem.e > -1 && GameState.systems[inSystem.e] != null)
@@ -276,26 +276,26 @@ namespace Game
                     var drawCenterX = (drawToX + drawCurrentX) / 2;
                     var drawCenterY = (drawToY + drawCurrentY) / 2;
                     Graphics2D.DrawLine(
-                        colour: Constant.ARROW_HIGHLIGHT,
-                        x1: drawToX,
-                        y1: drawToY,
-                        x2: drawCenterX,
-                        y2: drawCenterY,
+                        Constant.ARROW_HIGHLIGHT,
+                        drawToX,
+                        drawToY,
+                        drawCenterX,
+                        drawCenterY,
                         0
                     );
                     Graphics2D.DrawLine(
-                        colour: Constant.ARROW_HIGHLIGHT,
-                        x1: drawCenterX,
-                        y1: drawCenterY,
-                        x2: drawCurrentX,
-                        y2: drawCurrentY,
+                        Constant.ARROW_HIGHLIGHT,
+                        drawCenterX,
+                        drawCenterY,
+                        drawCurrentX,
+                        drawCurrentY,
                         1
                     );
                     Graphics2D.DrawCharacter(
-                        colour: Constant.NAVIGATION,
-                        c: '→',
-                        x: drawCenterX,
-                        y: drawCenterY
+                        Constant.NAVIGATION,
+                        '→',
+                        drawCenterX,
+                        drawCenterY
                     );
                 }
                 if (inSystem.w > -1 && GameState.systems[inSystem.w] != null)
@@ -305,26 +305,26 @@ namespace Game
                     var drawCenterX = (drawToX + drawCurrentX) / 2;
                     var drawCenterY = (drawToY + drawCurrentY) / 2;
                     Graphics2D.DrawLine(
-                        colour: Constant.ARROW_HIGHLIGHT,
-                        x1: drawToX,
-                        y1: drawToY,
-                        x2: drawCenterX,
-                        y2: drawCenterY,
+                        Constant.ARROW_HIGHLIGHT,
+                        drawToX,
+                        drawToY,
+                        drawCenterX,
+                        drawCenterY,
                         0
                     );
                     Graphics2D.DrawLine(
-                        colour: Constant.ARROW_HIGHLIGHT,
-                        x1: drawCenterX,
-                        y1: drawCenterY,
-                        x2: drawCurrentX,
-                        y2: drawCurrentY,
+                        Constant.ARROW_HIGHLIGHT,
+                        drawCenterX,
+                        drawCenterY,
+                        drawCurrentX,
+                        drawCurrentY,
                         1
                     );
                     Graphics2D.DrawCharacter(
-                        colour: Constant.NAVIGATION,
-                        c: '←',
-                        x: drawCenterX,
-                        y: drawCenterY
+                        Constant.NAVIGATION,
+                        '←',
+                        drawCenterX,
+                        drawCenterY
                     );
                 }
             }
@@ -354,40 +354,40 @@ namespace Game
                 if (transmission != null && transmission.systemIndex == i && ProgramState.showUi)
                 {
                     Graphics2D.DrawCharacter(
-                        colour: system.visited ? Constant.HIGHLIGHT : Constant.FOREGROUND_COLOUR,
-                        background: ProgramState.flash ? Constant.SELECTED : sysColour,
-                        c: centreChar,
-                        x: drawX,
-                        y: drawY
+                        system.visited ? Constant.HIGHLIGHT : Constant.FOREGROUND_COLOUR,
+                        ProgramState.flash ? Constant.SELECTED : sysColour,
+                        centreChar,
+                        drawX,
+                        drawY
                     );
                 }
                 else
                 {
                     Graphics2D.DrawCharacter(
-                        colour: system.visited ? Constant.HIGHLIGHT : Constant.FOREGROUND_COLOUR,
-                        background: sysColour,
-                        c: centreChar,
-                        x: drawX,
-                        y: drawY
+                        system.visited ? Constant.HIGHLIGHT : Constant.FOREGROUND_COLOUR,
+                        sysColour,
+                        centreChar,
+                        drawX,
+                        drawY
                     );
                 }
                 if (GameState.panningCosmos)
                 {
                     Graphics2D.DrawColouredText(
-                        text: system.name,
-                        colour: system.visited ? Constant.HIGHLIGHT : Constant.FOREGROUND_COLOUR,
-                        x: drawX + 1,
-                        y: drawY + 1
+                        system.name,
+                        system.visited ? Constant.HIGHLIGHT : Constant.FOREGROUND_COLOUR,
+                        drawX + 1,
+                        drawY + 1
                     );
                 }
                 if (system.flag > 0)
                 {
                     Graphics2D.DrawCharacter(
-                        colour: Constant.FLAG_COLOURS[system.flag],
-                        background: Constant.BLACK,
-                        c: '♦',
-                        x: drawX,
-                        y: drawY - 1
+                        Constant.FLAG_COLOURS[system.flag],
+                        Constant.BLACK,
+                        '♦',
+                        drawX,
+                        drawY - 1
                     );
                 }
             }
@@ -397,9 +397,9 @@ namespace Game
                 var drawCurrentX2 = inSystem.x - cosmosPosX + ProgramState.midScreenX;
                 var drawCurrentY2 = inSystem.z - cosmosPosZ + ProgramState.midScreenY;
                 Graphics2D.DrawText(
-                    text: inSystem.name,
-                    x: drawCurrentX2 + 1,
-                    y: drawCurrentY2 + 1
+                    inSystem.name,
+                    drawCurrentX2 + 1,
+                    drawCurrentY2 + 1
                 );
             }
         }
@@ -425,28 +425,28 @@ namespace Game
                 if (system.n == GameState.inSystem && ProgramState.showUi)
                 {
                     Graphics2D.DrawLine(
-                        colour: Constant.ARROW_HIGHLIGHT,
-                        x1: fromDrawX,
-                        y1: fromDrawY,
-                        x2: toDrawX,
-                        y2: toDrawY,
+                        Constant.ARROW_HIGHLIGHT,
+                        fromDrawX,
+                        fromDrawY,
+                        toDrawX,
+                        toDrawY,
                         0
                     );
                     Graphics2D.DrawCharacter(
-                        colour: Constant.NAVIGATION,
-                        c: '↓',
-                        x: fromDrawX + 1,
-                        y: fromDrawY + 1
+                        Constant.NAVIGATION,
+                        '↓',
+                        fromDrawX + 1,
+                        fromDrawY + 1
                     );
                 }
                 else
                 {
                     Graphics2D.DrawLine(
-                        colour: lineColour,
-                        x1: fromDrawX,
-                        y1: fromDrawY,
-                        x2: toDrawX,
-                        y2: toDrawY,
+                        lineColour,
+                        fromDrawX,
+                        fromDrawY,
+                        toDrawX,
+                        toDrawY,
                         0
                     );
                 }
@@ -466,28 +466,28 @@ namespace Game
                 if (system.s == GameState.inSystem && ProgramState.showUi)
                 {
                     Graphics2D.DrawLine(
-                        colour: Constant.ARROW_HIGHLIGHT,
-                        x1: fromDrawX,
-                        y1: fromDrawY,
-                        x2: toDrawX,
-                        y2: toDrawY,
+                        Constant.ARROW_HIGHLIGHT,
+                        fromDrawX,
+                        fromDrawY,
+                        toDrawX,
+                        toDrawY,
                         2
                     );
                     Graphics2D.DrawCharacter(
-                        colour: Constant.NAVIGATION,
-                        c: '↑',
-                        x: fromDrawX + 1,
-                        y: fromDrawY + 1
+                        Constant.NAVIGATION,
+                        '↑',
+                        fromDrawX + 1,
+                        fromDrawY + 1
                     );
                 }
                 else
                 {
                     Graphics2D.DrawLine(
-                        colour: lineColour,
-                        x1: fromDrawX,
-                        y1: fromDrawY,
-                        x2: toDrawX,
-                        y2: toDrawY,
+                        lineColour,
+                        fromDrawX,
+                        fromDrawY,
+                        toDrawX,
+                        toDrawY,
                         2
                     );
                 }
@@ -507,28 +507,28 @@ namespace Game
                 if (system.e == GameState.inSystem && ProgramState.showUi)
                 {
                     Graphics2D.DrawLine(
-                        colour: Constant.ARROW_HIGHLIGHT,
-                        x1: fromDrawX,
-                        y1: fromDrawY,
-                        x2: toDrawX,
-                        y2: toDrawY,
+                        Constant.ARROW_HIGHLIGHT,
+                        fromDrawX,
+                        fromDrawY,
+                        toDrawX,
+                        toDrawY,
                         1
                     );
                     Graphics2D.DrawCharacter(
-                        colour: Constant.NAVIGATION,
-                        c: '←',
-                        x: fromDrawX + 1,
-                        y: fromDrawY + 1
+                        Constant.NAVIGATION,
+                        '←',
+                        fromDrawX + 1,
+                        fromDrawY + 1
                     );
                 }
                 else
                 {
                     Graphics2D.DrawLine(
-                        colour: lineColour,
-                        x1: fromDrawX,
-                        y1: fromDrawY,
-                        x2: toDrawX,
-                        y2: toDrawY,
+                        lineColour,
+                        fromDrawX,
+                        fromDrawY,
+                        toDrawX,
+                        toDrawY,
                         1
                     );
                 }
@@ -548,28 +548,28 @@ namespace Game
                 if (system.w == GameState.inSystem && ProgramState.showUi)
                 {
                     Graphics2D.DrawLine(
-                        colour: Constant.ARROW_HIGHLIGHT,
-                        x1: fromDrawX,
-                        y1: fromDrawY,
-                        x2: toDrawX,
-                        y2: toDrawY,
+                        Constant.ARROW_HIGHLIGHT,
+                        fromDrawX,
+                        fromDrawY,
+                        toDrawX,
+                        toDrawY,
                         3
                     );
                     Graphics2D.DrawCharacter(
-                        colour: Constant.NAVIGATION,
-                        c: '→',
-                        x: fromDrawX + 1,
-                        y: fromDrawY + 1
+                        Constant.NAVIGATION,
+                        '→',
+                        fromDrawX + 1,
+                        fromDrawY + 1
                     );
                 }
                 else
                 {
                     Graphics2D.DrawLine(
-                        colour: lineColour,
-                        x1: fromDrawX,
-                        y1: fromDrawY,
-                        x2: toDrawX,
-                        y2: toDrawY,
+                        lineColour,
+                        fromDrawX,
+                        fromDrawY,
+                        toDrawX,
+                        toDrawY,
                         3
                     );
                 }
@@ -586,10 +586,10 @@ namespace Game
         {
             if (GameState.panningCosmos && ProgramState.flash || !GameState.panningCosmos)
                 Graphics2D.DrawCharacter(
-                    colour: Constant.FOREGROUND_COLOUR,
-                    c: Graphics2D.GetArrow4(GameState.shipDirection),
-                    x: ProgramState.midScreenX - GameState.cosmosPanX,
-                    y: ProgramState.midScreenY - GameState.cosmosPanZ
+                    Constant.FOREGROUND_COLOUR,
+                    Graphics2D.GetArrow4(GameState.shipDirection),
+                    ProgramState.midScreenX - GameState.cosmosPanX,
+                    ProgramState.midScreenY - GameState.cosmosPanZ
                 );
         }
 
@@ -646,11 +646,11 @@ namespace Game
                     if (drawIndicatorX > ProgramState.screenWidth - 1) drawIndicatorX = ProgramState.screenWidth - 1;
                     if (drawIndicatorY > ProgramState.screenHeight - 1) drawIndicatorY = ProgramState.screenHeight - 1;
                     Graphics2D.DrawCharacter(
-                        colour: ProgramState.flash ? Constant.SELECTED : Constant.FOREGROUND_COLOUR,
-                        background: ProgramState.flash ? Constant.FOREGROUND_COLOUR : Constant.SELECTED,
-                        c: Graphics2D.GetArrowDirection((int) atan),
-                        x: drawIndicatorX,
-                        y: drawIndicatorY
+                        ProgramState.flash ? Constant.SELECTED : Constant.FOREGROUND_COLOUR,
+                        ProgramState.flash ? Constant.FOREGROUND_COLOUR : Constant.SELECTED,
+                        Graphics2D.GetArrowDirection((int) atan),
+                        drawIndicatorX,
+                        drawIndicatorY
                     );
                 }
             }
@@ -661,24 +661,24 @@ namespace Game
             if (ProgramState.flash)
             {
                 Graphics2D.DrawText(
-                    text: "╔═ ═╗",
-                    x: x - 2,
-                    y: y - 2
+                    "╔═ ═╗",
+                    x - 2,
+                    y - 2
                 );
                 Graphics2D.DrawText(
-                    text: "║   ║",
-                    x: x - 2,
-                    y: y - 1
+                    "║   ║",
+                    x - 2,
+                    y - 1
                 );
                 Graphics2D.DrawText(
-                    text: "║   ║",
-                    x: x - 2,
-                    y: y + 1
+                    "║   ║",
+                    x - 2,
+                    y + 1
                 );
                 Graphics2D.DrawText(
-                    text: "╚═ ═╝",
-                    x: x - 2,
-                    y: y + 2
+                    "╚═ ═╝",
+                    x - 2,
+                    y + 2
                 );
             }
         }
@@ -688,18 +688,18 @@ namespace Game
             char ch;
             Constant.CENTRE_CHARACTERS.TryGetValue(system.type, out ch);
             Graphics2D.DrawButton(
-                text: ch.ToString() + " " + system.name,
-                foreground: ProgramState.actionInterfaceColour,
-                x: x,
-                y: y
+                ch.ToString() + " " + system.name,
+                ProgramState.actionInterfaceColour,
+                x,
+                y
             );
             if (system.flag > 0)
             {
                 Graphics2D.DrawCharacter(
-                    colour: Constant.FLAG_COLOURS[system.flag],
-                    c: '♦',
-                    x: x + 2,
-                    y: y + 1
+                    Constant.FLAG_COLOURS[system.flag],
+                    '♦',
+                    x + 2,
+                    y + 1
                 );
             }
         }
@@ -707,39 +707,39 @@ namespace Game
         private void DrawContextControls(System system, int x, int y)
         {
             Graphics2D.DrawRoundedBox(
-                foreground: ProgramState.neutralInterfaceColour,
-                x: x,
-                y: y,
-                width: x + 18,
-                height: ProgramState.screenHeight
+                ProgramState.neutralInterfaceColour,
+                x,
+                y,
+                x + 18,
+                ProgramState.screenHeight
             );
             if (system.type == 3 && AttributeUtil.Contains(GameState.addons, 2))
             {
                 Graphics2D.DrawText(
-                    text: ProgramState.language.GetText("wormholeTravel"),
-                    x: x + 1,
-                    y: y + 1,
-                    highlight: 'h'
+                    ProgramState.language.GetText("wormholeTravel"),
+                    x + 1,
+                    y + 1,
+                    'h'
                 );
             }
             Graphics2D.DrawText(
-                text: ProgramState.language.GetText(GameState.panningCosmos ? "panOff" : "panOn"),
-                x: x + 1,
-                y: y + 2,
-                highlight: 'p'
+                ProgramState.language.GetText(GameState.panningCosmos ? "panOff" : "panOn"),
+                x + 1,
+                y + 2,
+                'p'
             );
             Graphics2D.DrawText(
-                text: ProgramState.language.GetText("flagSystem"),
-                x: x + 1,
-                y: y + 3,
-                highlight: 'f'
+                ProgramState.language.GetText("flagSystem"),
+                x + 1,
+                y + 3,
+                'f'
             );
             if (GameState.systemAvailable)
                 Graphics2D.DrawText(
-                    text: ProgramState.language.GetText("zoomIn"),
-                    x: x + 1,
-                    y: y + 4,
-                    highlight: 'i'
+                    ProgramState.language.GetText("zoomIn"),
+                    x + 1,
+                    y + 4,
+                    'i'
                 );
         }
 
@@ -748,10 +748,10 @@ namespace Game
             if (GameState.petroop > 0 && ActionUtil.CanPerform(1))
             {
                 Graphics2D.DrawButton(
-                    text: ProgramState.language.GetText("moveHelp"),
-                    foreground: ProgramState.actionInterfaceColour,
-                    x: x,
-                    y: y
+                    ProgramState.language.GetText("moveHelp"),
+                    ProgramState.actionInterfaceColour,
+                    x,
+                    y
                 );
             }
         }

@@ -26,7 +26,7 @@ namespace Game
 			if(input.GetAnyKey()){ //Not key-up because that can get caught up by transition through menu
 				beeper.BeepAcknowledge();
 				ProgramState.musicTrack = 1;
-				ProgramState.mode = State.TRANSITION_TO_MENU;
+				ProgramState.mode = Constant.MODE_MENU;
 			}
 		}
 
@@ -39,7 +39,7 @@ namespace Game
 
 				if(GameState.introSlide >= Resource.introSlides.Length){
 					ProgramState.musicTrack = 1;
-					ProgramState.mode = State.TRANSITION_TO_MENU;
+					ProgramState.mode = Constant.MODE_MENU;
 				}else{
 					Slide slide = Resource.introSlides[GameState.introSlide];
 

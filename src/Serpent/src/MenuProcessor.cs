@@ -143,7 +143,7 @@ namespace Game
 		}
 
 		private static string GenerateCosmosName(){
-			return GenerationConstant.COSMOS_NAME_PREFIXES[random.Next(GenerationConstant.COSMOS_NAME_PREFIXES.Length)] + GenerationConstant.COSMOS_NAME_SUFFIXES[random.Next(GenerationConstant.COSMOS_NAME_SUFFIXES.Length)] + " " + GenerationConstant.GALAXY_TYPE_NAMES[random.Next(GenerationConstant.GALAXY_TYPE_NAMES.Length)];
+			return Constant.COSMOS_NAME_PREFIXES[random.Next(Constant.COSMOS_NAME_PREFIXES.Length)] + Constant.COSMOS_NAME_SUFFIXES[random.Next(Constant.COSMOS_NAME_SUFFIXES.Length)] + " " + Constant.GALAXY_TYPE_NAMES[random.Next(Constant.GALAXY_TYPE_NAMES.Length)];
 		}
 
 		private void ProcessOptionsInput(){
@@ -426,7 +426,7 @@ namespace Game
 			if(ReadUtil.LoadCosmos(prettyFileName)){
 				beeper.BeepAcknowledge();
 				InitialiseGame();
-				ProgramState.mode = State.TRANSITION_TO_INTERIOR;
+				ProgramState.mode = Constant.MODE_GAME;
 			}else{
 				beeper.BeepError();
 			}
@@ -495,7 +495,7 @@ namespace Game
 				beeper.BeepAcknowledge();
 				WriteUtil.SaveConfig();
 
-				ProgramState.mode = State.DUCTING;
+				ProgramState.mode = Constant.MODE_STOP;
 			}
 		}
 	}

@@ -306,13 +306,13 @@ namespace Game
 	    	Entity entity = GameUtil.GetCurrentEntity(system);
             bool isPiratePort = GameUtil.IsEntityPiratePort(system, entity);
 
-	        for (short i = 0; i < InteriorMap.INTERIOR_WAYPOINTS.GetLength(0); i++)
+	        for (short i = 0; i < Constant.INTERIOR_WAYPOINTS.GetLength(0); i++)
 	        {
 	            if (GameState.seekingWaypoint == -1 || i == GameState.seekingWaypoint)
 	            {
-	            	if (InteriorMap.INTERIOR_WAYPOINTS[i, 0] == GameState.player3dX
-	            	    && InteriorMap.INTERIOR_WAYPOINTS[i, 1] == GameState.player3dZ
-	            	    && InteriorMap.INTERIOR_WAYPOINTS[i, 2] == GameState.player3dDirection)
+	            	if (Constant.INTERIOR_WAYPOINTS[i, 0] == GameState.player3dX
+	            	    && Constant.INTERIOR_WAYPOINTS[i, 1] == GameState.player3dZ
+	            	    && Constant.INTERIOR_WAYPOINTS[i, 2] == GameState.player3dDirection)
 	            	{
 	            		switch (i)
 	    	            {
@@ -416,10 +416,10 @@ namespace Game
 		            int closestDistance = int.MaxValue;
 		            short closestWaypoint = -1;
 		            
-	                for (short i = 0; i < InteriorMap.INTERIOR_WAYPOINTS.GetLength(0); i++)
+	                for (short i = 0; i < Constant.INTERIOR_WAYPOINTS.GetLength(0); i++)
 	                {
-	                	int deltaX = GameState.player3dX - InteriorMap.INTERIOR_WAYPOINTS[i, 0];
-	                	int deltaZ = GameState.player3dZ - InteriorMap.INTERIOR_WAYPOINTS[i, 1];
+	                	int deltaX = GameState.player3dX - Constant.INTERIOR_WAYPOINTS[i, 0];
+	                	int deltaZ = GameState.player3dZ - Constant.INTERIOR_WAYPOINTS[i, 1];
 	                	int distance = deltaX * deltaX + deltaZ * deltaZ;
 	                	
 			            if (distance < closestDistance)
@@ -429,13 +429,13 @@ namespace Game
 			            }
 	                }
 	                
-	                if (closestDistance == 0) GameState.moveToWaypoint = InteriorMap.INTERIOR_NAV_ROUTES[closestWaypoint, GameState.seekingWaypoint];
+	                if (closestDistance == 0) GameState.moveToWaypoint = Constant.INTERIOR_NAV_ROUTES[closestWaypoint, GameState.seekingWaypoint];
 	                else GameState.moveToWaypoint = closestWaypoint;
 	            }
 	            else
 	            {
-	                int destinationX = InteriorMap.INTERIOR_WAYPOINTS[GameState.moveToWaypoint, 0];
-	                int destinationZ = InteriorMap.INTERIOR_WAYPOINTS[GameState.moveToWaypoint, 1];
+	                int destinationX = Constant.INTERIOR_WAYPOINTS[GameState.moveToWaypoint, 0];
+	                int destinationZ = Constant.INTERIOR_WAYPOINTS[GameState.moveToWaypoint, 1];
 	
 	                if (destinationX == GameState.player3dX)
 	                {
@@ -465,11 +465,11 @@ namespace Game
 	                if (!cameraMoving && GameState.player3dX == destinationX && GameState.player3dZ == destinationZ)
 	                    GameState.moveToWaypoint = -1;
 	
-	                if (GameState.player3dX == InteriorMap.INTERIOR_WAYPOINTS[GameState.seekingWaypoint, 0]
-	                    && GameState.player3dZ == InteriorMap.INTERIOR_WAYPOINTS[GameState.seekingWaypoint, 1])
+	                if (GameState.player3dX == Constant.INTERIOR_WAYPOINTS[GameState.seekingWaypoint, 0]
+	                    && GameState.player3dZ == Constant.INTERIOR_WAYPOINTS[GameState.seekingWaypoint, 1])
 	                {
 	                    DetectWaypoint();
-	                    GameState.player3dDirection = (byte)InteriorMap.INTERIOR_WAYPOINTS[GameState.seekingWaypoint, 2];
+	                    GameState.player3dDirection = (byte)Constant.INTERIOR_WAYPOINTS[GameState.seekingWaypoint, 2];
 	                    GameState.moveToWaypoint = GameState.seekingWaypoint = -1;
 	                }
 	            }
@@ -565,10 +565,10 @@ namespace Game
 	        int closestDistance = int.MaxValue;
 	        short closestWaypoint = -1;
 	        
-	        for (short i = 0; i < InteriorMap.INTERIOR_WAYPOINTS.GetLength(0); i++)
+	        for (short i = 0; i < Constant.INTERIOR_WAYPOINTS.GetLength(0); i++)
             {
-	        	int deltaX = GameState.player3dX - InteriorMap.INTERIOR_WAYPOINTS[i, 0];
-	        	int deltaZ = GameState.player3dZ - InteriorMap.INTERIOR_WAYPOINTS[i, 1];
+	        	int deltaX = GameState.player3dX - Constant.INTERIOR_WAYPOINTS[i, 0];
+	        	int deltaZ = GameState.player3dZ - Constant.INTERIOR_WAYPOINTS[i, 1];
 	        	int distance = deltaX * deltaX + deltaZ * deltaZ;
 	        	
 	            if (distance < closestDistance)

@@ -89,7 +89,7 @@ namespace Game {
             var closestTotal = 0;
             var leastDifference = int.MaxValue;
             foreach (var total in totals) {
-                var difference = System.Math.Abs(total - goal);
+                var difference = global::System.Math.Abs(total - goal);
                 if (difference < leastDifference) {
                     closestTotal = total;
                     leastDifference = difference;

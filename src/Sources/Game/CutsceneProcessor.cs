@@ -19,7 +19,7 @@ namespace Game
 		{
 			if (input.GetAnyKey())
 			{
-				ProgramState.mode = ModeUtil.TITLE;
+				ProgramState.mode = Constant.MODE_MENU;
 			}
 
 			long now = ProgramUtil.GetMillis();
@@ -35,7 +35,7 @@ namespace Game
 						ProgramUtil.SetWarning(ProgramState.language.GetText("selfDestructed"));
 					}
 
-					ProgramState.mode = ModeUtil.TITLE;
+					ProgramState.mode = Constant.MODE_MENU;
 				}
 				else
 				{

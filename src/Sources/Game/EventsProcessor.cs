@@ -30,7 +30,7 @@ namespace Game
 				{
 					GameState.fuelConversionTicks += 1;
 
-					int fuelConversionRate = AttributeUtil.Contains(GameState.addons, ModeUtil.ADDON_RATECONVERTER) == true ? GameConstants.FUEL_CONVERSION_RATE_CONVERTER : GameConstants.FUEL_CONVERSION_RATE_NORMAL;
+					int fuelConversionRate = AttributeUtil.Contains(GameState.addons, Constant.ADDON_ID_RATE_CONVERTER) == true ? Constant.FUEL_CONVERSION_RATE_CONVERTER : Constant.FUEL_CONVERSION_RATE_NORMAL;
 
 					if (GameState.fuelConversionTicks >= fuelConversionRate || GameState.unlimitedMode)
 					{
@@ -59,7 +59,7 @@ namespace Game
 
 					switch (randomEntity.type)
 					{
-						case TypeUtil.PLANET: case TypeUtil.MOON: case TypeUtil.ASTEROIDFIELD: case TypeUtil.ASTEROIDBELT:
+						case Constant.ENTITY_TYPE_PLANET: case Constant.ENTITY_TYPE_MOON: case Constant.ENTITY_TYPE_ROCKS: case Constant.ENTITY_TYPE_GAS_GIANT:
 							for (int b = 128; b > 0; b--)
 							{
 								if (PlaceMeteorOnEntity(randomEntity))
@@ -91,9 +91,9 @@ namespace Game
 			int randomX = random.Next(randomEntity.GetWidth());
 			int randomZ = random.Next(randomEntity.GetEditableDepth());
 
-			if (randomEntity.GetGroundRaw(randomX, randomZ) > 0 && randomEntity.GetAirRaw(randomX, randomZ) < TileUtil.WARP_PAD)
+			if (randomEntity.GetGroundRaw(randomX, randomZ) > 0 && randomEntity.GetAirRaw(randomX, randomZ) < Constant.TILE_WARP_PAD)
 			{
-				randomEntity.SetAirRaw(randomX, randomZ, TileUtil.METEOR);
+				randomEntity.SetAirRaw(randomX, randomZ, Constant.TILE_METEOR);
 
 				return true;
 			}
@@ -108,16 +108,16 @@ namespace Game
 		{
 			if (GameState.petroop < GameState.maxPetroop)
 			{
-				if (InventoryUtil.GetAmount(GameState.inventory, TileUtil.FUEL) >= GameConstants.FUEL_TO_PETROOP_MAKE_SIZE || GameState.unlimitedMode)
+				if (InventoryUtil.GetAmount(GameState.inventory, Constant.TILE_FUEL) >= Constant.FUEL_TO_PETROOP_MAKE_SIZE || GameState.unlimitedMode)
 				{
 					if (!GameState.unlimitedMode)
 					{
-						InventoryUtil.Take(GameState.inventory, TileUtil.FUEL, GameConstants.FUEL_TO_PETROOP_MAKE_SIZE);
+						InventoryUtil.Take(GameState.inventory, Constant.TILE_FUEL, Constant.FUEL_TO_PETROOP_MAKE_SIZE);
 					}
 
 					GameState.petroop += 1;
 
-					ProgramUtil.SetMessage(ProgramState.language.GetText("fuelConvertSuccess", GameConstants.FUEL_TO_PETROOP_MAKE_SIZE, ProgramState.language.GetTileName(TileUtil.FUEL)));
+					ProgramUtil.SetMessage(ProgramState.language.GetText("fuelConvertSuccess", Constant.FUEL_TO_PETROOP_MAKE_SIZE, ProgramState.language.GetTileName(Constant.TILE_FUEL)));
 				}
 			}
 		}

@@ -11,24 +11,24 @@ namespace Game
 			{
 				if (GameState.doggos)
 				{
-					GameUtil.SendTransmission(ImageConstants.DOGCOMMANDER, 0, 1, ProgramState.language.GetText("story0ADoggo"));
+					GameUtil.SendTransmission(Constant.CONTACT_SNARF_0, 0, 1, ProgramState.language.GetText("story0ADoggo"));
 				}
 				else
 				{
-					GameUtil.SendTransmission(ImageConstants.CATCOMMANDER, 0, 1, ProgramState.language.GetText("story0ACatto"));
+					GameUtil.SendTransmission(Constant.CONTACT_ORIGIN_0, 0, 1, ProgramState.language.GetText("story0ACatto"));
 				}
 			}
 
 			if (GameState.storyPoint == 0 && Story0BComplete())
 			{
-				GameUtil.SendTransmission(GameState.doggos ? ImageConstants.DOGCOMMANDER : ImageConstants.CATCOMMANDER, 0, 1, ProgramState.language.GetText("story0B"));
+				GameUtil.SendTransmission(GameState.doggos ? Constant.CONTACT_SNARF_0 : Constant.CONTACT_ORIGIN_0, 0, 1, ProgramState.language.GetText("story0B"));
 
 				GameState.storyPoint = 1;
 			}
 
 			if (GameState.storyPoint == 1 && Story1Complete())
 			{
-				GameUtil.SendTransmission(GameState.doggos ? ImageConstants.DOGCOMMANDER : ImageConstants.CATCOMMANDER, ProgramState.language.GetText("story1"));
+				GameUtil.SendTransmission(GameState.doggos ? Constant.CONTACT_SNARF_0 : Constant.CONTACT_ORIGIN_0, ProgramState.language.GetText("story1"));
 
 				GameState.storyPoint = 2;
 			}
@@ -40,7 +40,7 @@ namespace Game
 
 			if (GameState.storyPoint == 3 && Story3Complete())
 			{
-				GameUtil.SendTransmission(GameState.doggos ? ImageConstants.DOGCOMMANDER : ImageConstants.CATCOMMANDER, GameState.inSystem, GameState.inEntity, ProgramState.language.GetText("story3"));
+				GameUtil.SendTransmission(GameState.doggos ? Constant.CONTACT_SNARF_0 : Constant.CONTACT_ORIGIN_0, GameState.inSystem, GameState.inEntity, ProgramState.language.GetText("story3"));
 
 				GameState.storyPoint = 4;
 			}
@@ -52,7 +52,7 @@ namespace Game
 
 			if (GameState.storyPoint == 5 && Story5Complete())
 			{
-				GameUtil.SendTransmission(GameState.doggos ? ImageConstants.DOGCOMMANDER : ImageConstants.CATCOMMANDER, ProgramState.language.GetText("story5"));
+				GameUtil.SendTransmission(GameState.doggos ? Constant.CONTACT_SNARF_0 : Constant.CONTACT_ORIGIN_0, ProgramState.language.GetText("story5"));
 
 				GameState.storyPoint = 6;
 			}
@@ -68,7 +68,7 @@ namespace Game
 			Entity? currentEntity = GameUtil.GetCurrentEntity();
 			if (currentEntity != null)
 			{
-				if (currentEntity.type == TypeUtil.WARPZONE && currentEntity.GetGround(GameState.transientPlayerTileX, GameState.transientPlayerTileZ) == TileUtil.VACUUM && GameState.perspective == ModeUtil.TOP)
+				if (currentEntity.type == Constant.ENTITY_TYPE_STATION && currentEntity.GetGround(GameState.transientPlayerTileX, GameState.transientPlayerTileZ) == Constant.TILE_PLATING && GameState.perspective == Constant.PERSPECTIVE_OVERVIEW)
 				{
 					return true;
 				}
@@ -79,7 +79,7 @@ namespace Game
 
 		private bool Story1Complete()
 		{
-			return InventoryUtil.GetAmount(GameState.inventory, TileUtil.UNOBTANIUM) >= GameConstants.STORY_1_1_UNOBTANIUM && InventoryUtil.GetAmount(GameState.inventory, TileUtil.ANTIMATTER) >= GameConstants.STORY_1_1_ANTIMATTER && InventoryUtil.GetAmount(GameState.inventory, TileUtil.FABRICATOR) >= GameConstants.STORY_1_1_FABRICATOR && InventoryUtil.GetAmount(GameState.inventory, 128) >= 1;
+			return InventoryUtil.GetAmount(GameState.inventory, Constant.TILE_CRAYONS) >= Constant.STORY_1_1_CRAYONS && InventoryUtil.GetAmount(GameState.inventory, Constant.TILE_IRD_BAR) >= Constant.STORY_1_1_IRD_BARS && InventoryUtil.GetAmount(GameState.inventory, Constant.TILE_STIFF_FIBRES) >= Constant.STORY_1_1_STIFF_FIBRES && InventoryUtil.GetAmount(GameState.inventory, 128) >= 1;
 		}
 
 		private void HandleStory2()
@@ -92,20 +92,20 @@ namespace Game
 				int x = -1;
 				int z = -1;
 
-				if (currentEntity.type == TypeUtil.PLANET || currentEntity.type == TypeUtil.MOON || currentEntity.type == TypeUtil.ASTEROIDFIELD || currentEntity.type == TypeUtil.ASTEROIDBELT)
+				if (currentEntity.type == Constant.ENTITY_TYPE_PLANET || currentEntity.type == Constant.ENTITY_TYPE_MOON || currentEntity.type == Constant.ENTITY_TYPE_ROCKS || currentEntity.type == Constant.ENTITY_TYPE_GAS_GIANT)
 				{
 					for (int a = 0; a < currentEntity.GetWidth(); a++)
 					{
 						for (int b = 0; b < currentEntity.GetEditableDepth(); b++)
 						{
-							if (currentEntity.GetAirRaw(a, b) == TileUtil.SUPERCONDUCTOR)
+							if (currentEntity.GetAirRaw(a, b) == Constant.TILE_MINE)
 							{
 								x = a;
 								z = b;
 
 								switch (currentEntity.GetGroundRaw(a, b))
 								{
-									case TileUtil.STEEL: case TileUtil.SILICON: case TileUtil.LEAD: case TileUtil.BOSTONITE: case TileUtil.TERBIUM: case TileUtil.PALLADIUM: case TileUtil.NEMONIUM: case TileUtil.WATER: case TileUtil.GRASS: case TileUtil.PETROOP: case TileUtil.RAILROAD: case TileUtil.MONORAILROAD:
+									case Constant.TILE_POTANIUM_ORE: case Constant.TILE_RANIUM_ORE: case Constant.TILE_CHRONC_ORE: case Constant.TILE_COBRON_CHUNKS: case Constant.TILE_IRD_ORE: case Constant.TILE_NIPPER_ORE: case Constant.TILE_SUBALT_ORE: case Constant.TILE_GOMIUM_ORE: case Constant.TILE_NITYGEN_GAS: case Constant.TILE_SILITZ_CRYSTALS: case Constant.TILE_SUSNIC_POWDER: case Constant.TILE_LETIN_ORE:
 										found = true;
 										break;
 								}
@@ -118,13 +118,13 @@ namespace Game
 				{
 					if (found)
 					{
-						GameUtil.SendTransmission(GameState.doggos ? ImageConstants.DOGCOMMANDER : ImageConstants.CATCOMMANDER, GameState.inSystem, GameState.inEntity, x, z, ProgramState.language.GetText("story2"));
+						GameUtil.SendTransmission(GameState.doggos ? Constant.CONTACT_SNARF_0 : Constant.CONTACT_ORIGIN_0, GameState.inSystem, GameState.inEntity, x, z, ProgramState.language.GetText("story2"));
 
 						GameState.storyPoint = 3;
 					}
 					else
 					{
-						GameUtil.SendTransmission(GameState.doggos ? ImageConstants.DOGCOMMANDER : ImageConstants.CATCOMMANDER, GameState.inSystem, GameState.inEntity, ProgramState.language.GetText("story2N"));
+						GameUtil.SendTransmission(GameState.doggos ? Constant.CONTACT_SNARF_0 : Constant.CONTACT_ORIGIN_0, GameState.inSystem, GameState.inEntity, ProgramState.language.GetText("story2N"));
 					}
 				}
 			}
@@ -144,13 +144,13 @@ namespace Game
 				int x = -1;
 				int z = -1;
 
-				if (currentEntity.type == TypeUtil.PLANET || currentEntity.type == TypeUtil.MOON || currentEntity.type == TypeUtil.ASTEROIDFIELD || currentEntity.type == TypeUtil.ASTEROIDBELT)
+				if (currentEntity.type == Constant.ENTITY_TYPE_PLANET || currentEntity.type == Constant.ENTITY_TYPE_MOON || currentEntity.type == Constant.ENTITY_TYPE_ROCKS || currentEntity.type == Constant.ENTITY_TYPE_GAS_GIANT)
 				{
 					for (int a = 0; a < currentEntity.GetWidth(); a++)
 					{
 						for (int b = 0; b < currentEntity.GetEditableDepth(); b++)
 						{
-							if (currentEntity.GetAirRaw(a, b) == TileUtil.PROTON)
+							if (currentEntity.GetAirRaw(a, b) == Constant.TILE_REFINERY)
 							{
 								x = a;
 								z = b;
@@ -163,7 +163,7 @@ namespace Game
 
 				if (x != -1 && z != -1)
 				{
-					GameUtil.SendTransmission(GameState.doggos ? ImageConstants.DOGCOMMANDER : ImageConstants.CATCOMMANDER, GameState.inSystem, GameState.inEntity, x, z, ProgramState.language.GetText("story4"));
+					GameUtil.SendTransmission(GameState.doggos ? Constant.CONTACT_SNARF_0 : Constant.CONTACT_ORIGIN_0, GameState.inSystem, GameState.inEntity, x, z, ProgramState.language.GetText("story4"));
 
 					GameState.storyPoint = 5;
 				}

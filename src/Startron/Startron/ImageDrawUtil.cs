@@ -1,6 +1,6 @@
 namespace Game
 {
-    using System.Runtime.InteropServices;
+    using global::System.Runtime.InteropServices;
 
     class ImageDrawUtil
     {

@@ -279,8 +279,8 @@ namespace Game
 
             int angle = this.random.Next(8) * 45;
 
-            GameState.systemPosX = (int)(128 * Math.Sin(angle * ProgramUtil.DEGREES_TO_RADIANS));
-            GameState.systemPosZ = (int)(128 * Math.Cos(angle * ProgramUtil.DEGREES_TO_RADIANS));
+            GameState.systemPosX = (int)(128 * Math.Sin(angle * Constant.DEGREES_TO_RADIANS));
+            GameState.systemPosZ = (int)(128 * Math.Cos(angle * Constant.DEGREES_TO_RADIANS));
 
             if (!inSystem.visited)
             {

@@ -392,8 +392,8 @@ namespace Game
 
                                 if (!GameState.parkingOrbit)
                                 {
-                                    int xOffset = (int)(Math.Cos(GameState.orbitAngle * ProgramUtil.DEGREES_TO_RADIANS) * orbitSize * 2);
-                                    int zOffset = (int)(Math.Sin(GameState.orbitAngle * ProgramUtil.DEGREES_TO_RADIANS) * orbitSize);
+                                    int xOffset = (int)(Math.Cos(GameState.orbitAngle * Constant.DEGREES_TO_RADIANS) * orbitSize * 2);
+                                    int zOffset = (int)(Math.Sin(GameState.orbitAngle * Constant.DEGREES_TO_RADIANS) * orbitSize);
 
                                     if (this.moveTicks <= 0)
                                     {
@@ -429,8 +429,8 @@ namespace Game
                     if (!targetSelected)
                     {
                         // Plot the ship's location on the system's orbit.
-                        int xOffset = (int)(Math.Cos(GameState.orbitAngle * ProgramUtil.DEGREES_TO_RADIANS) * this.systemOrbitSize * 2);
-                        int zOffset = (int)(Math.Sin(GameState.orbitAngle * ProgramUtil.DEGREES_TO_RADIANS) * this.systemOrbitSize);
+                        int xOffset = (int)(Math.Cos(GameState.orbitAngle * Constant.DEGREES_TO_RADIANS) * this.systemOrbitSize * 2);
+                        int zOffset = (int)(Math.Sin(GameState.orbitAngle * Constant.DEGREES_TO_RADIANS) * this.systemOrbitSize);
 
                         if (!GameState.parkingOrbit && this.moveTicks <= 0)
                         {
@@ -563,8 +563,8 @@ namespace Game
                             }
                             else
                             {
-                                entity.x = (int)(Math.Sin(entity.angle * ProgramUtil.DEGREES_TO_RADIANS) * entity.distance);
-                                entity.z = (int)(-Math.Cos(entity.angle * ProgramUtil.DEGREES_TO_RADIANS) * 0.5 * entity.distance);
+                                entity.x = (int)(Math.Sin(entity.angle * Constant.DEGREES_TO_RADIANS) * entity.distance);
+                                entity.z = (int)(-Math.Cos(entity.angle * Constant.DEGREES_TO_RADIANS) * 0.5 * entity.distance);
                             }
                         }
 
@@ -577,10 +577,10 @@ namespace Game
                     int angle = this.random.Next(360);
 
                     ParticleUtil.EmitGravityParticle(
-                        (int)(Math.Sin(angle * ProgramUtil.DEGREES_TO_RADIANS) * 30),
-                        (int)(Math.Cos(angle * ProgramUtil.DEGREES_TO_RADIANS) * 15),
-                        (float)(Math.Sin((angle + 80 + this.random.Next(20)) * ProgramUtil.DEGREES_TO_RADIANS) * 1.5),
-                        (float)(Math.Cos((angle + 80 + this.random.Next(20)) * ProgramUtil.DEGREES_TO_RADIANS) * 1.5),
+                        (int)(Math.Sin(angle * Constant.DEGREES_TO_RADIANS) * 30),
+                        (int)(Math.Cos(angle * Constant.DEGREES_TO_RADIANS) * 15),
+                        (float)(Math.Sin((angle + 80 + this.random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 1.5),
+                        (float)(Math.Cos((angle + 80 + this.random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 1.5),
                         500, (short)(this.random.Next(2) == 0 ? 256 : 257)
                     );
                 }
@@ -591,10 +591,10 @@ namespace Game
                         int angle = this.random.Next(360);
 
                         ParticleUtil.EmitGravityParticle(
-                            (int)(Math.Sin(angle * ProgramUtil.DEGREES_TO_RADIANS) * 30),
-                            (int)(Math.Cos(angle * ProgramUtil.DEGREES_TO_RADIANS) * 15),
-                            (float)(Math.Sin((angle + 80 + this.random.Next(20)) * ProgramUtil.DEGREES_TO_RADIANS) * 0.20F),
-                            (float)(Math.Cos((angle + 80 + this.random.Next(20)) * ProgramUtil.DEGREES_TO_RADIANS) * 0.20F),
+                            (int)(Math.Sin(angle * Constant.DEGREES_TO_RADIANS) * 30),
+                            (int)(Math.Cos(angle * Constant.DEGREES_TO_RADIANS) * 15),
+                            (float)(Math.Sin((angle + 80 + this.random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 0.20F),
+                            (float)(Math.Cos((angle + 80 + this.random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 0.20F),
                             500, (short)(this.random.Next(2) == 0 ? 256 : 257)
                         );
                     }
@@ -610,8 +610,8 @@ namespace Game
                         {
                             ParticleUtil.EmitGravityParticle(
                                 entity.x, entity.z,
-                                (float)(Math.Sin((entity.angle - 130 + this.random.Next(20)) * ProgramUtil.DEGREES_TO_RADIANS) * 0.20F),
-                                (float)(-Math.Cos((entity.angle - 130 + this.random.Next(20)) * ProgramUtil.DEGREES_TO_RADIANS) * 0.20F),
+                                (float)(Math.Sin((entity.angle - 130 + this.random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 0.20F),
+                                (float)(-Math.Cos((entity.angle - 130 + this.random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 0.20F),
                                 500, (short)(this.random.Next(2) == 0 ? 256 : 257)
                             );
                         }
@@ -654,8 +654,8 @@ namespace Game
 
                 if (inSystem.type == 5)
                 {
-                    double distance = Math.Cos(GameState.pulsarAngle * ProgramUtil.DEGREES_TO_RADIANS) * 3;
-                    double height = Math.Sin(GameState.pulsarAngle * ProgramUtil.DEGREES_TO_RADIANS) * 3 * 0.5;
+                    double distance = Math.Cos(GameState.pulsarAngle * Constant.DEGREES_TO_RADIANS) * 3;
+                    double height = Math.Sin(GameState.pulsarAngle * Constant.DEGREES_TO_RADIANS) * 3 * 0.5;
                     float deltaX = ((float)distance) / 2.0F;
                     float deltaZ = ((float)height) / 2.0F;
 
@@ -664,8 +664,8 @@ namespace Game
                 }
                 else if (inSystem.type == 6)
                 {
-                    double distance = Math.Cos(GameState.pulsarAngle * ProgramUtil.DEGREES_TO_RADIANS) * 3;
-                    double height = Math.Sin(GameState.pulsarAngle * ProgramUtil.DEGREES_TO_RADIANS) * 3 * 0.5;
+                    double distance = Math.Cos(GameState.pulsarAngle * Constant.DEGREES_TO_RADIANS) * 3;
+                    double height = Math.Sin(GameState.pulsarAngle * Constant.DEGREES_TO_RADIANS) * 3 * 0.5;
                     float deltaX = ((float)distance) / 10.0F;
                     float deltaZ = ((float)height) / 10.0F;
 
@@ -785,13 +785,13 @@ namespace Game
 
                             if (inSystem.type == 1 || inSystem.type == 3)
                             {
-                                gravityparticle.vx += (float)(Math.Sin(angle * ProgramUtil.DEGREES_TO_RADIANS) * gravity * gravity * 0.00001F);
-                                gravityparticle.vy += (float)(Math.Cos(angle * ProgramUtil.DEGREES_TO_RADIANS) * gravity * gravity * 0.00001F);
+                                gravityparticle.vx += (float)(Math.Sin(angle * Constant.DEGREES_TO_RADIANS) * gravity * gravity * 0.00001F);
+                                gravityparticle.vy += (float)(Math.Cos(angle * Constant.DEGREES_TO_RADIANS) * gravity * gravity * 0.00001F);
                             }
                             else
                             {
-                                gravityparticle.vx += (float)(Math.Sin(angle * ProgramUtil.DEGREES_TO_RADIANS) * gravity * gravity * 0.0000001F);
-                                gravityparticle.vy += (float)(Math.Cos(angle * ProgramUtil.DEGREES_TO_RADIANS) * gravity * gravity * 0.0000001F);
+                                gravityparticle.vx += (float)(Math.Sin(angle * Constant.DEGREES_TO_RADIANS) * gravity * gravity * 0.0000001F);
+                                gravityparticle.vy += (float)(Math.Cos(angle * Constant.DEGREES_TO_RADIANS) * gravity * gravity * 0.0000001F);
                             }
                         }
                     }

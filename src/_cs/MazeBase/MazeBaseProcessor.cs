@@ -36,16 +36,16 @@ namespace Game.MazeBase
             {
                 switch (MazeBaseGameState.state)
                 {
-                    case MazeBaseGameState.MENU:
+                    case MazeBaseConstant.STATE_MENU:
                         ProcessMenu();
                         break;
-                    case MazeBaseGameState.GAME:
+                    case MazeBaseConstant.STATE_GAME:
                         ProcessGame(currentTime);
                         break;
-                    case MazeBaseGameState.WIN:
+                    case MazeBaseConstant.STATE_WIN:
                         ProcessEnd();
                         break;
-                    case MazeBaseGameState.LOSE:
+                    case MazeBaseConstant.STATE_LOSE:
                         ProcessEnd();
                         break;
                     default:
@@ -77,7 +77,7 @@ namespace Game.MazeBase
         {
             if (input.bKey)
             {
-                MazeBaseGameState.state = MazeBaseGameState.MENU;
+                MazeBaseGameState.state = MazeBaseConstant.STATE_MENU;
             }
         }
 
@@ -180,14 +180,14 @@ namespace Game.MazeBase
                 {
                     switch (entity.type)
                     {
-                        case InteriorConstant.TYPE_TENIMREC:
+                        case MazeBaseConstant.ENT_POINTS:
                             beeper.BeepAcknowledge();
                             MazeBaseGameState.points++;
                             Vignette(10);
                             RemoveEntity(i);
                             break;
 
-                        case InteriorConstant.TYPE_KEY:
+                        case MazeBaseConstant.ENT_KEY:
                             beeper.BeepAcknowledge();
                             MazeBaseGameState.keys++;
                             Vignette(10);
@@ -202,11 +202,11 @@ namespace Game.MazeBase
         {
             switch (GameState.wall3dTiles[x, z])
             {
-                case InteriorConstant.TYPE_EXIT:
+                case MazeBaseConstant.TYPE_EXIT:
                     NextLevel();
                     break;
 
-                case InteriorConstant.TYPE_DOOR:
+                case MazeBaseConstant.TYPE_DOOR:
                     if (MazeBaseGameState.keys > 0 || GameState.unlimitedMode)
                     {
                         MazeBaseGameState.keys--;
@@ -230,21 +230,21 @@ namespace Game.MazeBase
                 {
                     switch (entity.type)
                     {
-                        case InteriorConstant.TYPE_TENIMREC:
+                        case MazeBaseConstant.ENT_POINTS:
                             beeper.BeepAcknowledge();
                             MazeBaseGameState.points++;
                             Vignette(10);
                             RemoveEntity(i);
                             break;
 
-                        case InteriorConstant.TYPE_KEY:
+                        case MazeBaseConstant.ENT_KEY:
                             beeper.BeepAcknowledge();
                             MazeBaseGameState.keys++;
                             Vignette(10);
                             RemoveEntity(i);
                             break;
 
-                        case InteriorConstant.TYPE_BADDY:
+                        case MazeBaseConstant.ENT_BADDY:
                             RemoveEntity(i);
                             break;
                     }
@@ -263,14 +263,14 @@ namespace Game.MazeBase
 
             switch (direction)
             {
-                case InteriorConstant.FACING_NORTH:
+                case Constant.FACING_NORTH:
                     if (MiniGameUtil.TileIsPassable(GameState.player3dX, GameState.player3dZ + 1))
                     {
                         GameState.player3dZ++;
                     }
                     break;
 
-                case InteriorConstant.FACING_NORTH_EAST:
+                case Constant.FACING_NORTH_EAST:
                     if (MiniGameUtil.TileIsPassable(GameState.player3dX, GameState.player3dZ + 1) || InteriorUtil.TileIsDiagonal(GameState.player3dX, GameState.player3dZ + 1))
                     {
                         if (MiniGameUtil.TileIsPassable(GameState.player3dX + 1, GameState.player3dZ) || InteriorUtil.TileIsDiagonal(GameState.player3dX + 1, GameState.player3dZ))
@@ -284,14 +284,14 @@ namespace Game.MazeBase
                     }
                     break;
 
-                case InteriorConstant.FACING_EAST:
+                case Constant.FACING_EAST:
                     if (MiniGameUtil.TileIsPassable(GameState.player3dX + 1, GameState.player3dZ))
                     {
                         GameState.player3dX++;
                     }
                     break;
 
-                case InteriorConstant.FACING_SOUTH_EAST:
+                case Constant.FACING_SOUTH_EAST:
                     if (MiniGameUtil.TileIsPassable(GameState.player3dX, GameState.player3dZ - 1) || InteriorUtil.TileIsDiagonal(GameState.player3dX, GameState.player3dZ - 1))
                     {
                         if (MiniGameUtil.TileIsPassable(GameState.player3dX + 1, GameState.player3dZ) || InteriorUtil.TileIsDiagonal(GameState.player3dX + 1, GameState.player3dZ))
@@ -305,14 +305,14 @@ namespace Game.MazeBase
                     }
                     break;
 
-                case InteriorConstant.FACING_SOUTH:
+                case Constant.FACING_SOUTH:
                     if (MiniGameUtil.TileIsPassable(GameState.player3dX, GameState.player3dZ - 1))
                     {
                         GameState.player3dZ--;
                     }
                     break;
 
-                case InteriorConstant.FACING_SOUTH_WEST:
+                case Constant.FACING_SOUTH_WEST:
                     if (MiniGameUtil.TileIsPassable(GameState.player3dX, GameState.player3dZ - 1) || InteriorUtil.TileIsDiagonal(GameState.player3dX, GameState.player3dZ - 1))
                     {
                         if (MiniGameUtil.TileIsPassable(GameState.player3dX - 1, GameState.player3dZ) || InteriorUtil.TileIsDiagonal(GameState.player3dX - 1, GameState.player3dZ))
@@ -326,14 +326,14 @@ namespace Game.MazeBase
                     }
                     break;
 
-                case InteriorConstant.FACING_WEST:
+                case Constant.FACING_WEST:
                     if (MiniGameUtil.TileIsPassable(GameState.player3dX - 1, GameState.player3dZ))
                     {
                         GameState.player3dX--;
                     }
                     break;
 
-                case InteriorConstant.FACING_NORTH_WEST:
+                case Constant.FACING_NORTH_WEST:
                     if (MiniGameUtil.TileIsPassable(GameState.player3dX, GameState.player3dZ + 1) || InteriorUtil.TileIsDiagonal(GameState.player3dX, GameState.player3dZ + 1))
                     {
                         if (MiniGameUtil.TileIsPassable(GameState.player3dX - 1, GameState.player3dZ) || InteriorUtil.TileIsDiagonal(GameState.player3dX - 1, GameState.player3dZ))
@@ -397,7 +397,7 @@ namespace Game.MazeBase
                 double angle = ProgramUtil.WrapValue(GameState.camera3dAngleY);
                 switch (GameState.player3dDirection)
                 {
-                    case InteriorConstant.FACING_NORTH:
+                    case Constant.FACING_NORTH:
                         if (angle >= 315 && angle < 362)
                         {
                             angle += 5;
@@ -408,12 +408,12 @@ namespace Game.MazeBase
                         }
                         break;
 
-                    case InteriorConstant.FACING_NORTH_EAST:
-                    case InteriorConstant.FACING_EAST:
-                    case InteriorConstant.FACING_SOUTH_EAST:
-                    case InteriorConstant.FACING_SOUTH:
-                    case InteriorConstant.FACING_SOUTH_WEST:
-                    case InteriorConstant.FACING_WEST:
+                    case Constant.FACING_NORTH_EAST:
+                    case Constant.FACING_EAST:
+                    case Constant.FACING_SOUTH_EAST:
+                    case Constant.FACING_SOUTH:
+                    case Constant.FACING_SOUTH_WEST:
+                    case Constant.FACING_WEST:
                         if (angle < GameState.player3dDirection * 45)
                         {
                             angle += 5;
@@ -424,7 +424,7 @@ namespace Game.MazeBase
                         }
                         break;
 
-                    case InteriorConstant.FACING_NORTH_WEST:
+                    case Constant.FACING_NORTH_WEST:
                         if (angle > 315 || angle <= 0)
                         {
                             angle -= 5;
@@ -442,30 +442,30 @@ namespace Game.MazeBase
 
         private void ProcessEntityThinkingTimer(long currentTime)
         {
-            if (currentTime >= lastEntityThinkTime + MazeBaseConstant.INTERNAL_THINK_INTERVAL)
+            if (currentTime >= lastEntityThinkTime + MazeBaseConstant.ENTITY_THINK_TICK)
             {
                 for (int i = 0; i < GameState.entityCount3d; i++)
                 {
                     Entity3D entity = GameState.entities3d[i];
-                    if (entity != null && entity.type == InteriorConstant.TYPE_BADDY)
+                    if (entity != null && entity.type == MazeBaseConstant.ENT_BADDY)
                     {
                         if (ProgramUtil.IsSimilar(entity.realX, 8 * entity.tileX) && ProgramUtil.IsSimilar(entity.realZ, 8 * entity.tileZ))
                         {
                             if (entity.tileX - 2 == GameState.player3dX && entity.tileZ == GameState.player3dZ)
                             {
-                                MiniGameUtil.AttemptToMoveEntityInDirection(entity, InteriorConstant.FACING_WEST);
+                                MiniGameUtil.AttemptToMoveEntityInDirection(entity, Constant.FACING_WEST);
                             }
                             if (entity.tileX + 2 == GameState.player3dX && entity.tileZ == GameState.player3dZ)
                             {
-                                MiniGameUtil.AttemptToMoveEntityInDirection(entity, InteriorConstant.FACING_EAST);
+                                MiniGameUtil.AttemptToMoveEntityInDirection(entity, Constant.FACING_EAST);
                             }
                             if (entity.tileX == GameState.player3dX && entity.tileZ - 2 == GameState.player3dZ)
                             {
-                                MiniGameUtil.AttemptToMoveEntityInDirection(entity, InteriorConstant.FACING_SOUTH);
+                                MiniGameUtil.AttemptToMoveEntityInDirection(entity, Constant.FACING_SOUTH);
                             }
                             if (entity.tileX == GameState.player3dX && entity.tileZ + 2 == GameState.player3dZ)
                             {
-                                MiniGameUtil.AttemptToMoveEntityInDirection(entity, InteriorConstant.FACING_NORTH);
+                                MiniGameUtil.AttemptToMoveEntityInDirection(entity, Constant.FACING_NORTH);
                             }
                         }
                     }
@@ -476,12 +476,12 @@ namespace Game.MazeBase
 
         private void ProcessEntityMovementTimer(long currentTime)
         {
-            if (currentTime >= lastEntityMoveTime + MazeBaseConstant.INTERNAL_ENTITY_MOVE_INTERVAL)
+            if (currentTime >= lastEntityMoveTime + MazeBaseConstant.ENTITY_MOVE_TICK)
             {
                 for (int i = 0; i < GameState.entityCount3d; i++)
                 {
                     Entity3D entity = GameState.entities3d[i];
-                    if (entity != null && entity.type == InteriorConstant.TYPE_BADDY)
+                    if (entity != null && entity.type == MazeBaseConstant.ENT_BADDY)
                     {
                         if (entity.realX < 8 * entity.tileX)
                         {
@@ -509,11 +509,11 @@ namespace Game.MazeBase
 
         private void ProcessEntityAttackingTimer(long currentTime)
         {
-            if (currentTime >= lastBaddyAttackTime + MazeBaseConstant.INTERNAL_BADDY_ATTACK_INTERVAL)
+            if (currentTime >= lastBaddyAttackTime + MazeBaseConstant.BADDY_ATTACK_TICK)
             {
                 foreach (Entity3D entity in GameState.entities3d)
                 {
-                    if (entity != null && entity.type == InteriorConstant.TYPE_BADDY)
+                    if (entity != null && entity.type == MazeBaseConstant.ENT_BADDY)
                     {
                         if (entity.tileX == GameState.player3dX && entity.tileZ == GameState.player3dZ)
                         {
@@ -548,7 +548,7 @@ namespace Game.MazeBase
 
         private void ProcessAvatarTimer(long currentTime)
         {
-            if (currentTime >= lastFidgetTime + MazeBaseConstant.INTERNAL_FIDGET_INTERVAL)
+            if (currentTime >= lastFidgetTime + MiniGameConstant.FIDGET_TICK)
             {
                 if (random.Next(10) == 0)
                 {
@@ -579,7 +579,7 @@ namespace Game.MazeBase
 
         private void ProcessUiTimer(long currentTime)
         {
-            if (currentTime >= lastPlayerAttackTime + MazeBaseConstant.INTERNAL_ATTACK_INTERVAL)
+            if (currentTime >= lastPlayerAttackTime + MazeBaseConstant.PLAYER_ATTACK_TICK)
             {
                 if (MazeBaseGameState.swordPosition > 0)
                 {
@@ -625,27 +625,27 @@ namespace Game.MazeBase
             else
             {
                 beeper.Beep(220, 50);
-                MazeBaseGameState.state = MazeBaseGameState.LOSE;
+                MazeBaseGameState.state = MazeBaseConstant.STATE_LOSE;
             }
         }
 
         private void NextLevel()
         {
-            if (MazeBaseGameState.level < MazeBaseConstant.LEVEL_COUNT - 1)
+            if (MazeBaseGameState.level < MazeBaseConstant.POINTS_PER_LEVEL.Length - 1)
             {
                 MazeBaseGameState.level++;
                 MazeBaseGenerationUtil.CreateNewMap();
             }
             else
             {
-                MazeBaseGameState.state = MazeBaseGameState.WIN;
+                MazeBaseGameState.state = MazeBaseConstant.STATE_WIN;
             }
         }
 
         private void Vignette(short vignetteColour)
         {
             MazeBaseGameState.vignetteColour = vignetteColour;
-            MazeBaseGameState.vignetteTicks = MazeBaseConstant.VIGNETTE_DURATION;
+            MazeBaseGameState.vignetteTicks = MazeBaseConstant.VIGNETTE_TIME;
         }
     }
 }

@@ -8,7 +8,7 @@ namespace Game.MazeBase
         {
             switch (MazeBaseGameState.state)
             {
-                case MazeBaseGameState.MENU:
+                case MazeBaseConstant.STATE_MENU:
                     ImageDrawUtil.DrawImage(Resource.mazeBase, 20, 11);
                     Graphics2D.DrawColouredText(ProgramState.language.GetText("mazeBase"), 4, ProgramState.midScreenX - ProgramState.language.GetText("mazeBase").Length / 2, 17);
                     Graphics2D.DrawCentreText(ProgramState.language.GetText("newGame"), ProgramState.midScreenX, 20, 'n');
@@ -17,7 +17,7 @@ namespace Game.MazeBase
                     Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseBlurb2"), ProgramState.midScreenX, 24);
                     break;
 
-                case MazeBaseGameState.GAME:
+                case MazeBaseConstant.STATE_GAME:
                     if (!GameState.recalculating3dGeometry)
                     {
                         Graphics3D.Render3D(MazeBaseGameState.geometry, true, -40, 16);
@@ -25,9 +25,9 @@ namespace Game.MazeBase
                     DrawUi();
                     break;
 
-                case MazeBaseGameState.WIN:
+                case MazeBaseConstant.STATE_WIN:
                     DateTime today = DateTime.Today;
-                    if (today.Month == DateConstant.APRIL && today.Day == DateConstant.FIRST)
+                    if (today.Month == Constant.APRIL && today.Day == Constant.FIRST)
                     {
                         Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseWinLolBlurb0"), ProgramState.midScreenX, ProgramState.midScreenY - 6);
                         Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseWinLolBlurb1"), ProgramState.midScreenX, ProgramState.midScreenY - 4);
@@ -55,7 +55,7 @@ namespace Game.MazeBase
                     Graphics2D.DrawCentreText(ProgramState.language.GetText("back"), ProgramState.midScreenX, ProgramState.midScreenY + 14, 'b');
                     break;
 
-                case MazeBaseGameState.LOSE:
+                case MazeBaseConstant.STATE_LOSE:
                     Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseLoseBlurb0"), ProgramState.midScreenX, ProgramState.midScreenY);
                     Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseLoseBlurb1"), ProgramState.midScreenX, ProgramState.midScreenY + 2);
                     Graphics2D.DrawCentreText(ProgramState.language.GetText("back"), ProgramState.midScreenX, ProgramState.midScreenY + 14, 'b');
@@ -97,7 +97,7 @@ namespace Game.MazeBase
                 Graphics2D.DrawCharacter(6, 4, '¥', ProgramState.midScreenX - 37 + i, ProgramState.midScreenY + 18);
             }
 
-            Graphics2D.DrawRightText(ProgramState.language.GetText("level") + (MazeBaseGameState.level + 1) + "/" + MazeBaseConstant.LEVEL_COUNT, ProgramState.midScreenX + 38, ProgramState.midScreenY + 17);
+            Graphics2D.DrawRightText(ProgramState.language.GetText("level") + (MazeBaseGameState.level + 1) + "/" + MazeBaseConstant.POINTS_PER_LEVEL.Length, ProgramState.midScreenX + 38, ProgramState.midScreenY + 17);
             if (MazeBaseGameState.points > 0)
             {
                 for (int i = 0; i < MazeBaseGameState.points && i < 30; i++)

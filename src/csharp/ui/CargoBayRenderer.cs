@@ -50,7 +50,7 @@ namespace Game {
 
 		private void DrawCargoInfo(int x, int y) {
 			if (GameState.showInfoForTile > -1) {
-				Graphics2D.DrawMultilineButton(ProgramState.language.GetTileInfo((byte)GameState.showInfoForTile), ProgramState.actionInterfaceColour, x, y);
+				Graphics2D.DrawMultilineButton(ProgramState.language.GetTileInfo((byte)GameState.showInfoForTile), ProgramState.actionInterfaceColour, x, y, 2);
 				Graphics2D.DrawText(ProgramState.language.GetTileName((byte)GameState.showInfoForTile), x + 2, y);
 			}
 		}

@@ -98,7 +98,7 @@ namespace Game {
 					}
 					crewActionCount++;
 				}
-				Graphics2D.DrawMultilineButton(crewInfo, ProgramState.actionInterfaceColour, x, y);
+				Graphics2D.DrawMultilineButton(crewInfo, ProgramState.actionInterfaceColour, x, y, 2);
 				Graphics2D.DrawText(ProgramState.language.GetText("crewActions"), x + 2, y);
 			}
 		}

@@ -7,8 +7,8 @@ namespace Game {
       for (int direction = 0; direction < 360; direction += 20) {
         int directionRadius = direction % 60 != 0 ? radius : outerRadius;
         for (int r = 1; r <= directionRadius; r++) {
-          int xOffset = (int)(Math.Sin((angle + direction) * ProgramConstant.DEGREES_TO_RADIANS) * r);
-          int yOffset = (int)(-Math.Cos((angle + direction) * ProgramConstant.DEGREES_TO_RADIANS) * r * 0.5);
+          int xOffset = (int)(Math.Sin((angle + direction) * Constant.DEGREES_TO_RADIANS) * r);
+          int yOffset = (int)(-Math.Cos((angle + direction) * Constant.DEGREES_TO_RADIANS) * r * 0.5);
           if (x + xOffset >= leftBound && x + xOffset < rightBound && y + yOffset >= topBound && y + yOffset < bottomBound) {
             Graphics2D.DrawCharacter(frontColour, backColour, character, x + xOffset, y + yOffset);
           }
@@ -35,7 +35,7 @@ namespace Game {
       x -= width / 2;
       y -= height / 2;
 
-      Graphics2D.DrawRoundedBox((short)ColourCode.LIGHT_GREY, x, y, x + width, y + height);
+      Graphics2D.DrawRoundedBox((short)Constant.LIGHT_GREY, x, y, x + width, y + height);
 
 
       // Symbol
@@ -53,19 +53,19 @@ namespace Game {
       char symbol;
       if (card < MiniGameConstant.DIAMONDS_ACE) { // Hearts
         symbol = '\u2665';
-        symbolColour = (short)ColourCode.RED;
+        symbolColour = (short)Constant.RED;
       }
       else if (card < MiniGameConstant.CLUBS_ACE) { // Diamonds
         symbol = '\u2666';
-        symbolColour = (short)ColourCode.RED;
+        symbolColour = (short)Constant.RED;
       }
       else if (card < MiniGameConstant.SPADES_ACE) { // Clubs
         symbol = '\u2663';
-        symbolColour = (short)ColourCode.BLACK;
+        symbolColour = (short)Constant.BLACK;
       }
       else {
         symbol = '\u2660';
-        symbolColour = (short)ColourCode.BLACK;
+        symbolColour = (short)Constant.BLACK;
       }
       if (number != 10) {
         if (sideways) {
@@ -111,7 +111,7 @@ namespace Game {
       x -= width / 2;
       y -= height / 2;
 
-      Graphics2D.DrawRoundedBox((short)ColourCode.LIGHT_GREY, x, y, x + width, y + height);
+      Graphics2D.DrawRoundedBox((short)Constant.LIGHT_GREY, x, y, x + width, y + height);
       for (int px = x + 1; px < x + width - 1; px++) {
         for (int py = y + 1; py < y + height - 1; py++) {
           if (py % 2 == 0) {

@@ -48,12 +48,12 @@ namespace Game {
     }
 
     public static string GenerateVesselName() {
-      string name = GenerationConstant.VESSEL_TITLES[random.Next(GenerationConstant.VESSEL_TITLES.Length)];
-      name += GenerationConstant.VESSEL_NAME_PREFIXES[random.Next(GenerationConstant.VESSEL_NAME_PREFIXES.Length)];
+      string name = Constant.VESSEL_TITLES[random.Next(Constant.VESSEL_TITLES.Length)];
+      name += Constant.VESSEL_NAME_PREFIXES[random.Next(Constant.VESSEL_NAME_PREFIXES.Length)];
 
       int suffixes = random.Next(1, 2);
       for (int i = 0; i < suffixes; i++) {
-        name += GenerationConstant.VESSEL_NAME_SUFFIXES[random.Next(GenerationConstant.VESSEL_NAME_SUFFIXES.Length)];
+        name += Constant.VESSEL_NAME_SUFFIXES[random.Next(Constant.VESSEL_NAME_SUFFIXES.Length)];
       }
 
       return name;
@@ -76,11 +76,11 @@ namespace Game {
     }
 
     public static string GeneratePlanetName() {
-      string name = GenerationConstant.PLANET_NAME_PREFIXES[random.Next(GenerationConstant.PLANET_NAME_PREFIXES.Length)];
+      string name = Constant.PLANET_NAME_PREFIXES[random.Next(Constant.PLANET_NAME_PREFIXES.Length)];
 
       int suffixes = random.Next(1, 2);
       for (int i = 0; i < suffixes; i++) {
-        name += GenerationConstant.PLANET_NAME_SUFFIXES[random.Next(GenerationConstant.PLANET_NAME_SUFFIXES.Length)];
+        name += Constant.PLANET_NAME_SUFFIXES[random.Next(Constant.PLANET_NAME_SUFFIXES.Length)];
       }
 
       return name;

@@ -22,7 +22,7 @@ namespace Game {
     }
 
     public static double ATanFull(double adjacent, double opposite)
-      => 180 + Math.Atan2(adjacent, opposite) / ProgramConstant.DEGREES_TO_RADIANS;
+      => 180 + Math.Atan2(adjacent, opposite) / Constant.DEGREES_TO_RADIANS;
 
     public static int WrapValue(int angle) {
       while (angle >= 360) {

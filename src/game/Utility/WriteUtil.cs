@@ -19,7 +19,7 @@ namespace Game {
     public static void SaveConfig() {
       using (StreamWriter configFile = new StreamWriter(ProgramState.resourcePath + "startron.cfg")) { // Create a new file, overwriting is fine
         WriteLine(configFile, "language", ProgramState.languageName);
-        WriteLine(configFile, "musicMode", (ProgramState.musicMode == MusicMode.OFF ? "off" : (ProgramState.musicMode == MusicMode.CYCLE ? "cycle" : "dynamic")));
+        WriteLine(configFile, "musicMode", (ProgramState.musicMode == Constant.MUSIC_OFF ? "off" : (ProgramState.musicMode == Constant.MUSIC_CYCLE ? "cycle" : "dynamic")));
         WriteLine(configFile, "unlimited", (GameState.unlimitedMode ? "on" : "off"));
         WriteLine(configFile, "refreshLinuxWindowOnDraw", (ProgramState.refreshLinuxTerminalOnDraw ? "on" : "off"));
         WriteLine(configFile, "autosave", ProgramState.autosaveInterval);

@@ -70,8 +70,8 @@ namespace Game {
                     Graphics2D.DrawCharacter(
                         Constant.AIR_FRONT_COLOURS[particle.type],
                         Constant.AIR_CHARACTERS[particle.type],
-                        (int)ProgramState.midScreenX + particle.x - GameState.systemPosX,
-                        (int)ProgramState.midScreenY + particle.y - GameState.systemPosZ
+                        (int)ProgramState.midScreenX + (int)particle.x - GameState.systemPosX,
+                        (int)ProgramState.midScreenY + (int)particle.y - GameState.systemPosZ
                     );
                 }
             }

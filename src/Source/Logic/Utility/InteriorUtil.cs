@@ -28,17 +28,17 @@ namespace Game
             Entity currentEntity = GameUtil.GetCurrentEntity(currentSystem);
             bool isPort = GameUtil.IsEntityPiratePort(currentSystem, currentEntity);
 
-            for (int i = 0; i < InteriorMap.SCRATCHED_WALL_WINDOWS.GetLength(0); i++)
+            for (int i = 0; i < Constant.SCRATCHED_WALL_WINDOWS.GetLength(0); i++)
             {
-                ChangeTile(GameState.spaceStationMap, InteriorMap.SCRATCHED_WALL_WINDOWS[i, 0], InteriorMap.SCRATCHED_WALL_WINDOWS[i, 1], isPort ? (byte)7 : (byte)3);
+                ChangeTile(GameState.spaceStationMap, Constant.SCRATCHED_WALL_WINDOWS[i, 0], Constant.SCRATCHED_WALL_WINDOWS[i, 1], isPort ? (byte)7 : (byte)3);
             }
-            for (int i = 0; i < InteriorMap.SCRATCHED_DOORS.GetLength(0); i++)
+            for (int i = 0; i < Constant.SCRATCHED_DOORS.GetLength(0); i++)
             {
-                ChangeTile(GameState.spaceStationMap, InteriorMap.SCRATCHED_DOORS[i, 0], InteriorMap.SCRATCHED_DOORS[i, 1], isPort ? (byte)8 : (byte)5);
+                ChangeTile(GameState.spaceStationMap, Constant.SCRATCHED_DOORS[i, 0], Constant.SCRATCHED_DOORS[i, 1], isPort ? (byte)8 : (byte)5);
             }
-            for (int i = 0; i < InteriorMap.SCRATCHED_CEILING_WINDOWS.GetLength(0); i++)
+            for (int i = 0; i < Constant.SCRATCHED_CEILING_WINDOWS.GetLength(0); i++)
             {
-                GameState.ceiling3dTiles[InteriorMap.SCRATCHED_CEILING_WINDOWS[i, 0], InteriorMap.SCRATCHED_CEILING_WINDOWS[i, 1]] = isPort ? (byte)8 : (byte)2;
+                GameState.ceiling3dTiles[Constant.SCRATCHED_CEILING_WINDOWS[i, 0], Constant.SCRATCHED_CEILING_WINDOWS[i, 1]] = isPort ? (byte)8 : (byte)2;
             }
             ChangeTile(GameState.spaceStationMap, 43, 23, isPort ? (short)4 : (short)2, isPort ? (byte)15 : (byte)5);
         }
@@ -268,10 +268,10 @@ namespace Game
             {
                 for (int z = 0; z < 64; z++)
                 {
-                    GameState.wall3dTiles[x, z] = InteriorMap.INTERIOR_GEOMETRY[x, z];
-                    GameState.floor3dTiles[x, z] = InteriorMap.INTERIOR_FLOORS[x, z];
-                    GameState.ceiling3dTiles[x, z] = InteriorMap.INTERIOR_CEILINGS[x, z];
-                    GameState.texture3dTiles[x, z] = InteriorMap.INTERIOR_TEXTURES[x, z];
+                    GameState.wall3dTiles[x, z] = Constant.INTERIOR_GEOMETRY[x, z];
+                    GameState.floor3dTiles[x, z] = Constant.INTERIOR_FLOORS[x, z];
+                    GameState.ceiling3dTiles[x, z] = Constant.INTERIOR_CEILINGS[x, z];
+                    GameState.texture3dTiles[x, z] = Constant.INTERIOR_TEXTURES[x, z];
                 }
             }
             GeometryUtil.CalculateNewGeometry(ref GameState.spaceStationMap);
@@ -353,9 +353,9 @@ namespace Game
         // Moves the player to a given waypoint location.
         public static void Set3DToWaypoint(int waypointIndex)
         {
-            GameState.player3dX = InteriorMap.INTERIOR_WAYPOINTS[waypointIndex, 0];
-            GameState.player3dZ = InteriorMap.INTERIOR_WAYPOINTS[waypointIndex, 1];
-            GameState.player3dDirection = InteriorMap.INTERIOR_WAYPOINTS[waypointIndex, 2];
+            GameState.player3dX = Constant.INTERIOR_WAYPOINTS[waypointIndex, 0];
+            GameState.player3dZ = Constant.INTERIOR_WAYPOINTS[waypointIndex, 1];
+            GameState.player3dDirection = Constant.INTERIOR_WAYPOINTS[waypointIndex, 2];
             UpdateCamera();
         }
 

@@ -6,7 +6,7 @@ namespace Game
     {
         public void Draw()
         {
-            ImageDrawUtil.DrawImage(Resource.title, ProgramState.midScreenX - 32, ProgramState.menuTitlePosition);
+            ImageDrawUtil.DrawImage(Resource.title, ProgramState.midScreenX - 32, (int)ProgramState.menuTitlePosition);
             Graphics2D.DrawRoundedBox(ProgramState.actionInterfaceColour, ProgramState.midScreenX - 10, ProgramState.midScreenY - 2, ProgramState.midScreenX + 10, ProgramState.midScreenY + 9);
             Graphics2D.DrawButton(ProgramState.language.GetText("saving"), 0, ProgramState.midScreenX - (ProgramState.language.GetText("saving").Length / 2) - 3, ProgramState.midScreenY, 2);
             ImageDrawUtil.DrawLoadingSpinner(ProgramState.midScreenX - 2, ProgramState.midScreenY + 5);

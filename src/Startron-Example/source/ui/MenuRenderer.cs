@@ -24,7 +24,7 @@ namespace Game
                 switch (ProgramState.menuMode)
                 {
                     case MENU_MAIN:
-                        Graphics2D.DrawCentreText(ProgramState.language.GetText("discord"), ProgramState.midScreenX, ProgramState.menuButtonPosition - 2, 'd');
+                        Graphics2D.DrawCentreText(ProgramState.language.GetText("discord"), ProgramState.midScreenX, (int)ProgramState.menuButtonPosition - 2, 'd');
                         break;
                     case MENU_SAVE:
                         Graphics2D.DrawWindow(ProgramState.language.GetText("chooseCosmos"), ProgramState.actionInterfaceColour, 10, 10, ProgramState.screenWidth - 10, ProgramState.screenHeight - 10);
@@ -181,31 +181,31 @@ namespace Game
 
         private void DrawMenuBar()
         {
-            ImageDrawUtil.DrawImage(Resource.title, ProgramState.midScreenX - 32, ProgramState.menuTitlePosition);
+            ImageDrawUtil.DrawImage(Resource.title, ProgramState.midScreenX - 32, (int)ProgramState.menuTitlePosition);
             switch (ProgramState.menuMode)
             {
                 case MENU_MAIN:
-                    Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour), ProgramState.language.GetText("play"), 'p', 0, ProgramState.menuButtonPosition, true);
-                    Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour), ProgramState.language.GetText("options"), 'o', 30, ProgramState.menuButtonPosition, true);
-                    Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour), ProgramState.language.GetText("credits"), 'c', ProgramState.midScreenX, ProgramState.menuButtonPosition, true);
-                    Graphics2D.DrawMenuButton(12, 15, ProgramState.language.GetText("quit"), 'q', ProgramState.screenWidth - 30, ProgramState.menuButtonPosition, WriteUtil.saveThread.Status != TaskStatus.Running);
+                    Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour), ProgramState.language.GetText("play"), 'p', 0, (int)ProgramState.menuButtonPosition, true);
+                    Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour), ProgramState.language.GetText("options"), 'o', 30, (int)ProgramState.menuButtonPosition, true);
+                    Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour), ProgramState.language.GetText("credits"), 'c', ProgramState.midScreenX, (int)ProgramState.menuButtonPosition, true);
+                    Graphics2D.DrawMenuButton(12, 15, ProgramState.language.GetText("quit"), 'q', ProgramState.screenWidth - 30, (int)ProgramState.menuButtonPosition, WriteUtil.saveThread.Status != TaskStatus.Running);
                     break;
                 case MENU_SAVE:
-                    Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour), ProgramState.language.GetText("generation"), 'g', 30, ProgramState.menuButtonPosition, true);
-                    Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour), ProgramState.language.GetText("leave"), 'l', ProgramState.screenWidth - 30, ProgramState.menuButtonPosition, true);
+                    Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour), ProgramState.language.GetText("generation"), 'g', 30, (int)ProgramState.menuButtonPosition, true);
+                    Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour), ProgramState.language.GetText("leave"), 'l', ProgramState.screenWidth - 30, (int)ProgramState.menuButtonPosition, true);
                     break;
                 case MENU_GENERATION:
-                    Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour), ProgramState.language.GetText("play"), 'p', 0, ProgramState.menuButtonPosition, true);
-                    Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour), ProgramState.language.GetText("leave"), 'l', ProgramState.screenWidth - 30, ProgramState.menuButtonPosition, true);
+                    Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour), ProgramState.language.GetText("play"), 'p', 0, (int)ProgramState.menuButtonPosition, true);
+                    Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour), ProgramState.language.GetText("leave"), 'l', ProgramState.screenWidth - 30, (int)ProgramState.menuButtonPosition, true);
                     break;
                 case MENU_OPTIONS:
-                    Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour), ProgramState.language.GetText("leave"), 'l', ProgramState.screenWidth - 30, ProgramState.menuButtonPosition, true);
+                    Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour), ProgramState.language.GetText("leave"), 'l', ProgramState.screenWidth - 30, (int)ProgramState.menuButtonPosition, true);
                     break;
                 case MENU_CREDITS:
-                    Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour), ProgramState.language.GetText("leave"), 'l', ProgramState.screenWidth - 30, ProgramState.menuButtonPosition, true);
+                    Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour), ProgramState.language.GetText("leave"), 'l', ProgramState.screenWidth - 30, (int)ProgramState.menuButtonPosition, true);
                     break;
                 case MENU_DELETE_CONFIRM:
-                    Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour), ProgramState.language.GetText("leave"), 'l', ProgramState.screenWidth - 30, ProgramState.menuButtonPosition, true);
+                    Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour), ProgramState.language.GetText("leave"), 'l', ProgramState.screenWidth - 30, (int)ProgramState.menuButtonPosition, true);
                     break;
             }
             if (WriteUtil.generationThread.Status == TaskStatus.Running)

@@ -5,6 +5,22 @@ namespace Game.MazeBase {
         public const byte ENT_BADDY = 1;
         public const byte ENT_KEY = 2;
 
+        // Wall tiles.
+        public const short TYPE_EXIT = 14;
+        public const short TYPE_DOOR = 15;
+
+        // Player frames.
+        public const byte PLAYER_RIGHT = 32;
+        public const byte PLAYER_RIGHT_LIFT = 36;
+        public const byte PLAYER_LEFT = 34;
+        public const byte PLAYER_LEFT_LIFT = 34;
+        public const byte PLAYER_DAMAGED = 35;
+        public const byte PLAYER_RIGHT_DOGGO = 33;
+        public const byte PLAYER_RIGHT_DOGGO_LIFT = 39;
+        public const byte PLAYER_LEFT_DOGGO = 37;
+        public const byte PLAYER_LEFT_DOGGO_LIFT = 37;
+        public const byte PLAYER_DAMAGED_DOGGO = 38;
+
         public const byte MAP_X_MOD = 5;
         public const byte MAP_Z_MOD = 2;
 
@@ -32,6 +48,8 @@ namespace Game.MazeBase {
         public const long ENTITY_MOVE_TICK = 100;
         public const long BADDY_ATTACK_TICK = 1000;
         public const long PLAYER_ATTACK_TICK = 5;
+        public const long INTERNAL_MOVE_INTERVAL = 10;
+        public const long INTERNAL_TURN_INTERVAL = 10;
 
         public const double FOV = 60;
         public const double DOUBLE_FOV = 120;

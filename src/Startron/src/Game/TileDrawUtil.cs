@@ -1,10 +1,10 @@
 namespace Game {
 	internal class TileDrawUtil {
 
-		private static readonly System.Random random;
+		private static readonly global::System.Random random;
 
 		static TileDrawUtil() {
-			random = new System.Random();
+			random = new global::System.Random();
 		}
 
 		public static void DrawAirOnGround(Entity entity, byte airTile, byte groundTile, int drawX, int drawY, int x, int z, int actualTileX, bool lit, short groundColour) {

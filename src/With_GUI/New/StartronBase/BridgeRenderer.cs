@@ -246,7 +246,7 @@ namespace Game {
 
                                 // If the tile is not blank, draw it.
                                 if (tile > (byte)0) {
-                                    TileDrawUtil.DrawAirOnGround(entity, tile, (short)134, planetX, planetY, planetColumn, planetRow, planetColumn, (invert && edge), 8);
+                                    TileDrawUtil.DrawAirOnGround(entity, tile, (byte)134, planetX, planetY, planetColumn, planetRow, planetColumn, (invert && edge), 8);
                                 }
                             }
                         }
@@ -529,7 +529,7 @@ namespace Game {
             Graphics2D.DrawText(ProgramState.language.GetText("beamIn", entityName), x + 3, y + 7, 'i');
 
             if (entity != null) {
-                if (GameState.bodyAvailable && AttributeUtil.Contains(GameState.addons, (byte)AddOnType.PROBE)) {
+                if (GameState.bodyAvailable && AttributeUtil.Contains(GameState.addons, Constant.ADDON_ID_TRANSPORTER)) {
                     byte type = entity.type;
 
                     if ((type == 5) || (type == 10) || (type == 11)) {

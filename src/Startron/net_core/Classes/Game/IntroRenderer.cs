@@ -14,7 +14,7 @@ namespace Game
                 {
                     foreach (SlidePuppet puppet in currentSlide.slidePuppets)
                     {
-                        ImageDrawUtil.BufferImage(GameState.bufferedIntroImage, puppet.image, puppet.x + (puppet.vibrate ? (GameState.vibrate ? 1 : -1) : 0), puppet.y * 2);
+                        ImageDrawUtil.BufferImage(GameState.bufferedIntroImage, puppet.image, (int)puppet.x + (puppet.vibrate ? (GameState.vibrate ? 1 : -1) : 0), (int)puppet.y * 2);
                     }
                 }
                             
