@@ -23,7 +23,7 @@ namespace Game {
                     ProgramState.creditsSplashPosition1 -= 4;
                 }
                 else {
-                    if(ProgramState.creditsSplashPosition1 < -ProgramState.midScreenX) {
+                    if(ProgramState.creditsSplashPosition1 <= -ProgramState.midScreenX) {
                         if(ProgramState.creditsSplashPosition2 > -ProgramState.midScreenX) {
                             ProgramState.creditsSplashPosition2 -= 8;
                         }
