@@ -33,6 +33,9 @@ namespace Startron.Tests
             ProgramState.availableLanguages.Clear();
             InitialisationUtil.ResetSettings();
             ProgramState.beeperOn = false;
+            ProgramState.savingTick = 0;
+            ProgramState.menuMode = Constant.MENU_MAIN;
+            ProgramState.menuButtonPosition = ProgramState.screenHeight;
             if (Resource.wallTextures == null)
             {
                 new Renderer();

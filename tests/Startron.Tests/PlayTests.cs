@@ -1,0 +1,139 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Game;
+using Xunit;
+
+namespace Startron.Tests
+{
+    public class PlayTests
+    {
+        public PlayTests()
+        {
+            TestGame.Start();
+        }
+
+        private static string ScreenText()
+        {
+            char[] text = new char[ProgramState.screenWidth * ProgramState.screenHeight];
+            for (int y = 0; y < ProgramState.screenHeight; y++)
+            {
+                for (int x = 0; x < ProgramState.screenWidth; x++)
+                {
+                    text[y * ProgramState.screenWidth + x] = Graphics2D.screen[x, y].Character;
+                }
+            }
+            return new string(text);
+        }
+
+        // From the menu: generate a cosmos as doggos, wait for it to be saved, and play it
+        private static Player PlayNewCosmos()
+        {
+            Player player = new Player(Constant.MODE_MENU);
+            player.Press('g');
+            player.Press('d');
+            player.FramesUntil(() => ProgramState.savingTick <= 0);
+            player.Press('g');
+            player.FramesUntil(() => GameState.cosmosReadout != null && WriteUtil.generationThread.Status != TaskStatus.Running && WriteUtil.saveThread.Status != TaskStatus.Running);
+            player.Press('p');
+            player.Press('p');
+            return player;
+        }
+
+        [Fact]
+        public void TheGameStartsWithTheSplashThenTheIntroThenTheMenu()
+        {
+            Player player = new Player(Constant.MODE_SPLASH);
+            player.Press('x');
+            Assert.Equal(Constant.MODE_INTRO, ProgramState.mode);
+            player.Press('x');
+            Assert.Equal(Constant.MODE_MENU, ProgramState.mode);
+
+            player.FramesUntil(() => ProgramState.menuButtonPosition <= ProgramState.screenHeight - 4);
+            Graphics2D.ClearScreenBuffer();
+            new MenuRenderer().Draw();
+            Assert.Contains("Play", ScreenText());
+            Assert.Contains("Quit", ScreenText());
+        }
+
+        [Fact]
+        public void ACosmosGeneratedFromTheMenuIsListedAndPlayed()
+        {
+            PlayNewCosmos();
+
+            Assert.Equal(Constant.MODE_GAME, ProgramState.mode);
+            Assert.True(GameState.doggos);
+            Assert.Equal("Doggus Prime", GameUtil.GetCurrentEntity().name);
+            Assert.Equal(Constant.LOCATION_BODY, GameState.location);
+        }
+
+        [Fact]
+        public void ACosmosIsDeletedFromTheList()
+        {
+            File.WriteAllText(Directory.CreateDirectory(ProgramState.resourcePath + "sav").FullName + "/Old.cms", "version:v0.101\n");
+            Player player = new Player(Constant.MODE_MENU);
+            player.Press('p');
+            Assert.Equal("Old", GameState.cosmosInfos.Single().PrettyName);
+
+            player.Press('t');
+            player.Press('s');
+
+            Assert.Empty(GameState.cosmosInfos);
+            Assert.Equal(Constant.MENU_SAVE, ProgramState.menuMode);
+        }
+
+        [Fact]
+        public void AnOptionChangedInTheMenuIsWrittenToTheConfigAndQuitStopsTheGame()
+        {
+            Player player = new Player(Constant.MODE_MENU);
+            player.Press('o');
+            player.Press(ConsoleKey.DownArrow);
+            player.Press(ConsoleKey.LeftArrow);
+            player.Press('o');
+
+            Assert.Contains("autosave:10000", File.ReadAllLines(ProgramState.resourcePath + "startron.cfg"));
+            player.Press('c');
+            Assert.Equal(Constant.MENU_CREDITS, ProgramState.menuMode);
+            player.Press('c');
+            player.Press('q');
+            Assert.Equal(Constant.MODE_STOP, ProgramState.mode);
+        }
+
+        [Fact]
+        public void EscapeSavesAndReturnsToTheMenuAndF5SavesAndPlaysOn()
+        {
+            Player player = PlayNewCosmos();
+            File.Delete(ProgramState.resourcePath + "sav/" + GameState.cosmosName + ".cms");
+
+            player.Press(ConsoleKey.F5);
+            player.FramesUntil(() => ProgramState.mode != Constant.MODE_SAVING);
+            Assert.Equal(Constant.MODE_GAME, ProgramState.mode);
+            Assert.True(File.Exists(ProgramState.resourcePath + "sav/" + GameState.cosmosName + ".cms"));
+
+            player.Press(ConsoleKey.Escape);
+            player.FramesUntil(() => ProgramState.mode != Constant.MODE_SAVING);
+            Assert.Equal(Constant.MODE_MENU, ProgramState.mode);
+        }
+
+        [Fact]
+        public void TheCaptainsLogTakesTypedTextAndCommands()
+        {
+            Player player = PlayNewCosmos();
+
+            player.Press(ConsoleKey.Oem3, '`');
+            Assert.True(ProgramState.typing);
+            player.Type("Quiet day, q");
+            player.Press(ConsoleKey.Backspace);
+            player.Press(ConsoleKey.Enter);
+            player.Type("/give 138 3");
+            player.Press(ConsoleKey.Oem3, '`');
+
+            Assert.False(ProgramState.typing);
+            Assert.Equal(Constant.MODE_GAME, ProgramState.mode);
+            Assert.Equal("Quiet day, ", GameState.captainsLog[0]);
+            Assert.Equal(3, InventoryUtil.GetAmount(GameState.inventory, 138));
+            Assert.Equal("", GameState.captainsLog[1]);
+        }
+    }
+}
