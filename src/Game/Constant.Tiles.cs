@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace Game
@@ -58,13 +59,92 @@ namespace Game
         public const byte TILE_SUSNIC_POWDER = 13;
         public const byte TILE_LETIN_ORE = 14;
 
+        // How each tile is drawn in the air, by tile id: rows of {tile, character, front colour, back colour}. A back colour of 16
+        // leaves the colour below showing. Ground tiles show here too: in the build menu, over a station's plating and in the
+        // previews. The ids past 255 are the particles drawn around a system's centre (256 and 257 drifting dust, 258 to 261
+        // red, white, yellow and blue stellar flares).
+        private static readonly (int tile, char character, short front, short back)[] AIR_LOOKS =
+        {
+            (0, ' ', 15, 16), (1, '≈', 9, 16), (2, '▲', 15, 16), (3, '▲', 13, 16), (4, '▲', 10, 16), (5, '▲', 12, 16),
+            (6, '▲', 0, 16), (7, '▲', 11, 16), (8, '▲', 3, 16), (9, '▲', 9, 16), (10, '▲', 14, 16), (11, '°', 1, 16),
+            (12, '*', 15, 16), (13, '▲', 2, 16), (14, '▲', 7, 16), (15, ' ', 7, 16), (16, '█', 11, 0), (17, '░', 10, 5),
+            (18, '•', 12, 16),
+            // Refined materials: canisters, bars, blocks
+            (32, 'Θ', 9, 16), (33, '■', 15, 16), (34, '#', 13, 16), (35, '▲', 2, 16), (36, '▬', 12, 16), (37, '■', 0, 16),
+            (38, '▬', 11, 16), (39, '▬', 3, 16), (40, '▬', 9, 16), (41, '▬', 14, 16), (42, 'Θ', 1, 16), (43, '°', 15, 16),
+            (44, '%', 2, 16), (45, '▬', 7, 16), (46, 'Θ', 7, 16), (47, '@', 12, 16), (64, '■', 11, 16), (65, '■', 13, 16),
+            // Facilities switched off
+            (86, '⌂', 8, 7), (87, 'ì', 7, 16), (88, '◘', 7, 16), (89, '¥', 7, 16), (90, '±', 7, 16), (91, 'A', 7, 16), (92, 'n', 7, 16),
+            // Surface features and buildings
+            (93, '░', 0, 16), (94, '╪', 15, 2), (95, '█', 7, 16), (96, '§', 10, 16), (97, '☺', 15, 16), (98, ' ', 7, 8),
+            (99, ' ', 0, 6), (100, '"', 10, 16), (101, '♣', 10, 16), (102, '▒', 15, 16), (103, '⌂', 7, 16), (104, '◘', 7, 1),
+            (105, '¥', 15, 16), (106, '±', 15, 16), (107, 'A', 15, 16), (108, 'n', 15, 16), (109, '▒', 0, 8), (110, '≡', 11, 1),
+            (111, 'Ω', 14, 4), (112, '◙', 12, 16), (113, 'ì', 15, 16), (114, '∙', 6, 16), (115, 'τ', 10, 16), (116, '♠', 12, 16),
+            (117, '⌂', 5, 15), (118, '∙', 7, 16), (119, 'τ', 15, 16), (120, '♠', 15, 16), (121, '⌂', 14, 16), (122, '∩', 10, 16),
+            (123, 'ß', 13, 16), (124, '8', 11, 16), (125, '♦', 10, 5), (126, 'ƒ', 14, 4), (127, 'z', 11, 16),
+            // Items
+            (128, '¡', 12, 16), (129, '∞', 15, 16), (130, '▓', 7, 16), (131, '♠', 10, 16), (132, 'π', 7, 16), (133, '/', 13, 16),
+            (134, '░', 7, 16), (135, '~', 6, 16), (136, '☼', 14, 16), (137, '$', 14, 16), (138, 'Θ', 12, 16), (139, '○', 11, 16),
+            (140, '░', 10, 5), (141, '░', 14, 16), (142, 'Θ', 11, 16), (143, '‼', 14, 16), (144, '♦', 11, 16),
+            // Add-ons
+            (145, '¶', 7, 16), (146, '¶', 11, 16), (147, '»', 13, 16), (148, '»', 11, 16), (149, '»', 10, 16), (150, '¶', 9, 16),
+            (151, '¶', 14, 16), (152, '¶', 12, 16), (153, '¶', 10, 16),
+            // Road, conduit, natives, orbs and hollows
+            (192, '╬', 15, 16), (196, '┼', 9, 16), (204, 'X', 8, 16), (205, '╬', 12, 16), (206, 'O', 7, 16), (207, 'O', 9, 16),
+            (208, 'O', 15, 16), (209, 'O', 12, 16), (210, 'O', 14, 16), (211, '◘', 15, 0), (212, '@', 12, 0), (213, '0', 11, 16),
+            (214, 'Φ', 0, 15), (215, 'Ä', 7, 16), (216, '±', 10, 0), (217, '±', 10, 9), (218, ' ', 15, 16),
+            (237, '◙', 9, 16), (238, '♂', 10, 16), (239, '■', 7, 8),
+            // Collectibles glint
+            (240, '∙', 15, 16), (241, '∙', 15, 16), (242, '∙', 15, 16), (243, '∙', 15, 16), (244, '∙', 15, 16), (245, '∙', 15, 16),
+            (246, '∙', 15, 16), (247, '∙', 15, 16), (248, '∙', 15, 16), (249, '∙', 15, 16), (250, '∙', 15, 16), (251, '∙', 15, 16),
+            (252, '∙', 15, 16), (253, '∙', 15, 16), (254, '?', 15, 16), (255, '?', 15, 16),
+            (256, '·', 8, 16), (257, '∙', 7, 16), (258, '∙', 12, 16), (259, '∙', 15, 16), (260, '∙', 14, 16), (261, '∙', 11, 16)
+        };
+
+        // How tiles are drawn on the ground where they differ from the air: a back colour of 17 is the soil colour of the body.
+        // Other tiles lie on the ground as they look in the air, over the soil colour.
+        private static readonly (int tile, char character, short front, short back)[] GROUND_LOOKS =
+        {
+            (0, ' ', 15, 0), (1, '~', 11, 1), (2, '░', 15, 17), (3, '▒', 13, 17), (4, '▒', 10, 17), (5, '▒', 12, 17),
+            (6, '▓', 0, 17), (7, '▒', 11, 17), (8, '▒', 3, 17), (9, '▒', 9, 17), (10, '▒', 14, 17), (11, '░', 1, 17),
+            (12, '*', 15, 17), (13, '░', 2, 17), (14, '▒', 7, 17), (15, '░', 7, 17), (16, '▓', 11, 3), (17, '░', 10, 5),
+            (93, '░', 0, 17), (98, ' ', 7, 8), (99, ' ', 0, 17), (100, '"', 10, 17), (101, '♣', 10, 2), (102, '░', 15, 7),
+            (104, '◘', 7, 1), (109, '▒', 0, 8), (134, ' ', 7, 17), (192, '╬', 0, 17), (196, '┼', 1, 17), (205, '╬', 12, 17)
+        };
+
+        private static readonly (char character, short front, short back)[] AIR_TABLE = LookTable(262, AIR_LOOKS, ('?', 13, 16), null);
+        private static readonly (char character, short front, short back)[] GROUND_TABLE = LookTable(256, GROUND_LOOKS, ('?', 13, 0), AIR_LOOKS);
+
         // What is drawn for each tile: the character and its colours, by tile id
-        public static readonly char[] GROUND_CHARACTERS = new char[256];
-        public static readonly short[] GROUND_FRONT_COLOURS = new short[256];
-        public static readonly short[] GROUND_BACK_COLOURS = new short[256];
-        public static readonly char[] AIR_CHARACTERS = new char[256];
-        public static readonly short[] AIR_FRONT_COLOURS = new short[256];
-        public static readonly short[] AIR_BACK_COLOURS = new short[256];
+        public static readonly char[] GROUND_CHARACTERS = Array.ConvertAll(GROUND_TABLE, look => look.character);
+        public static readonly short[] GROUND_FRONT_COLOURS = Array.ConvertAll(GROUND_TABLE, look => look.front);
+        public static readonly short[] GROUND_BACK_COLOURS = Array.ConvertAll(GROUND_TABLE, look => look.back);
+        public static readonly char[] AIR_CHARACTERS = Array.ConvertAll(AIR_TABLE, look => look.character);
+        public static readonly short[] AIR_FRONT_COLOURS = Array.ConvertAll(AIR_TABLE, look => look.front);
+        public static readonly short[] AIR_BACK_COLOURS = Array.ConvertAll(AIR_TABLE, look => look.back);
+
+        // A table of looks by tile id: ids without a row look unknown, and the tiles of onSoil look as they do there but over the soil
+        private static (char character, short front, short back)[] LookTable(int length, (int tile, char character, short front, short back)[] looks,
+            (char character, short front, short back) unknown, (int tile, char character, short front, short back)[] onSoil)
+        {
+            (char character, short front, short back)[] table = new (char character, short front, short back)[length];
+            Array.Fill(table, unknown);
+            if (onSoil != null)
+            {
+                foreach ((int tile, char character, short front, short back) in onSoil)
+                {
+                    if (tile < length)
+                    {
+                        table[tile] = (character, front, 17);
+                    }
+                }
+            }
+            foreach ((int tile, char character, short front, short back) in looks)
+            {
+                table[tile] = (character, front, back);
+            }
+            return table;
+        }
 
         // The images of buildings by tile id, filled by Resource.Load
         public static readonly Dictionary<int, short[,]> BUILDING_IMAGES = new Dictionary<int, short[,]>();
