@@ -154,41 +154,193 @@ namespace Game
         public static readonly string[] RANDOM_SCRAP_STRINGS = { "▒░▓▒░▓▒░▓▒░", "╪═╬═╪═╬═╪═╬", "≡≡≡░░░≡≡≡░░", "▄▀▄▀▄▀▄▀▄▀▄", "┼┼┼┼┼┼┼┼┼┼┼" };
 
         // What building and repairing take: a tile and rows of {resource tile, amount}
-        public static readonly BuildTemplate[] BUILD_MENU = { new BuildTemplate(95, new byte[,] { { 134, 1 } }) };
+        public static readonly BuildTemplate[] BUILD_MENU =
+        {
+            new BuildTemplate(109, new byte[,] { { 134, 2 } }), // yard
+            new BuildTemplate(192, new byte[,] { { 141, 1 } }), // road
+            new BuildTemplate(196, new byte[,] { { 135, 1 } }), // conduit
+            new BuildTemplate(95, new byte[,] { { 130, 1 }, { 132, 1 } }), // wall
+            new BuildTemplate(94, new byte[,] { { 96, 3 } }), // garden
+            new BuildTemplate(103, new byte[,] { { 134, 4 }, { 132, 2 }, { 141, 2 }, { 133, 4 }, { 128, 1 } }), // dwelling
+            new BuildTemplate(110, new byte[,] { { 136, 2 }, { 135, 2 }, { 132, 1 } }), // sunlight absorber
+            new BuildTemplate(111, new byte[,] { { 130, 4 }, { 131, 2 }, { 135, 2 } }), // explosion chamber
+            new BuildTemplate(105, new byte[,] { { 134, 2 }, { 132, 2 }, { 38, 3 }, { 143, 1 } }), // mine
+            new BuildTemplate(106, new byte[,] { { 134, 2 }, { 132, 2 }, { 139, 2 }, { 135, 1 } }), // extractor
+            new BuildTemplate(107, new byte[,] { { 134, 4 }, { 132, 3 }, { 135, 3 } }), // refinery
+            new BuildTemplate(108, new byte[,] { { 134, 5 }, { 132, 4 }, { 135, 4 }, { 130, 2 } }), // factory
+            new BuildTemplate(122, new byte[,] { { 139, 6 }, { 96, 4 }, { 132, 2 } }), // biosphere
+            new BuildTemplate(123, new byte[,] { { 134, 6 }, { 141, 4 }, { 137, 2 }, { 128, 2 } }), // hotel
+            new BuildTemplate(124, new byte[,] { { 134, 4 }, { 139, 2 }, { 135, 3 } }), // laboratory
+            new BuildTemplate(125, new byte[,] { { 144, 2 }, { 135, 2 } }), // resonating crystal
+            new BuildTemplate(112, new byte[,] { { 130, 3 }, { 135, 2 }, { 132, 1 } }), // incinerator
+            new BuildTemplate(113, new byte[,] { { 134, 2 }, { 135, 2 }, { 132, 1 } }), // picker
+            new BuildTemplate(117, new byte[,] { { 134, 3 }, { 141, 3 }, { 129, 5 } }), // nursery
+            new BuildTemplate(114, new byte[,] { { 114, 1 } }), // oracot seed, placed from the cargo bay
+            new BuildTemplate(118, new byte[,] { { 118, 1 } }) // puff plant seed, placed from the cargo bay
+        };
+        // One for each ship component: cosmos drive, system drive, communications array and telepopper relay
         public static readonly BuildTemplate[] REPAIR_MENU =
         {
-            new BuildTemplate(0, new byte[,] { { 134, 5 } }),
-            new BuildTemplate(0, new byte[,] { { 134, 5 } }),
-            new BuildTemplate(0, new byte[,] { { 135, 5 } }),
-            new BuildTemplate(0, new byte[,] { { 135, 5 } })
+            new BuildTemplate(0, new byte[,] { { 130, 4 }, { 132, 2 } }),
+            new BuildTemplate(0, new byte[,] { { 134, 4 }, { 138, 2 } }),
+            new BuildTemplate(0, new byte[,] { { 135, 4 }, { 132, 2 } }),
+            new BuildTemplate(0, new byte[,] { { 135, 4 }, { 139, 2 } })
         };
         public static readonly BuildTemplate PLAN_BUILD_TEMPLATE = new BuildTemplate(239, new byte[,] { });
 
         // What grabbing materials can give: rows of {tile, most given, chance out of 100 below which it is given}
-        public static readonly int[,] MATERIAL_LOOT_TABLE = { { 134, 5, 50 }, { 132, 5, 100 } };
+        public static readonly int[,] MATERIAL_LOOT_TABLE =
+        {
+            { 134, 6, 30 }, { 132, 4, 45 }, { 135, 6, 60 }, { 139, 4, 70 }, { 141, 4, 78 }, { 130, 3, 86 }, { 138, 3, 93 },
+            { 137, 2, 98 }, { 144, 2, 100 }
+        };
 
         // The work that bar patrons offer: rows of {tile, amount, species, reward, rating 0 science / 1 tourism / 2 production}
-        public static readonly short[,] WORK_OPTIONS = { { 3, 10, 2, 100, 0 } };
+        public static readonly short[,] WORK_OPTIONS =
+        {
+            { 43, 10, 2, 450, 0 }, { 128, 10, 1, 300, 1 }, { 134, 20, 6, 550, 2 }, { 40, 8, 3, 650, 0 }, { 137, 4, 5, 1500, 1 },
+            { 132, 15, 4, 500, 2 }, { 139, 12, 4, 350, 0 }, { 133, 12, 7, 200, 1 }, { 138, 10, 3, 900, 2 }, { 131, 5, 2, 900, 0 },
+            { 18, 15, 4, 250, 1 }, { 36, 10, 1, 900, 2 }, { 142, 2, 3, 1400, 0 }, { 143, 5, 7, 450, 2 }
+        };
 
-        // The menus of the shops: item, buying price and selling price (-1 for none)
-        public static readonly ShopItem[] BAR_MENU = { new ShopItem(128, 20, -1) };
-        public static readonly ShopItem[] PARTS_MENU = { new ShopItem(134, 20, 10) };
-        public static readonly ShopItem[] ADDONS_MENU = { new ShopItem(145, 500, 250) };
-        public static readonly ShopItem[] SCRAP_MENU = { new ShopItem(134, -1, 5) };
-        public static readonly ShopItem[] PIRATE_MENU = { new ShopItem(137, 100, 80) };
+        // The menus of the shops: item, buying price and selling price (-1 for none). Space Dock 1 (an odd entity, so with a parts
+        // shop) sells what the story first asks for: crayons, ird bars and stiff fibres in the parts shop and juice in the bar.
+        // The parts shop deals in metals and the addons shop in the other materials.
+        public static readonly ShopItem[] BAR_MENU =
+        {
+            new ShopItem(128, 20, 10), new ShopItem(32, 15, 8), new ShopItem(18, 10, 5)
+        };
+        public static readonly ShopItem[] PARTS_MENU =
+        {
+            new ShopItem(134, 20, 10), new ShopItem(132, 25, 12), new ShopItem(135, 20, 10), new ShopItem(141, 15, 7),
+            new ShopItem(130, 40, 20), new ShopItem(139, 20, 10), new ShopItem(136, 60, 30), new ShopItem(138, 60, 30),
+            new ShopItem(38, 30, 15), new ShopItem(143, 50, 25), new ShopItem(133, 10, 5),
+            new ShopItem(3, -1, 30), new ShopItem(34, -1, 70), new ShopItem(5, -1, 30), new ShopItem(36, -1, 70),
+            new ShopItem(7, -1, 10), new ShopItem(8, -1, 20), new ShopItem(39, -1, 50), new ShopItem(9, -1, 22),
+            new ShopItem(40, -1, 55), new ShopItem(10, -1, 40), new ShopItem(41, -1, 100), new ShopItem(14, -1, 15),
+            new ShopItem(45, -1, 40)
+        };
+        public static readonly ShopItem[] ADDONS_MENU =
+        {
+            new ShopItem(145, 1200, 600), new ShopItem(146, 3000, 1500), new ShopItem(147, 300, 150), new ShopItem(148, 300, 150),
+            new ShopItem(149, 300, 150), new ShopItem(150, 2500, 1250), new ShopItem(151, 1500, 750), new ShopItem(152, 2000, 1000),
+            new ShopItem(153, 2000, 1000),
+            new ShopItem(2, -1, 12), new ShopItem(33, -1, 30), new ShopItem(4, -1, 12), new ShopItem(35, -1, 35),
+            new ShopItem(131, -1, 90), new ShopItem(6, -1, 10), new ShopItem(37, -1, 28), new ShopItem(12, -1, 8),
+            new ShopItem(43, -1, 25), new ShopItem(13, -1, 20), new ShopItem(44, -1, 45), new ShopItem(32, -1, 8),
+            new ShopItem(42, -1, 25), new ShopItem(46, -1, 25)
+        };
+        public static readonly ShopItem[] SCRAP_MENU =
+        {
+            new ShopItem(134, 15, 5), new ShopItem(132, 20, 6), new ShopItem(135, 15, 5), new ShopItem(141, -1, 4),
+            new ShopItem(130, -1, 10), new ShopItem(139, -1, 5), new ShopItem(129, -1, 2), new ShopItem(96, -1, 2),
+            new ShopItem(140, -1, 5), new ShopItem(137, -1, 100), new ShopItem(47, -1, 250)
+        };
+        public static readonly ShopItem[] PIRATE_MENU =
+        {
+            new ShopItem(137, 250, 150), new ShopItem(144, 400, 250), new ShopItem(131, 200, 120), new ShopItem(142, 600, 350),
+            new ShopItem(138, 40, 20), new ShopItem(140, 50, 30), new ShopItem(207, 5000, 2000), new ShopItem(208, 5000, 2000),
+            new ShopItem(210, 5000, 2000)
+        };
 
-        // The super structures, as patterns of ground and air tiles laid over the map; 254 is any ground and 255 any air
-        public static readonly byte[,] SUPER_STRUCTURE_VERSE_PORTAL_GROUND = { { 1 } };
-        public static readonly byte[,] SUPER_STRUCTURE_VERSE_PORTAL_AIR = { { 1 } };
-        public static readonly byte[,] SUPER_STRUCTURE_PARTICLE_ACCELERATOR_GROUND = { { 1 } };
-        public static readonly byte[,] SUPER_STRUCTURE_PARTICLE_ACCELERATOR_AIR = { { 1 } };
-        public static readonly byte[,] SUPER_STRUCTURE_SHIP_FACTORY_GROUND = { { 1 } };
-        public static readonly byte[,] SUPER_STRUCTURE_SHIP_FACTORY_AIR = { { 1 } };
-        public static readonly byte[,] SUPER_STRUCTURE_TERRAFORMER_GROUND = { { 1 } };
-        public static readonly byte[,] SUPER_STRUCTURE_TERRAFORMER_AIR = { { 1 } };
-        public static readonly byte[,] SUPER_STRUCTURE_ENERGY_FUNNEL_GROUND = { { 1 } };
-        public static readonly byte[,] SUPER_STRUCTURE_ENERGY_FUNNEL_AIR = { { 1 } };
-        public static readonly byte[,] SUPER_STRUCTURE_ORB_GROUND = { { 1 } };
-        public static readonly byte[,] SUPER_STRUCTURE_ORB_AIR = { { 1 } };
+        // The super structures, as patterns of ground and air tiles laid over the map, [z, x] from the north west corner;
+        // 254 is any ground and 255 any air. They follow the database pages: the ship factory, 4 factories in the corners of
+        // walls around a yard; the particle accelerator, a ring of walls with an extractor north and a resonating crystal south;
+        // the terraformer, 4 biospheres outside a ring of yards around a garden; the verse portal, a square of conduit with
+        // resonating crystals on each side and a laboratory in the south east; the energy funnel, sunlight absorbers around conduit
+        // around an explosion chamber, with a resonating crystal in the north east corner of the conduit. The grey orb grows where
+        // the hard plating lies buried in the rock (see CosmosGenerator's rocks X) with nothing around it.
+        public static readonly byte[,] SUPER_STRUCTURE_VERSE_PORTAL_GROUND =
+        {
+            { 196, 196, 254, 196, 196 },
+            { 196, 254, 254, 254, 196 },
+            { 254, 254, 254, 254, 254 },
+            { 196, 254, 254, 254, 196 },
+            { 196, 196, 254, 196, 196 }
+        };
+        public static readonly byte[,] SUPER_STRUCTURE_VERSE_PORTAL_AIR =
+        {
+            { 255, 255, 125, 255, 255 },
+            { 255, 255, 255, 255, 255 },
+            { 125, 255, 255, 255, 125 },
+            { 255, 255, 255, 124, 255 },
+            { 255, 255, 125, 255, 255 }
+        };
+        public static readonly byte[,] SUPER_STRUCTURE_PARTICLE_ACCELERATOR_GROUND =
+        {
+            { 254, 254, 254, 254, 254 },
+            { 254, 254, 254, 254, 254 },
+            { 254, 254, 254, 254, 254 },
+            { 254, 254, 254, 254, 254 },
+            { 254, 254, 254, 254, 254 }
+        };
+        public static readonly byte[,] SUPER_STRUCTURE_PARTICLE_ACCELERATOR_AIR =
+        {
+            { 95, 95, 106, 95, 95 },
+            { 95, 255, 255, 255, 95 },
+            { 95, 255, 255, 255, 95 },
+            { 95, 255, 255, 255, 95 },
+            { 95, 95, 125, 95, 95 }
+        };
+        public static readonly byte[,] SUPER_STRUCTURE_SHIP_FACTORY_GROUND =
+        {
+            { 254, 254, 254 },
+            { 254, 109, 254 },
+            { 254, 254, 254 }
+        };
+        public static readonly byte[,] SUPER_STRUCTURE_SHIP_FACTORY_AIR =
+        {
+            { 108, 95, 108 },
+            { 95, 255, 95 },
+            { 108, 95, 108 }
+        };
+        public static readonly byte[,] SUPER_STRUCTURE_TERRAFORMER_GROUND =
+        {
+            { 254, 254, 254, 254, 254 },
+            { 254, 109, 109, 109, 254 },
+            { 254, 109, 254, 109, 254 },
+            { 254, 109, 109, 109, 254 },
+            { 254, 254, 254, 254, 254 }
+        };
+        public static readonly byte[,] SUPER_STRUCTURE_TERRAFORMER_AIR =
+        {
+            { 255, 255, 122, 255, 255 },
+            { 255, 255, 255, 255, 255 },
+            { 122, 255, 94, 255, 122 },
+            { 255, 255, 255, 255, 255 },
+            { 255, 255, 122, 255, 255 }
+        };
+        public static readonly byte[,] SUPER_STRUCTURE_ENERGY_FUNNEL_GROUND =
+        {
+            { 254, 254, 254, 254, 254 },
+            { 254, 196, 196, 254, 254 },
+            { 254, 196, 254, 196, 254 },
+            { 254, 196, 196, 196, 254 },
+            { 254, 254, 254, 254, 254 }
+        };
+        public static readonly byte[,] SUPER_STRUCTURE_ENERGY_FUNNEL_AIR =
+        {
+            { 110, 110, 110, 110, 110 },
+            { 110, 255, 255, 125, 110 },
+            { 110, 255, 111, 255, 110 },
+            { 110, 255, 255, 255, 110 },
+            { 110, 110, 110, 110, 110 }
+        };
+        public static readonly byte[,] SUPER_STRUCTURE_ORB_GROUND =
+        {
+            { 254, 254, 254, 254, 254 },
+            { 254, 254, 254, 254, 254 },
+            { 254, 254, 130, 254, 254 },
+            { 254, 254, 254, 254, 254 },
+            { 254, 254, 254, 254, 254 }
+        };
+        public static readonly byte[,] SUPER_STRUCTURE_ORB_AIR =
+        {
+            { 255, 255, 255, 255, 255 },
+            { 255, 255, 255, 255, 255 },
+            { 255, 255, 255, 255, 255 },
+            { 255, 255, 255, 255, 255 },
+            { 255, 255, 255, 255, 255 }
+        };
     }
 }
