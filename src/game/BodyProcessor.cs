@@ -437,7 +437,7 @@ namespace Game
             if (GameState.shipComponents[3])
             {
                 beeper.BeepError();
-                ProgramUtil.SetWarning(ProgramState.language.GetText("damagedTelepopperUse"));
+                ProgramUtil.SetWarning(ProgramState.language.GetText("damagedUseTelepopper"));
             }
             else
             {
