@@ -28,7 +28,7 @@ namespace Startron.Tests
         private void BuildFromMenu(byte tile)
         {
             Press(keys => keys.uKey = true);
-            while (Constant.BUILD_MENU[GameState.buildChoice].tile != tile)
+            for (int i = 0; i < Constant.BUILD_MENU.Length && Constant.BUILD_MENU[GameState.buildChoice].tile != tile; i++)
             {
                 Press(keys => keys.ctrlDownKey = true);
             }
