@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Game;
 
 namespace Startron.Tests
@@ -11,20 +9,7 @@ namespace Startron.Tests
     {
         public static Entity StartOnRocks()
         {
-            ProgramState.language = new DefaultLanguage();
-            if (Resource.wallTextures == null)
-            {
-                DirectoryInfo root = new DirectoryInfo(AppContext.BaseDirectory);
-                while (!File.Exists(Path.Combine(root.FullName, "Startron.csproj")))
-                {
-                    root = root.Parent;
-                }
-                ProgramState.resourcePath = root.FullName + "/";
-                ProgramState.screenWidth = 160;
-                ProgramState.screenHeight = 60;
-                new Renderer();
-                Graphics2D.CreateScreen();
-            }
+            TestGame.Start();
             GameUtil.ResetPlayer();
             ProgramState.warning = null;
 
@@ -50,10 +35,5 @@ namespace Startron.Tests
         /// </summary>
         public const int SHIP_X = 32;
         public const int SHIP_Z = 16;
-
-        public static Beeper Beeper()
-        {
-            return new Beeper { on = false };
-        }
     }
 }

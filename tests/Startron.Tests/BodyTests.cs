@@ -15,7 +15,7 @@ namespace Startron.Tests
 
         public BodyTests()
         {
-            body = new BodyProcessor(input, BodyTestSetup.Beeper());
+            body = new BodyProcessor(input, TestGame.Beeper());
         }
 
         private void Press(Action<Input> key)

@@ -7,7 +7,7 @@ namespace Startron.Tests
     public class TradeTests
     {
         private readonly Input input = new Input();
-        private readonly Beeper beeper = BodyTestSetup.Beeper();
+        private readonly Beeper beeper = TestGame.Beeper();
         private readonly Entity dock;
 
         public TradeTests()
