@@ -135,5 +135,40 @@ namespace Startron.Tests
             Assert.Equal(3, InventoryUtil.GetAmount(GameState.inventory, 138));
             Assert.Equal("", GameState.captainsLog[1]);
         }
+
+        [Fact]
+        public void TheSurfaceSystemAndCosmosViewsAnswerTheirKeys()
+        {
+            Player player = PlayNewCosmos();
+            int bodyX = GameState.bodyPosX;
+            player.Press(ConsoleKey.LeftArrow);
+            Assert.Equal(bodyX - 1, GameState.bodyPosX);
+
+            player.Press('o');
+            player.FramesUntil(() => GameState.location == 1 && ProgramState.transitionStage == 0);
+            player.Press(ConsoleKey.DownArrow);
+            Assert.Equal(1, GameState.targetEntity);
+            player.Press('g');
+            player.FramesUntil(() => GameState.bodyAvailable);
+            player.Press('i');
+            player.FramesUntil(() => GameState.location == 2 && ProgramState.transitionStage == 0);
+            Assert.Equal("Space Dock 1", GameUtil.GetCurrentEntity().name);
+
+            GameState.cosmosClock = 9;
+            player.FramesUntil(() => GameState.transmissions.Count > 0);
+            player.Press('o');
+            player.FramesUntil(() => GameState.location == 1 && ProgramState.transitionStage == 0);
+            player.Press('o');
+            player.FramesUntil(() => GameState.location == 0 && ProgramState.transitionStage == 0 && GameState.systemAvailable);
+            Game.System home = GameState.systems[0];
+            int next = new[] { home.n, home.s, home.e, home.w }.First(link => link > -1);
+            player.Press(next == home.n ? ConsoleKey.UpArrow : next == home.s ? ConsoleKey.DownArrow : next == home.e ? ConsoleKey.RightArrow : ConsoleKey.LeftArrow);
+            Assert.Equal(next, GameState.inSystem);
+            Assert.Equal(4, GameState.petroop);
+            player.FramesUntil(() => GameState.systemAvailable);
+            player.Press('i');
+            player.FramesUntil(() => GameState.location == 1 && ProgramState.transitionStage == 0);
+            Assert.Equal(next, GameState.inSystem);
+        }
     }
 }
