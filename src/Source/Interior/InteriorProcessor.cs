@@ -99,7 +99,7 @@ namespace Game
 						GameState.menuChoice = 0;
 						GameState.room = 1;
 						
-						InteriorUtil.Set3DToWaypoint(28);
+						GameUtil.SetRoom(1);
 					}
 	        		break;
 	        	case 9:
