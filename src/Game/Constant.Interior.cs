@@ -186,7 +186,7 @@ namespace Game
             { 36, 30, 2 }, // 40 station database
         };
 
-        // The waypoints that a straight walk along a corridor joins
+        // Pairs of waypoints joined by a walk along a corridor, or across a room
         private static readonly int[,] INTERIOR_WAYPOINT_LINKS = new int[,]
         {
             { 0, 1 }, { 1, 2 }, { 2, 3 }, { 3, 4 }, { 2, 5 }, { 5, 19 }, { 19, 17 }, { 19, 18 }, { 5, 6 }, { 6, 10 },
