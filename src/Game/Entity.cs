@@ -175,14 +175,15 @@ namespace Game
             return IsOnMap(x, z) ? map[x, z + depth] : (byte)0;
         }
 
+        // The raw forms read and write the same layers: the ship can be over space beside the map, and space is empty
         public byte GetGroundRaw(int x, int z)
         {
-            return map[x, z];
+            return GetGround(x, z);
         }
 
         public byte GetAirRaw(int x, int z)
         {
-            return map[x, z + depth];
+            return GetAir(x, z);
         }
 
         public void SetGround(int x, int z, byte tile)
@@ -203,12 +204,12 @@ namespace Game
 
         public void SetGroundRaw(int x, int z, byte tile)
         {
-            map[x, z] = tile;
+            SetGround(x, z, tile);
         }
 
         public void SetAirRaw(int x, int z, byte tile)
         {
-            map[x, z + depth] = tile;
+            SetAir(x, z, tile);
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace Game
         public static double animatedFlatSampleU;
         public static double animatedFlatSampleV;
         public static int bankChits;
-        public static int bankTransactionSize;
+        public static int bankTransactionSize = 1;
         public static int beeboopSystem;
         public static bool bodyAvailable;
         public static bool bodyHasEnergyFunnel;
