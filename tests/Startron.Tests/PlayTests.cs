@@ -170,5 +170,22 @@ namespace Startron.Tests
             player.FramesUntil(() => GameState.location == 1 && ProgramState.transitionStage == 0);
             Assert.Equal(next, GameState.inSystem);
         }
+
+        [Fact]
+        public void ASelfDestructPlaysItsCutsceneAndReturnsToTheMenu()
+        {
+            Player player = PlayNewCosmos();
+            GameState.destructionSystemOn = true;
+            GameState.destructionCountdown = 1;
+
+            player.FramesUntil(() => ProgramState.mode == Constant.MODE_CUTSCENE);
+            Assert.Equal(0, GameState.cutsceneIndex);
+            player.FramesUntil(() => GameState.cutsceneSlide == 1);
+            Graphics2D.ClearScreenBuffer();
+            new CutsceneRenderer().Draw();
+            Assert.Contains("POW", ScreenText());
+            player.FramesUntil(() => ProgramState.mode == Constant.MODE_MENU);
+            Assert.Equal("You have been given a new ship - don't blow it up this time", ProgramState.warning);
+        }
     }
 }
