@@ -6,7 +6,7 @@ namespace Game
     {
 
         [DllImport("libc.so.6", SetLastError = true)]
-        public static extern string setlocale(int category, string locale);
+        public static extern nint setlocale(int category, string locale);
 
         public const int LC_ALL = 0;
 
