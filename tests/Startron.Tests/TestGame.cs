@@ -38,6 +38,7 @@ namespace Startron.Tests
             ProgramState.beeperOn = false;
             ProgramState.savingTick = 0;
             ProgramState.menuMode = Constant.MENU_MAIN;
+            GameState.doggos = false;
             ProgramState.menuButtonPosition = ProgramState.screenHeight;
             if (Resource.wallTextures == null)
             {
