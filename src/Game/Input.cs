@@ -6,7 +6,7 @@ namespace Game
     /// <summary>
     /// The keyboard of the terminal. Keys read by Listen wait in a queue; each frame, Reset clears the flags of the last key and
     /// hands on the next one, leaving a frame without a key between two keys so that no key falls on a locked frame. While the
-    /// player is typing, printable characters go into the typed text instead of the key flags.
+    /// player is typing in the game, printable characters go into the typed text instead of the key flags.
     /// </summary>
     class Input
     {
@@ -70,7 +70,7 @@ namespace Game
                 case ConsoleKey.F4: f4Key = true; return;
                 case ConsoleKey.F5: f5Key = true; return;
                 case ConsoleKey.Backspace:
-                    if (ProgramState.typing)
+                    if (ProgramState.typing && ProgramState.mode == Constant.MODE_GAME)
                     {
                         if (ProgramState.typedString.Length > 0)
                         {
@@ -88,7 +88,7 @@ namespace Game
             {
                 gravKey = true;
             }
-            else if (ProgramState.typing)
+            else if (ProgramState.typing && ProgramState.mode == Constant.MODE_GAME)
             {
                 if (!char.IsControl(character))
                 {

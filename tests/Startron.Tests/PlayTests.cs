@@ -137,6 +137,31 @@ namespace Startron.Tests
         }
 
         [Fact]
+        public void EscapeWithTheLogOpenLeavesTheMenuItsKeysAndTheLogLoadsBackAsTyped()
+        {
+            Player player = PlayNewCosmos();
+            InventoryUtil.Give(GameState.inventory, 98, 1); // saved in the shorthand "`2", then obfuscated
+
+            player.Press(ConsoleKey.Oem3, '`');
+            player.Type("Day 2: landed here");
+            player.Press(ConsoleKey.Enter);
+            player.Type("Charlie (perhaps)");
+            player.Press(ConsoleKey.Enter);
+            player.Press(ConsoleKey.Escape);
+            player.FramesUntil(() => ProgramState.mode != Constant.MODE_SAVING);
+            player.Press('p');
+            player.Press('p');
+
+            Assert.Equal(Constant.MODE_GAME, ProgramState.mode);
+            Assert.True(GameState.playerDataObfuscated);
+            Assert.Equal(new[] { "Day 2: landed here", "Charlie (perhaps)", "" }, GameState.captainsLog.Take(3));
+            Assert.Equal(1, InventoryUtil.GetAmount(GameState.inventory, 98));
+            player.Type("q");
+            Assert.Equal(Constant.MODE_GAME, ProgramState.mode);
+            Assert.Equal("q", ProgramState.typedString);
+        }
+
+        [Fact]
         public void TheSurfaceSystemAndCosmosViewsAnswerTheirKeys()
         {
             Player player = PlayNewCosmos();

@@ -39,6 +39,8 @@ namespace Startron.Tests
             ProgramState.savingTick = 0;
             ProgramState.menuMode = Constant.MENU_MAIN;
             GameState.doggos = false;
+            GameState.captainsLogOpen = ProgramState.typing = false;
+            GameState.captainsLogLine = 0;
             ProgramState.menuButtonPosition = ProgramState.screenHeight;
             if (Resource.wallTextures == null)
             {

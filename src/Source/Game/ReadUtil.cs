@@ -380,11 +380,11 @@ namespace Game
                         && !expandedLine.StartsWith("doggos")
                         && !expandedLine.StartsWith("playerDataObfuscated"))
                     {
-                        line = ObfuscationUtil.Deobfuscate(expandedLine).Split(':');
+                        line = ObfuscationUtil.Expand(ObfuscationUtil.Deobfuscate(_line)).Split(':', 2);
                     }
                     else
                     {
-                        line = expandedLine.Split(':');
+                        line = expandedLine.Split(':', 2);
                     }
                     if (line.Length == 2)
                     {
