@@ -35,10 +35,16 @@ namespace Startron.Tests
             player.Press('d');
             player.FramesUntil(() => ProgramState.savingTick <= 0);
             player.Press('g');
-            player.FramesUntil(() => GameState.cosmosReadout != null && WriteUtil.generationThread.Status != TaskStatus.Running && WriteUtil.saveThread.Status != TaskStatus.Running);
+            player.FramesUntil(() => GameState.cosmosReadout != null && !Unfinished(WriteUtil.generationThread) && !Unfinished(WriteUtil.saveThread));
             player.Press('p');
             player.Press('p');
             return player;
+        }
+
+        // Queued or running; a task the menu made afresh after the last one ended is not started yet
+        private static bool Unfinished(Task task)
+        {
+            return task.Status == TaskStatus.WaitingForActivation || task.Status == TaskStatus.WaitingToRun || task.Status == TaskStatus.Running;
         }
 
         [Fact]
