@@ -293,13 +293,13 @@ namespace Game
 				if (startY == endY) {
 					SetPixel(colour, startX, startY);
 				} else {
-					for (int i = startY; i < endY; i++) {
+					for (int i = Math.Min(startY, endY); i < Math.Max(startY, endY); i++) {
 						SetPixel(colour, startX, i);
 					}
 				}
 			} else {
 				if (startY == endY) {
-					for (int i = startX; i < endX; i++) {
+					for (int i = Math.Min(startX, endX); i < Math.Max(startX, endX); i++) {
 						SetPixel(colour, i, startY);
 					}
 				} else {
@@ -314,8 +314,8 @@ namespace Game
 					}
 					double deltaX = endX - startX;
 					double deltaY = endY - startY;
-					if (deltaX < deltaY) {
-						for (int i = startY; i < endY; i++) {
+					if (deltaX < Math.Abs(deltaY)) {
+						for (int i = Math.Min(startY, endY); i < Math.Max(startY, endY); i++) {
 							SetPixel(colour, (int)(startX + deltaX * (i - startY) / deltaY), i);
 						}
 					} else {
@@ -414,13 +414,13 @@ namespace Game
 		}
 
 		static void AddShardToOpaqueBuffer(int distance, int textureX, int textureId, int height, int drawX) {
-			if (drawX < ProgramState.doubleScreenX && distance < opaqueBuffer[drawX].Distance) {
+			if (drawX >= 0 && drawX < ProgramState.doubleScreenX && distance < opaqueBuffer[drawX].Distance) {
 				opaqueBuffer[drawX] = new BufferedShard(distance, textureX, textureId, height, drawX);
 			}
 		}
 
 		static void AddShardToAlphaBuffer(int distance, int textureX, int textureId, int height, int drawX) {
-			if (GameState.alphaShardIndex < 4096 && distance < opaqueBuffer[drawX].Distance) { 
+			if (GameState.alphaShardIndex < 4096 && drawX >= 0 && drawX < ProgramState.doubleScreenX && distance < opaqueBuffer[drawX].Distance) { 
                 alphaBuffer[GameState.alphaShardIndex] = new BufferedShard(distance, textureX, textureId, height, drawX);
 				GameState.alphaShardIndex++;
 			}
@@ -538,8 +538,8 @@ namespace Game
 		}
 
 		public static void DrawFloorAndCeiling(int fogRange) {
-			int mapWidth = GameState.floor3dTiles.GetLength(0);
-			int mapHeight = GameState.floor3dTiles.GetLength(1);
+			int mapWidth = GameState.floor3dTiles.GetLength(1);
+			int mapHeight = GameState.floor3dTiles.GetLength(0);
 			double camX = GameState.camera3dX + 4.0;
 			double camZ = GameState.camera3dZ + 4.0;
 

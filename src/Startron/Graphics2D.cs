@@ -1002,11 +1002,11 @@ class Graphics2D
                 DrawCharacter(colour, '█', startX, startY);
                 return;
             }
-            for (int y = startY; y < endY; y++) DrawCharacter(colour, '█', startX, y);
+            for (int y = global::System.Math.Min(startY, endY); y < global::System.Math.Max(startY, endY); y++) DrawCharacter(colour, '█', startX, y);
         }
         else if (startY == endY)
         {
-            for (int x = startX; x < endX; x++) DrawCharacter(colour, '█', x, startY);
+            for (int x = global::System.Math.Min(startX, endX); x < global::System.Math.Max(startX, endX); x++) DrawCharacter(colour, '█', x, startY);
         }
         else
         {
@@ -1021,9 +1021,9 @@ class Graphics2D
             }
             double diffX = endX - startX;
             double diffY = endY - startY;
-            if (diffX < diffY)
+            if (diffX < global::System.Math.Abs(diffY))
             {
-                for (int i = startY; i < endY; i++)
+                for (int i = global::System.Math.Min(startY, endY); i < global::System.Math.Max(startY, endY); i++)
                 {
                     DrawCharacter(colour, '█', (int)(startX + diffX * (i - startY) / diffY), i);
                 }

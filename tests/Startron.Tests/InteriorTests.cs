@@ -79,6 +79,21 @@ namespace Startron.Tests
         }
 
         [Fact]
+        public void AFaceNarrowedToAPointBesideTheViewIsLeftOut()
+        {
+            Graphics3D.ClearBuffers();
+
+            // the view is 240 columns by 120 rows of pixels: a point's row is the same at both ends of it
+            foreach (int column in new[] { -3, ProgramState.doubleScreenX + 3 })
+            {
+                Graphics3D.AddFaceToOpaqueBuffer(1, column, 60, column, 60, 0);
+                Graphics3D.AddFaceToAlphaBuffer(1, column, 60, column, 60, 0);
+            }
+
+            Assert.Equal(0, GameState.alphaShardIndex);
+        }
+
+        [Fact]
         public void DockedAtAStationTheAirlockOpensAndLeavingWalksBackToIt()
         {
             Dock();

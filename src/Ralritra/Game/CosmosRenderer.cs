@@ -277,8 +277,8 @@ namespace Game
                     var drawCenterY = (drawToY + drawCurrentY) / 2;
                     Graphics2D.DrawLine(
                         Constant.ARROW_HIGHLIGHT,
-                        drawToX,
-                        drawToY,
+                        drawCurrentX,
+                        drawCurrentY,
                         drawCenterX,
                         drawCenterY,
                         0
@@ -287,8 +287,8 @@ namespace Game
                         Constant.ARROW_HIGHLIGHT,
                         drawCenterX,
                         drawCenterY,
-                        drawCurrentX,
-                        drawCurrentY,
+                        drawToX,
+                        drawToY,
                         1
                     );
                     Graphics2D.DrawCharacter(

@@ -13,7 +13,7 @@ namespace Game
         {
             if (scene != null)
             {
-                int y = 0;
+                int y = drawFromTop ? 0 : ProgramState.screenHeight - scene.Length;
                 for (int i = 0; i < scene.Length; i++)
                 {
                     char[] line = scene[i].ToCharArray();

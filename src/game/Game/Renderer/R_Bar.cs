@@ -105,13 +105,13 @@ namespace Game
             Graphics2D.DrawRightText(ProgramState.language.GetText("buy"), ProgramState.midScreenX + 22, ProgramState.midScreenY - 7);
             Graphics2D.DrawRightText(ProgramState.language.GetText("sell"), ProgramState.midScreenX + 28, ProgramState.midScreenY - 7);
 
-            if (GameState.currentMenu != null)
+            if (GameState.currentMenu != null && GameState.currentMenu.Length > 0)
             {
                 for (int i = -2; i <= 3; i++)
                 {
                     int itemIndex = GameState.menuChoice + i;
-                    if (itemIndex < 0) { itemIndex += GameState.currentMenu.GetLength(0); }
-                    if (itemIndex >= GameState.currentMenu.GetLength(0)) { itemIndex -= GameState.currentMenu.GetLength(0); }
+                    while (itemIndex < 0) { itemIndex += GameState.currentMenu.GetLength(0); }
+                    while (itemIndex >= GameState.currentMenu.GetLength(0)) { itemIndex -= GameState.currentMenu.GetLength(0); }
                     Graphics2D.DrawText(ProgramState.language.GetTileName((byte)GameState.currentMenu[itemIndex].ItemId), ProgramState.midScreenX - 19, ProgramState.midScreenY - 2 + (i * 2));
 
                     if (i > -2)

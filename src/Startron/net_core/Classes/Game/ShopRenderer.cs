@@ -21,18 +21,18 @@ namespace Game
             Graphics2D.DrawRightText(ProgramState.language.GetText("buy"), (short)(ProgramState.midScreenX + 22), (short)(ProgramState.midScreenY - 7));
             Graphics2D.DrawRightText(ProgramState.language.GetText("sell"), (short)(ProgramState.midScreenX + 28), (short)(ProgramState.midScreenY - 7));
 
-            if (GameState.currentMenu != null)
+            if (GameState.currentMenu != null && GameState.currentMenu.Length > 0)
             {
                 for (int i = -2; i <= 3; i++)
                 {
                     int index = GameState.menuChoice + i;
 
-                    if (index < 0)
+                    while (index < 0)
                     {
                         index += GameState.currentMenu.GetLength(0);
                     }
 
-                    if (index >= GameState.currentMenu.GetLength(0))
+                    while (index >= GameState.currentMenu.GetLength(0))
                     {
                         index -= GameState.currentMenu.GetLength(0);
                     }
