@@ -441,7 +441,7 @@ namespace Game
                             byte num2 = 0;
                             for (int k = 0; k < Constant.MATERIAL_LOOT_TABLE.GetLength(0); k++)
                             {
-                                if (num > (int)num2 && num < Constant.MATERIAL_LOOT_TABLE[k, 2])
+                                if (num >= (int)num2 && num < Constant.MATERIAL_LOOT_TABLE[k, 2])
                                 {
                                     InventoryUtil.Give(GameState.inventory, (byte)Constant.MATERIAL_LOOT_TABLE[k, 0], (byte)random.Next(1, Constant.MATERIAL_LOOT_TABLE[k, 1]));
                                 }

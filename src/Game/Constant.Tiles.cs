@@ -189,7 +189,7 @@ namespace Game
         public static readonly BuildTemplate PLAN_BUILD_TEMPLATE = new BuildTemplate(239, new byte[,] { });
 
         // What grabbing materials can give, four draws of a number below 100: rows of {tile, one more than the most given, the number
-        // below which it is given (above the row before)}
+        // below which it is given (from the row before's number up)}
         public static readonly int[,] MATERIAL_LOOT_TABLE =
         {
             { 134, 6, 30 }, { 132, 4, 45 }, { 135, 6, 60 }, { 139, 4, 70 }, { 141, 4, 78 }, { 130, 3, 86 }, { 138, 3, 93 },

@@ -108,6 +108,7 @@ namespace Game
                                         if (AttributeUtil.Contains(GameState.addons, Constant.TILE_INTERIOR_ADDON_CLOAKING_DEVICE))
                                         {
                                             ProgramUtil.SetWarning(ProgramState.language.GetText("alreadyInstalled"));
+                                            return;
                                         }
                                         else
                                         {
@@ -118,6 +119,7 @@ namespace Game
                                         if (AttributeUtil.Contains(GameState.addons, Constant.TILE_INTERIOR_ADDON_IMPROVED_WARP))
                                         {
                                             ProgramUtil.SetWarning(ProgramState.language.GetText("alreadyInstalled"));
+                                            return;
                                         }
                                         else
                                         {
@@ -128,6 +130,7 @@ namespace Game
                                         if (AttributeUtil.Contains(GameState.addons, Constant.TILE_INTERIOR_ADDON_STORAGE_A))
                                         {
                                             ProgramUtil.SetWarning(ProgramState.language.GetText("alreadyInstalled"));
+                                            return;
                                         }
                                         else
                                         {
@@ -138,6 +141,7 @@ namespace Game
                                         if (AttributeUtil.Contains(GameState.addons, Constant.TILE_INTERIOR_ADDON_STORAGE_B))
                                         {
                                             ProgramUtil.SetWarning(ProgramState.language.GetText("alreadyInstalled"));
+                                            return;
                                         }
                                         else
                                         {
@@ -148,6 +152,7 @@ namespace Game
                                         if (AttributeUtil.Contains(GameState.addons, Constant.TILE_INTERIOR_ADDON_STORAGE_C))
                                         {
                                             ProgramUtil.SetWarning(ProgramState.language.GetText("alreadyInstalled"));
+                                            return;
                                         }
                                         else
                                         {
@@ -158,6 +163,7 @@ namespace Game
                                         if (AttributeUtil.Contains(GameState.addons, Constant.TILE_INTERIOR_ADDON_STORAGE_D))
                                         {
                                             ProgramUtil.SetWarning(ProgramState.language.GetText("alreadyInstalled"));
+                                            return;
                                         }
                                         else
                                         {
@@ -322,13 +328,13 @@ namespace Game
                     }
                     ProgramState.lastMessageResource = resource;
                     ProgramUtil.SetMessage(ProgramState.language.GetText("beamedDown", ProgramState.language.GetTileName(resource), ProgramState.messageQuantity));
-                    GameUtil.ModifyEntityRating(entity, Constant.SCIENCE, 25);
                     entity.SetAir(x, z, Constant.TILE_AIR_GROGFRUIT);
                     InventoryUtil.Take(GameState.inventory, resource);
                     if (entity.ratingScience == 0 && entity.ratingTourism == 0 && entity.ratingProduction == 0)
                     {
                         GameState.headline = ProgramState.language.GetText((GameState.doggos ? "eventColonyDoggo" : "eventColonyCatto")) + entity.name;
                     }
+                    GameUtil.ModifyEntityRating(entity, Constant.SCIENCE, 25);
                     GameState.activeTilesDirty = true;
                 }
                 else if (entity.GetAir(x, z) == Constant.TILE_AIR_GRASS || entity.GetAir(x, z) == Constant.TILE_AIR_FLOOR)

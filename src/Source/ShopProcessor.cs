@@ -86,8 +86,12 @@ namespace Game
                 int buyPrice = GameUtil.AdjustBuyPrice(GameState.currentMenu[GameState.menuChoice].BuyPrice, GameState.inEntity);
                 if (GameState.chits >= buyPrice || GameState.unlimitedMode)
                 {
-                    GameState.chits -= buyPrice;
+                    int amount = InventoryUtil.GetAmount(GameState.inventory, (byte)GameState.currentMenu[GameState.menuChoice].ItemId);
                     InventoryUtil.Give(GameState.inventory, (byte)GameState.currentMenu[GameState.menuChoice].ItemId);
+                    if (InventoryUtil.GetAmount(GameState.inventory, (byte)GameState.currentMenu[GameState.menuChoice].ItemId) > amount)
+                    {
+                        GameState.chits -= buyPrice;
+                    }
                     if (GameState.room == Constant.ROOM_PIRATE_PORT)
                     {
                         GameState.headline = ProgramState.language.GetText("eventPirate") + entity.name;

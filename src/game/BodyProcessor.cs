@@ -456,7 +456,7 @@ namespace Game
 
                 if (playerTileX >= startX && playerTileX < endX && playerTileZ >= 0 && playerTileZ < entity.GetEditableDepth())
                 {
-                    if (entity.GetGroundRaw(playerTileX, playerTileZ) == 205)
+                    if (entity.GetAirRaw(playerTileX, playerTileZ) == 205)
                     {
                         GameUtil.SendTransmission(GameState.doggos ? (byte)27 : (byte)0, GameState.inSystem, GameState.inEntity, ProgramState.language.GetText("primeDirective"));
                         GameState.headline = ProgramState.language.GetText((GameState.doggos) ? "eventHiveDestroyDoggo" : "eventHiveDestroyCatto") + entity.name;
@@ -1750,7 +1750,7 @@ namespace Game
                 GameState.headline = ProgramState.language.GetText("eventSpaceStationAttack") + entity.name + ProgramState.language.GetText("eventIn") + system.name + ProgramState.language.GetText("eventSystem");
                 GameState.fine += 250;
                 Transmission transmission = GameUtil.GetCurrentTransmission();
-                if (transmission != null && !transmission.text.Equals(ProgramState.language.GetText("spaceStationDamage")))
+                if (transmission == null || !transmission.text.Equals(ProgramState.language.GetText("spaceStationDamage")))
                 {
                     GameUtil.SendTransmission((byte)5, GameState.inSystem, GameState.inEntity, ProgramState.language.GetText("spaceStationDamage"));
                 }

@@ -824,8 +824,8 @@ namespace Game {
             }
             break;
         }
+        lastTransitionUpdate = currentTime;
       }
-      lastTransitionUpdate = currentTime;
     }
     public void ProcessDestructionTimer(Beeper beeper, long currentTime) {
       if (currentTime >= GameState.lastCountdownTime + 1000) {

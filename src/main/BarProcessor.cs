@@ -219,8 +219,11 @@ namespace Game {
             if (GameState.currentMenu[GameState.menuChoice].BuyPrice > -1) {
                 int price = GameUtil.AdjustBuyPrice(GameState.currentMenu[GameState.menuChoice].BuyPrice, GameState.inEntity);
                 if (GameState.chits >= price || GameState.unlimitedMode) {
-                    GameState.chits -= price;
+                    int amount = InventoryUtil.GetAmount(GameState.inventory, (byte)GameState.currentMenu[GameState.menuChoice].ItemId);
                     InventoryUtil.Give(GameState.inventory, (byte)GameState.currentMenu[GameState.menuChoice].ItemId);
+                    if (InventoryUtil.GetAmount(GameState.inventory, (byte)GameState.currentMenu[GameState.menuChoice].ItemId) > amount) {
+                        GameState.chits -= price;
+                    }
                     if (GameState.room == 8) {
                         GameState.headline = ProgramState.language.GetText("eventPirate") + entity.name;
                         return;

@@ -129,6 +129,73 @@ namespace Startron.Tests
         }
 
         [Fact]
+        public void DeconstructingAHiveIsFinedAndMakesTheNews()
+        {
+            Entity rocks = BodyTestSetup.StartOnRocks();
+            rocks.SetAirRaw(X, Z, 205);
+
+            Press(keys => keys.tKey = true);
+
+            Assert.Equal(1000, GameState.fine);
+            Assert.Equal(ProgramState.language.GetText("eventHiveDestroyCatto") + rocks.name, GameState.headline);
+        }
+
+        [Fact]
+        public void DamagingASpaceStationSendsItsWarningWhenNoTransmissionIsShown()
+        {
+            BodyTestSetup.StartOnRocks();
+            Entity station = new Entity("Space Dock 1", 7, 0, 200, 1);
+            station.SetGroundRaw(16, 8, 104);
+            GameState.systems[0].entities[1] = station;
+
+            Press(keys => keys.tKey = true);
+
+            Assert.Equal(250, GameState.fine);
+            Assert.Equal(ProgramState.language.GetText("spaceStationDamage"), GameUtil.GetCurrentTransmission().text);
+        }
+
+        [Fact]
+        public void AnAddOnIsFittedAtAShipyardAndKeptInTheCargoWhenAlreadyFitted()
+        {
+            Entity rocks = BodyTestSetup.StartOnRocks();
+            GameUtil.GiveStartCrew();
+            GameState.location = Constant.LOCATION_BODY;
+            rocks.SetAirRaw(X + 1, Z, Constant.TILE_AIR_SHIPYARD);
+            InventoryUtil.Give(GameState.inventory, Constant.TILE_CARGO_CLOAKING_DEVICE, 2);
+            for (GameState.cargoChoice = 0; GameState.inventory[GameState.cargoChoice, 0] != Constant.TILE_CARGO_CLOAKING_DEVICE; GameState.cargoChoice++) { }
+            CargoBayProcessor cargo = new CargoBayProcessor(input, TestGame.Beeper());
+
+            input.fKey = true;
+            cargo.Process();
+            Assert.True(AttributeUtil.Contains(GameState.addons, Constant.TILE_INTERIOR_ADDON_CLOAKING_DEVICE));
+            Assert.Equal(1, InventoryUtil.GetAmount(GameState.inventory, Constant.TILE_CARGO_CLOAKING_DEVICE));
+
+            cargo.Process();
+            Assert.Equal(1, InventoryUtil.GetAmount(GameState.inventory, Constant.TILE_CARGO_CLOAKING_DEVICE));
+            Assert.Equal(ProgramState.language.GetText("alreadyInstalled"), ProgramState.warning);
+        }
+
+        [Fact]
+        public void ActiveTilesFillAFreedSlotAndThenTheEnd()
+        {
+            Entity rocks = BodyTestSetup.StartOnRocks();
+            rocks.SetAirRaw(X, Z, 110);
+            GameState.cosmosTick = 0;
+            body.Process();
+            // the tile is gone, and the game's pass over the active tiles frees its slot
+            rocks.SetAirRaw(X, Z, 0);
+            TileUtil.ClearActiveTile(0);
+            rocks.SetAirRaw(X + 1, Z, 110);
+            rocks.SetAirRaw(X + 2, Z, 110);
+
+            Thread.Sleep(60);
+            body.Process();
+
+            Assert.True(GameUtil.TileIsInActiveTiles(0, 1, X + 1, Z));
+            Assert.True(GameUtil.TileIsInActiveTiles(0, 1, X + 2, Z));
+        }
+
+        [Fact]
         public void MiningTheGroundGivesOneOfItsOre()
         {
             Entity rocks = BodyTestSetup.StartOnRocks();
@@ -163,6 +230,20 @@ namespace Startron.Tests
             Assert.Equal(12, InventoryUtil.GetAmount(GameState.inventory, Constant.TILE_POTANIUM_ORE));
             Assert.Equal(Constant.TILE_IRD_ORE, rocks.GetAir(X + 1, Z));
             Assert.Equal(Constant.TILE_POTANIUM_ORE, rocks.GetAir(X + 4, Z));
+        }
+
+        [Fact]
+        public void ASteepLineRisingToTheRightIsDrawnInEveryRow()
+        {
+            TestGame.Start();
+            Graphics2D.ClearScreenBuffer();
+
+            Graphics2D.DrawDiagonalLine(15, 10, 20, 12, 10);
+
+            for (int y = 10; y < 20; y++)
+            {
+                Assert.Contains(new[] { 10, 11, 12 }, x => Graphics2D.screen[x, y].Character == '█');
+            }
         }
 
         [Fact]

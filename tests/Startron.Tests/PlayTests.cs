@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using Game;
 using Xunit;
@@ -96,14 +97,56 @@ namespace Startron.Tests
             player.Press('o');
             player.Press(ConsoleKey.DownArrow);
             player.Press(ConsoleKey.LeftArrow);
-            player.Press('o');
+            player.Press('q');
 
+            Assert.Equal(Constant.MODE_MENU, ProgramState.mode);
             Assert.Contains("autosave:10000", File.ReadAllLines(ProgramState.resourcePath + "startron.cfg"));
             player.Press('c');
             Assert.Equal(Constant.MENU_CREDITS, ProgramState.menuMode);
             player.Press('c');
             player.Press('q');
             Assert.Equal(Constant.MODE_STOP, ProgramState.mode);
+        }
+
+        [Fact]
+        public void QuitWhileACosmosIsGeneratedLetsItBeGeneratedAndSaved()
+        {
+            Player player = new Player(Constant.MODE_MENU);
+            player.Press('g');
+            player.FramesUntil(() => ProgramState.savingTick <= 0);
+            player.Press('g');
+            player.Press('q');
+
+            Assert.Equal(Constant.MODE_MENU, ProgramState.mode);
+            player.FramesUntil(() => GameState.cosmosReadout != null && !Unfinished(WriteUtil.generationThread) && !Unfinished(WriteUtil.saveThread));
+            Assert.True(File.Exists(ProgramState.resourcePath + "sav/" + GameState.cosmosName + ".cms"));
+        }
+
+        [Fact]
+        public void InGrogothItsTrackStartsAgainWhenItEnds()
+        {
+            ProgramState.isWindows = true;
+            try
+            {
+                Processor processor = new Processor(new Input(), TestGame.Beeper());
+                WMPLib.WindowsMediaPlayer[] music = (WMPLib.WindowsMediaPlayer[])typeof(Processor).GetField("music", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(processor);
+                GameState.systems = new[] { new Game.System("Grogoth", 1, 0, 0, 0) };
+                GameState.inSystem = 0;
+                ProgramState.musicMode = ProgramState.lastMusicMode = 2;
+                // track 3 has played to its end
+                ProgramState.musicTrack = ProgramState.lastMusicTrack = 3;
+
+                for (int i = 0; i < 2; i++)
+                {
+                    typeof(Processor).GetMethod("ProcessMusic", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(processor, null);
+                }
+
+                Assert.Equal(WMPLib.WMPPlayState.wmppsPlaying, music[3].playState);
+            }
+            finally
+            {
+                ProgramState.isWindows = false;
+            }
         }
 
         [Fact]

@@ -57,6 +57,22 @@ namespace Startron.Tests
         }
 
         [Fact]
+        public void AFullCargoHoldBuysNothingAndKeepsTheChits()
+        {
+            EnterShop(3, Constant.TILE_STIFF_FIBRES);
+            for (byte item = 1; GameState.inventory[29, 0] == 0; item++)
+            {
+                InventoryUtil.Give(GameState.inventory, item);
+            }
+
+            Press(keys => keys.enterKey = true);
+
+            Assert.Equal(5000, GameState.chits);
+            Assert.Equal(0, InventoryUtil.GetAmount(GameState.inventory, Constant.TILE_STIFF_FIBRES));
+            Assert.Equal(ProgramState.language.GetText("fullInventory"), ProgramState.warning);
+        }
+
+        [Fact]
         public void TheScrapyardSellsNoneOfWhatItOnlyBuys()
         {
             EnterShop(6, Constant.TILE_ID_MEMORIES);

@@ -22,12 +22,15 @@ namespace Game
 		}
 
 		public void Process(){
+			byte menuMode = ProgramState.menuMode;
 			if(ProgramState.itemMode){
 				ProcessItemMode();
 			}else{
 				ProcessMenuInput();
 			}
-			ProcessGeneralInput();
+			if(menuMode == 0){
+				ProcessGeneralInput();
+			}
 			ProcessTimers();
 		}
 
@@ -489,7 +492,7 @@ namespace Game
 		}
 
 		private void ChooseQuit(){
-			if(WriteUtil.saveThread.Status == TaskStatus.Running){
+			if(WriteUtil.saveThread.Status == TaskStatus.Running || WriteUtil.generationThread.Status == TaskStatus.Running){
 				ProgramUtil.SetWarning(ProgramState.language.GetText("warnSaving"));
 			}else{
 				beeper.BeepAcknowledge();

@@ -97,6 +97,8 @@ namespace Game
         {
             GameState.leftBridgeChat = new string[6];
             GameState.rightBridgeChat = new string[6];
+            GameState.lastLeftBridgeChatIndex = 0;
+            GameState.lastRightBridgeChatIndex = 0;
             GameState.lastBridgeMessageTime = -1;
         }
 
@@ -527,12 +529,15 @@ namespace Game
         public static void ProcessClouds(ref bool[,] cloudMap, int width, int height)
         {
             for (int y = 0; y < height; ++y)
+            {
+                bool firstColumn = cloudMap[0, y];
                 for (int x = 0; x < width; ++x)
                 {
                     if (x < width - 1)
                         cloudMap[x, y] = cloudMap[x + 1, y];
-                    else cloudMap[width - 1, y] = cloudMap[0, y];
+                    else cloudMap[width - 1, y] = firstColumn;
                 }
+            }
         }
         #endregion
 
@@ -599,12 +604,13 @@ namespace Game
             // add new element to array
             GameState.activeTiles[GameState.firstUnusedActiveTile] = new ActiveTile(systemIndex, entityIndex, x, z);
 
-            // if new element was inserted at end of array then expand range for later insertions
+            // if new element was inserted at end of array then expand range for later insertions, else look for the next free slot
             if (GameState.firstUnusedActiveTile == GameState.lastActiveTile)
             {
                 ++GameState.lastActiveTile;
                 GameState.firstUnusedActiveTile = GameState.lastActiveTile;
             }
+            else UpdateFirstFreeActiveTile();
         }
 
         // just sort by system then entity. no need to sort within entity since they are processed in order and the insertion

@@ -94,9 +94,9 @@ namespace Game
 
 				if (currentEntity.type == Constant.ENTITY_TYPE_PLANET || currentEntity.type == Constant.ENTITY_TYPE_MOON || currentEntity.type == Constant.ENTITY_TYPE_ROCKS || currentEntity.type == Constant.ENTITY_TYPE_GAS_GIANT)
 				{
-					for (int a = 0; a < currentEntity.GetWidth(); a++)
+					for (int a = 0; a < currentEntity.GetWidth() && !found; a++)
 					{
-						for (int b = 0; b < currentEntity.GetEditableDepth(); b++)
+						for (int b = 0; b < currentEntity.GetEditableDepth() && !found; b++)
 						{
 							if (currentEntity.GetAirRaw(a, b) == Constant.TILE_MINE)
 							{

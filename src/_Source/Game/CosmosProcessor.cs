@@ -304,15 +304,15 @@ namespace Game
                         ProgramState.language.GetText("grogWelcome")
                     );
                 }
-            }
 
-            inSystem.visited = true;
+                inSystem.visited = true;
 
-            GameState.visitedSystems++;
+                GameState.visitedSystems++;
 
-            if (GameState.visitedSystems == 64)
-            {
-                GameState.headline = ProgramState.language.GetText("eventGrogReveal");
+                if (GameState.visitedSystems == 64)
+                {
+                    GameState.headline = ProgramState.language.GetText("eventGrogReveal");
+                }
             }
         }
 

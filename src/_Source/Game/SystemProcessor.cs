@@ -416,7 +416,7 @@ namespace Game
                                         }
                                     }
 
-                                    GameState.shipDirection = (byte)(((int)ProgramUtil.ATanFull(GameState.systemPosX - targetEntity.x, targetEntity.z - GameState.systemPosZ) - 180 + 15) / 30);
+                                    GameState.shipDirection = (byte)((ProgramUtil.WrapValue((int)ProgramUtil.ATanFull(GameState.systemPosX - targetEntity.x, targetEntity.z - GameState.systemPosZ) - 180) + 15) / 30);
                                 }
                             }
                         }

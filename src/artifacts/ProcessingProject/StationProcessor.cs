@@ -697,6 +697,7 @@ namespace Game
             string texts = indicatorText.Replace("{amount}", resourceAmount+"").Replace("{resource}", ProgramState.language.GetTileName(resource)).Replace("{reward}", reward+"");
             GameState.jobIndex = randomOption;
             GameState.conversation = new Transmission(randomFrame, -1, -1, -1, -1, texts);
+            GameState.conversationCanBeRecruited = false;
         }
 
         private void HandleConversation(Entity entity)
@@ -945,8 +946,12 @@ namespace Game
 
                 if (GameState.chits >= cost || GameState.unlimitedMode)
                 {
-                    GameState.chits -= cost;
+                    int amount = InventoryUtil.GetAmount(GameState.inventory, (byte) GameState.currentMenu[GameState.menuChoice].ItemId);
                     InventoryUtil.Give(GameState.inventory, (byte) GameState.currentMenu[GameState.menuChoice].ItemId);
+                    if (InventoryUtil.GetAmount(GameState.inventory, (byte) GameState.currentMenu[GameState.menuChoice].ItemId) > amount)
+                    {
+                        GameState.chits -= cost;
+                    }
 
                     if (GameState.room == Constant.ROOM_PIRATE_SHOP)
                     {

@@ -216,6 +216,7 @@ namespace Game {
                         if(music[ProgramState.musicTrack].playState == WMPPlayState.wmppsStopped || music[ProgramState.musicTrack].playState == WMPPlayState.wmppsUndefined) {
                             if(GameState.inSystem > -1 && GameState.systems[GameState.inSystem].name.Equals("Grogoth")) {
                                 ProgramState.musicTrack = 3;
+                                ProgramState.lastMusicTrack = -1;
                             }
                             else {
                                 ProgramState.musicTrack++;

@@ -53,7 +53,7 @@ namespace Game
             }
             if (overflow)
             {
-                ProgramUtil.SetWarning(ProgramState.language.GetText("errorNodeOverflow", x, z));
+                ProgramUtil.SetWarning(ProgramState.language.GetText("errorNodeOverflow", x - 1, z - 1));
                 GameState.recalculating3dGeometry = false;
                 return;
             }
@@ -172,7 +172,7 @@ namespace Game
             }
             if (overflow)
             {
-                ProgramUtil.SetWarning(ProgramState.language.GetText("errorNodeOverflow", x, z));
+                ProgramUtil.SetWarning(ProgramState.language.GetText("errorNodeOverflow", x - 1, z - 1));
                 GameState.recalculating3dGeometry = false;
                 return;
             }
