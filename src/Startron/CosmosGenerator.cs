@@ -109,7 +109,7 @@ namespace Game
             AddMessage(ProgramState.language.GetText("generateConnections"));
             FindConnection(0, 0);
 
-            for (int i = 0; i < systemCount - 1; i++)
+            for (int i = 0; i < systemCount; i++)
             {
                 if (systems[i].n == -1 && systems[i].e == -1 && systems[i].s == -1 && systems[i].w == -1)
                 {
@@ -148,7 +148,7 @@ namespace Game
             }
 
             bool barrenFound = false;
-            for (int i = (int)(systemCount * 0.5); i > 0 && !barrenFound; i--)
+            for (int i = (int)(systemCount * 0.5) - 1; i > 0 && !barrenFound; i--)
             {
                 if (systems[i] != null)
                 {
@@ -234,7 +234,7 @@ namespace Game
             int mostEastern = -120;
             int mostEasternSystemIndex = -1;
 
-            for (int i = 0; i < systemCount - 1; i++)
+            for (int i = 0; i < systemCount; i++)
             {
                 if (GameState.systems[i].x > mostEastern)
                 {
@@ -258,7 +258,7 @@ namespace Game
             int mostWestern = 120;
             int mostWesternSystemIndex = -1;
 
-            for (int i = 0; i < systemCount - 1; i++)
+            for (int i = 0; i < systemCount; i++)
             {
                 if (GameState.systems[i].x < mostWestern)
                 {
@@ -281,7 +281,7 @@ namespace Game
 
             GameState.cosmosReadout =
                 ProgramState.language.GetText("generationReadoutTitle") +
-                ProgramState.language.GetText("generationReadoutSystems", systemCount + 1) +
+                ProgramState.language.GetText("generationReadoutSystems", systemCount) +
                 ProgramState.language.GetText("generationReadoutWormholes", wormholeCount) +
                 ProgramState.language.GetText("generationReadoutRockyPlanets", totalRockyPlanetCount) +
                 ProgramState.language.GetText("generationReadoutGasPlanets", totalGasPlanetCount) +
@@ -369,7 +369,7 @@ namespace Game
         private static int DistanceToNearestSystem(int x, int z)
         {
             int ni = int.MaxValue;
-            for (int i = 0; i < systemCount - 1; i++)
+            for (int i = 0; i < systemCount; i++)
             {
                 int dx = x - systems[i].x;
                 int dz = z - systems[i].z;
@@ -496,7 +496,7 @@ namespace Game
             int nearestDistance = int.MaxValue;
             int nearestSystemIndex = -1;
 
-            for (int i = 0; i < systemCount - 1; i++)
+            for (int i = 0; i < systemCount; i++)
             {
                 if (i != systemIndex && i != system.n && i != system.s && i != system.e && i != system.w)
                 {
@@ -1116,7 +1116,8 @@ namespace Game
             }
 
             // Place some high grounds
-            for (int i = 0; i < random.Next(64); i++)
+            int highGroundCount = random.Next(64);
+            for (int i = 0; i < highGroundCount; i++)
             {
                 int rockSmudgeCenterX = random.Next(0, 128);
                 int rockSmudgeCenterY = random.Next(0, 32);

@@ -43,7 +43,19 @@ namespace Startron.Tests
             Assert.Equal("Cattus", GameState.systems[0].name);
             Assert.Equal("Cattus Prime", GameState.systems[0].entities[0].name);
             Assert.Equal("Space Dock 1", GameState.systems[0].entities[1].name);
-            Assert.True(GameState.systems.Take(GameState.systemCount).Count(system => system.n == -1 && system.s == -1 && system.e == -1 && system.w == -1) < 25);
+            Assert.True(GameState.systems.Take(GameState.systemCount).Count(Unlinked) < 25);
+
+            // the last system generated is linked as the others are: about one cosmos in a hundred leaves any one system unlinked
+            for (int i = 0; i < 2 && Unlinked(GameState.systems[254]); i++)
+            {
+                Generate("Home");
+            }
+            Assert.False(Unlinked(GameState.systems[254]));
+        }
+
+        private static bool Unlinked(Game.System system)
+        {
+            return system.n == -1 && system.s == -1 && system.e == -1 && system.w == -1;
         }
 
         [Fact]

@@ -51,7 +51,7 @@ namespace Game {
       string name = Constant.VESSEL_TITLES[random.Next(Constant.VESSEL_TITLES.Length)];
       name += Constant.VESSEL_NAME_PREFIXES[random.Next(Constant.VESSEL_NAME_PREFIXES.Length)];
 
-      int suffixes = random.Next(1, 2);
+      int suffixes = random.Next(1, 3);
       for (int i = 0; i < suffixes; i++) {
         name += Constant.VESSEL_NAME_SUFFIXES[random.Next(Constant.VESSEL_NAME_SUFFIXES.Length)];
       }
@@ -78,7 +78,7 @@ namespace Game {
     public static string GeneratePlanetName() {
       string name = Constant.PLANET_NAME_PREFIXES[random.Next(Constant.PLANET_NAME_PREFIXES.Length)];
 
-      int suffixes = random.Next(1, 2);
+      int suffixes = random.Next(1, 3);
       for (int i = 0; i < suffixes; i++) {
         name += Constant.PLANET_NAME_SUFFIXES[random.Next(Constant.PLANET_NAME_SUFFIXES.Length)];
       }
