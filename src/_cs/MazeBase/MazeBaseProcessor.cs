@@ -209,7 +209,10 @@ namespace Game.MazeBase
                 case MazeBaseConstant.TYPE_DOOR:
                     if (MazeBaseGameState.keys > 0 || GameState.unlimitedMode)
                     {
-                        MazeBaseGameState.keys--;
+                        if (MazeBaseGameState.keys > 0)
+                        {
+                            MazeBaseGameState.keys--;
+                        }
                         InteriorUtil.ChangeTile(MazeBaseGameState.geometry, x, z, 16, 53);
                     }
                     else

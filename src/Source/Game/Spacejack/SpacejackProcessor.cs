@@ -74,7 +74,7 @@ namespace Game.Spacejack {
                             break;
                         case 3:
                             if (!SpacejackGameState.halt) {
-                                for (var i = 0; i < 5; i++) {
+                                for (var i = 0; i < 5 && !SpacejackGameState.halt; i++) {
                                     leftTotals = MiniGameUtil.GetTotalsWithAces(SpacejackGameState.playerLeftHand);
                                     var closestTotal = MiniGameUtil.GetClosestTotal(leftTotals, 21);
                                     if (closestTotal + 3 < 14) {
@@ -84,7 +84,7 @@ namespace Game.Spacejack {
                                 }
                             }
                             if (!SpacejackGameState.halt) {
-                                for (var i = 0; i < 5; i++) {
+                                for (var i = 0; i < 5 && !SpacejackGameState.halt; i++) {
                                     topTotals = MiniGameUtil.GetTotalsWithAces(SpacejackGameState.playerTopHand);
                                     var closestTotal = MiniGameUtil.GetClosestTotal(topTotals, 21);
                                     if (closestTotal + 2 < 14) {
@@ -94,7 +94,7 @@ namespace Game.Spacejack {
                                 }
                             }
                             if (!SpacejackGameState.halt) {
-                                for (var i = 0; i < 5; i++) {
+                                for (var i = 0; i < 5 && !SpacejackGameState.halt; i++) {
                                     rightTotals = MiniGameUtil.GetTotalsWithAces(SpacejackGameState.playerRightHand);
                                     var closestTotal = MiniGameUtil.GetClosestTotal(rightTotals, 21);
                                     if (closestTotal + 1 < 14) {

@@ -125,9 +125,9 @@ namespace Game.RockBlaster {
                                 }
                                 foreach (Bullet b in RockBlasterGameState.bullets) {
                                     if (b != null) {
-                                        if (b.ticks > 0) {
+                                        if (b.ticks > 0 && r.health > 0) {
                                             if (b.x >= r.x - size && b.x <= r.x + size && b.y >= r.y - size && b.y <= r.y + size) {
-                                                if (r.health == RockBlasterConstant.ROCK_BLASTER_BIG_ROCK_THRESHOLD) {
+                                                if (r.health == RockBlasterConstant.ROCK_BLASTER_BIG_ROCK_THRESHOLD + 1) {
                                                     r.vx = random.Next(-2, 3) * RockBlasterConstant.SHATTER_SPEED;
                                                     r.vy = random.Next(-2, 3) * RockBlasterConstant.SHATTER_SPEED;
                                                     this.SpawnRock((int)r.x, (int)r.y);

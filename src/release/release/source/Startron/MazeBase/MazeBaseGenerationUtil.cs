@@ -281,13 +281,13 @@ namespace Game.MazeBase
                 if (diggerX <= 15 && diggerX >= 5 && diggerZ <= 15 && diggerZ >= 5)
                     return;
 
-                if (diggerX > 0)
+                if (diggerX > 1)
                 {
 
                     diggerX -= 1;
                     Dig();
 
-                    if (diggerZ > 0)
+                    if (diggerZ > 1)
                     {
 
                         diggerZ -= 1;
@@ -296,7 +296,7 @@ namespace Game.MazeBase
 
                     }
 
-                    if (diggerZ < 19)
+                    if (diggerZ < 18)
                     {
 
                         diggerZ += 1;
@@ -308,13 +308,13 @@ namespace Game.MazeBase
 
                 }
 
-                if (diggerX < 19)
+                if (diggerX < 18)
                 {
 
                     diggerX += 1;
                     Dig();
 
-                    if (diggerZ > 0)
+                    if (diggerZ > 1)
                     {
 
                         diggerZ -= 1;
@@ -323,7 +323,7 @@ namespace Game.MazeBase
 
                     }
 
-                    if (diggerZ < 19)
+                    if (diggerZ < 18)
                     {
 
                         diggerZ += 1;
@@ -336,7 +336,7 @@ namespace Game.MazeBase
 
                 }
 
-                if (diggerZ > 0)
+                if (diggerZ > 1)
                 {
 
                     diggerZ -= 1;
@@ -345,7 +345,7 @@ namespace Game.MazeBase
 
                 }
 
-                if (diggerZ < 19)
+                if (diggerZ < 18)
                 {
 
                     diggerZ += 1;

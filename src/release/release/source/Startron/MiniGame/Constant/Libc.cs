@@ -8,7 +8,7 @@ namespace Game
         [DllImport("libc.so.6", SetLastError = true)]
         public static extern nint setlocale(int category, string locale);
 
-        public const int LC_ALL = 0;
+        public const int LC_ALL = 6;
 
     }
 }
