@@ -28,95 +28,95 @@ namespace Game.Spacejack {
 
                 if (!SpacejackGameState.halt) {
                     switch (SpacejackGameState.mode) {
-                        case 0:
+                        case SpacejackConstant.END:
                             if (input.hKey || input.dKey) {
                                 MiniGameUtil.ResetSpacejack();
-                                SpacejackGameState.mode = 1;
+                                SpacejackGameState.mode = SpacejackConstant.DEAL;
                             }
                             break;
-                        case 1:
-                            if (currentTime >= lastDealUpdate + 250) {
+                        case SpacejackConstant.DEAL:
+                            if (currentTime >= lastDealUpdate + MiniGameConstant.DEAL_TICK) {
                                 SpacejackGameState.dealCounter++;
                                 switch (SpacejackGameState.dealCounter) {
                                     case 1:
                                     case 5:
-                                        DealCard(0, true);
+                                        DealCard(SpacejackConstant.BOTTOM_PLAYER, true);
                                         break;
                                     case 2:
                                     case 6:
-                                        DealCard(1, false);
+                                        DealCard(SpacejackConstant.LEFT_PLAYER, false);
                                         break;
                                     case 3:
                                     case 7:
-                                        DealCard(2, false);
+                                        DealCard(SpacejackConstant.TOP_PLAYER, false);
                                         break;
                                     case 4:
-                                        DealCard(3, false);
+                                        DealCard(SpacejackConstant.RIGHT_PLAYER, false);
                                         break;
                                     case 8:
-                                        SpacejackGameState.mode = 2;
-                                        DealCard(3, false);
+                                        SpacejackGameState.mode = SpacejackConstant.DRAW;
+                                        DealCard(SpacejackConstant.RIGHT_PLAYER, false);
                                         break;
                                 }
                                 lastDealUpdate = currentTime;
                             }
                             break;
-                        case 2:
+                        case SpacejackConstant.DRAW:
                             if (input.hKey || input.dKey) {
-                                if (SpacejackGameState.playerBottomLastCard < 5) {
-                                    DealCard(0, true);
+                                if (SpacejackGameState.playerBottomLastCard < SpacejackConstant.MAX_HAND) {
+                                    DealCard(SpacejackConstant.BOTTOM_PLAYER, true);
                                 }
                             }
                             if (input.bKey) {
                                 Halt(currentTime);
-                                SpacejackGameState.mode = 3;
+                                SpacejackGameState.mode = SpacejackConstant.OTHER_PLAYERS_DRAW;
                             }
                             break;
-                        case 3:
+                        case SpacejackConstant.OTHER_PLAYERS_DRAW:
                             if (!SpacejackGameState.halt) {
-                                for (var i = 0; i < 5 && !SpacejackGameState.halt; i++) {
+                                for (var i = 0; i < SpacejackConstant.MAX_HAND && !SpacejackGameState.halt; i++) {
                                     leftTotals = MiniGameUtil.GetTotalsWithAces(SpacejackGameState.playerLeftHand);
-                                    var closestTotal = MiniGameUtil.GetClosestTotal(leftTotals, 21);
-                                    if (closestTotal + 3 < 14) {
+                                    var closestTotal = MiniGameUtil.GetClosestTotal(leftTotals, SpacejackConstant.GOAL_VALUE);
+                                    if (closestTotal + SpacejackConstant.LEFT_DRAW_COMFORT_ZONE < 14) {
                                         Halt(currentTime);
-                                        DealCard(1, true);
+                                        DealCard(SpacejackConstant.LEFT_PLAYER, true);
                                     }
                                 }
                             }
                             if (!SpacejackGameState.halt) {
-                                for (var i = 0; i < 5 && !SpacejackGameState.halt; i++) {
+                                for (var i = 0; i < SpacejackConstant.MAX_HAND && !SpacejackGameState.halt; i++) {
                                     topTotals = MiniGameUtil.GetTotalsWithAces(SpacejackGameState.playerTopHand);
-                                    var closestTotal = MiniGameUtil.GetClosestTotal(topTotals, 21);
-                                    if (closestTotal + 2 < 14) {
+                                    var closestTotal = MiniGameUtil.GetClosestTotal(topTotals, SpacejackConstant.GOAL_VALUE);
+                                    if (closestTotal + SpacejackConstant.TOP_DRAW_COMFORT_ZONE < 14) {
                                         Halt(currentTime);
-                                        DealCard(2, true);
+                                        DealCard(SpacejackConstant.TOP_PLAYER, true);
                                     }
                                 }
                             }
                             if (!SpacejackGameState.halt) {
-                                for (var i = 0; i < 5 && !SpacejackGameState.halt; i++) {
+                                for (var i = 0; i < SpacejackConstant.MAX_HAND && !SpacejackGameState.halt; i++) {
                                     rightTotals = MiniGameUtil.GetTotalsWithAces(SpacejackGameState.playerRightHand);
-                                    var closestTotal = MiniGameUtil.GetClosestTotal(rightTotals, 21);
-                                    if (closestTotal + 1 < 14) {
+                                    var closestTotal = MiniGameUtil.GetClosestTotal(rightTotals, SpacejackConstant.GOAL_VALUE);
+                                    if (closestTotal + SpacejackConstant.RIGHT_DRAW_COMFORT_ZONE < 14) {
                                         Halt(currentTime);
-                                        DealCard(3, true);
+                                        DealCard(SpacejackConstant.RIGHT_PLAYER, true);
                                     }
                                 }
                             }
                             if (!SpacejackGameState.halt) {
                                 SpacejackGameState.playerBottomBet = SpacejackGameState.lastHighestBet;
-                                SpacejackGameState.mode = 4;
+                                SpacejackGameState.mode = SpacejackConstant.BET;
                             }
                             break;
-                        case 4:
+                        case SpacejackConstant.BET:
                             switch (SpacejackGameState.playerBetting) {
-                                case 0: // player turn
+                                case SpacejackConstant.BOTTOM_PLAYER: // player turn
                                     if (!SpacejackGameState.playerBottomFold) {
                                         if (SpacejackGameState.playerBottomBet < SpacejackGameState.lastHighestBet) {
                                             SpacejackGameState.playerBottomBet = SpacejackGameState.lastHighestBet;
                                         }
                                         if (input.iKey || input.upKey || input.wKey) {
-                                            if (SpacejackGameState.playerBottomBet < 10000) {
+                                            if (SpacejackGameState.playerBottomBet < SpacejackConstant.HIGHEST_BET) {
                                                 SpacejackGameState.playerBottomBet++;
                                             }
                                         }
@@ -132,23 +132,23 @@ namespace Game.Spacejack {
                                                 Halt(currentTime);
                                                 Bet(SpacejackGameState.playerBottomBet);
                                                 GameState.chits -= SpacejackGameState.playerBottomBet;
-                                                SpacejackGameState.playerBetting = 1;
+                                                SpacejackGameState.playerBetting = SpacejackConstant.LEFT_PLAYER;
                                                 CheckBetsMatch();
                                             }
                                         }
                                         if (input.fKey || input.backSpaceKey) {
                                             Halt(currentTime);
                                             SpacejackGameState.playerBottomFold = true;
-                                            SpacejackGameState.playerBetting = 1;
+                                            SpacejackGameState.playerBetting = SpacejackConstant.LEFT_PLAYER;
                                             CheckBetsMatch();
                                         }
                                     } else {
-                                        SpacejackGameState.playerBetting = 1;
+                                        SpacejackGameState.playerBetting = SpacejackConstant.LEFT_PLAYER;
                                     }
                                     break;
-                                case 1: // left player turn
+                                case SpacejackConstant.LEFT_PLAYER: // left player turn
                                     if (!SpacejackGameState.playerLeftFold) {
-                                        if (MiniGameUtil.GetLowestTotal(leftTotals) > 21) {
+                                        if (MiniGameUtil.GetLowestTotal(leftTotals) > SpacejackConstant.GOAL_VALUE) {
                                             SpacejackGameState.playerLeftFold = true;
                                             foreach (var card in SpacejackGameState.playerLeftHand) {
                                                 if (card != null) {
@@ -156,7 +156,7 @@ namespace Game.Spacejack {
                                                 }
                                             }
                                         } else {
-                                            var closestTotal = MiniGameUtil.GetClosestTotal(leftTotals, 21);
+                                            var closestTotal = MiniGameUtil.GetClosestTotal(leftTotals, SpacejackConstant.GOAL_VALUE);
                                             if (closestTotal > 17) {
                                                 var chance = closestTotal - 14;
                                                 if (random.Next(chance) == 0) {
@@ -172,11 +172,11 @@ namespace Game.Spacejack {
                                         CheckBetsMatch();
                                     }
                                     Halt(currentTime);
-                                    SpacejackGameState.playerBetting = 2;
+                                    SpacejackGameState.playerBetting = SpacejackConstant.TOP_PLAYER;
                                     break;
-                                case 2: // top player turn
+                                case SpacejackConstant.TOP_PLAYER: // top player turn
                                     if (!SpacejackGameState.playerTopFold) {
-                                        if (MiniGameUtil.GetLowestTotal(topTotals) > 21) {
+                                        if (MiniGameUtil.GetLowestTotal(topTotals) > SpacejackConstant.GOAL_VALUE) {
                                             SpacejackGameState.playerTopFold = true;
                                             foreach (var card in SpacejackGameState.playerTopHand) {
                                                 if (card != null) {
@@ -184,7 +184,7 @@ namespace Game.Spacejack {
                                                 }
                                             }
                                         } else {
-                                            var closestTotal = MiniGameUtil.GetClosestTotal(topTotals, 21);
+                                            var closestTotal = MiniGameUtil.GetClosestTotal(topTotals, SpacejackConstant.GOAL_VALUE);
                                             if (closestTotal > 16) {
                                                 var chance = closestTotal - 14;
                                                 if (random.Next(chance) == 0) {
@@ -200,11 +200,11 @@ namespace Game.Spacejack {
                                         CheckBetsMatch();
                                     }
                                     Halt(currentTime);
-                                    SpacejackGameState.playerBetting = 3;
+                                    SpacejackGameState.playerBetting = SpacejackConstant.RIGHT_PLAYER;
                                     break;
-                                case 3: // right player turn
+                                case SpacejackConstant.RIGHT_PLAYER: // right player turn
                                     if (!SpacejackGameState.playerRightFold) {
-                                        if (MiniGameUtil.GetLowestTotal(rightTotals) > 21) {
+                                        if (MiniGameUtil.GetLowestTotal(rightTotals) > SpacejackConstant.GOAL_VALUE) {
                                             SpacejackGameState.playerRightFold = true;
                                             foreach (var card in SpacejackGameState.playerRightHand) {
                                                 if (card != null) {
@@ -212,7 +212,7 @@ namespace Game.Spacejack {
                                                 }
                                             }
                                         } else {
-                                            var closestTotal = MiniGameUtil.GetClosestTotal(rightTotals, 21);
+                                            var closestTotal = MiniGameUtil.GetClosestTotal(rightTotals, SpacejackConstant.GOAL_VALUE);
                                             if (closestTotal > 15) {
                                                 var chance = closestTotal - 14;
                                                 if (random.Next(chance) == 0) {
@@ -228,58 +228,58 @@ namespace Game.Spacejack {
                                         CheckBetsMatch();
                                     }
                                     Halt(currentTime);
-                                    SpacejackGameState.playerBetting = 0;
+                                    SpacejackGameState.playerBetting = SpacejackConstant.BOTTOM_PLAYER;
                                     break;
                             }
                             break;
-                        case 5:
-                            var playerTotal = MiniGameUtil.GetClosestTotal(MiniGameUtil.GetTotalsWithAces(SpacejackGameState.playerBottomHand), 21);
+                        case SpacejackConstant.REVEAL:
+                            var playerTotal = MiniGameUtil.GetClosestTotal(MiniGameUtil.GetTotalsWithAces(SpacejackGameState.playerBottomHand), SpacejackConstant.GOAL_VALUE);
                             if (SpacejackGameState.playerBottomFold) {
                                 playerTotal = 0;
                             }
-                            var leftTotal = MiniGameUtil.GetClosestTotal(leftTotals, 21);
+                            var leftTotal = MiniGameUtil.GetClosestTotal(leftTotals, SpacejackConstant.GOAL_VALUE);
                             if (SpacejackGameState.playerLeftFold) {
                                 leftTotal = 0;
                             }
-                            var topTotal = MiniGameUtil.GetClosestTotal(topTotals, 21);
+                            var topTotal = MiniGameUtil.GetClosestTotal(topTotals, SpacejackConstant.GOAL_VALUE);
                             if (SpacejackGameState.playerTopFold) {
                                 topTotal = 0;
                             }
-                            var rightTotal = MiniGameUtil.GetClosestTotal(rightTotals, 21);
+                            var rightTotal = MiniGameUtil.GetClosestTotal(rightTotals, SpacejackConstant.GOAL_VALUE);
                             if (SpacejackGameState.playerRightFold) {
                                 rightTotal = 0;
                             }
-                            SpacejackGameState.playerWon = 4;
-                            if (!SpacejackGameState.playerBottomFold && SpacejackGameState.playerWon == 4 && playerTotal > leftTotal &&
+                            SpacejackGameState.playerWon = SpacejackConstant.NO_PLAYER;
+                            if (!SpacejackGameState.playerBottomFold && SpacejackGameState.playerWon == SpacejackConstant.NO_PLAYER && playerTotal > leftTotal &&
                                     playerTotal > topTotal && playerTotal > rightTotal) {
                                 if (SpacejackGameState.pot > 0) {
                                     SpacejackGameState.pot--;
                                     GameState.chits++;
                                 }
-                                SpacejackGameState.playerWon = 0;
+                                SpacejackGameState.playerWon = SpacejackConstant.BOTTOM_PLAYER;
                             }
-                            if (!SpacejackGameState.playerLeftFold && SpacejackGameState.playerWon == 4 && leftTotal > playerTotal &&
+                            if (!SpacejackGameState.playerLeftFold && SpacejackGameState.playerWon == SpacejackConstant.NO_PLAYER && leftTotal > playerTotal &&
                                     leftTotal > topTotal && leftTotal > rightTotal) {
                                 if (SpacejackGameState.pot > 0) {
                                     SpacejackGameState.pot--;
                                 }
-                                SpacejackGameState.playerWon = 1;
+                                SpacejackGameState.playerWon = SpacejackConstant.LEFT_PLAYER;
                             }
-                            if (!SpacejackGameState.playerTopFold && SpacejackGameState.playerWon == 4 && topTotal > playerTotal &&
+                            if (!SpacejackGameState.playerTopFold && SpacejackGameState.playerWon == SpacejackConstant.NO_PLAYER && topTotal > playerTotal &&
                                     topTotal > leftTotal && topTotal > rightTotal) {
                                 if (SpacejackGameState.pot > 0) {
                                     SpacejackGameState.pot--;
                                 }
-                                SpacejackGameState.playerWon = 2;
+                                SpacejackGameState.playerWon = SpacejackConstant.TOP_PLAYER;
                             }
-                            if (!SpacejackGameState.playerRightFold && SpacejackGameState.playerWon == 4 && rightTotal > playerTotal &&
+                            if (!SpacejackGameState.playerRightFold && SpacejackGameState.playerWon == SpacejackConstant.NO_PLAYER && rightTotal > playerTotal &&
                                     rightTotal > topTotal && rightTotal > leftTotal) {
                                 if (SpacejackGameState.pot > 0) {
                                     SpacejackGameState.pot--;
                                 }
-                                SpacejackGameState.playerWon = 3;
+                                SpacejackGameState.playerWon = SpacejackConstant.RIGHT_PLAYER;
                             }
-                            if (SpacejackGameState.playerWon != 4 && SpacejackGameState.lastPot >= 5000) {
+                            if (SpacejackGameState.playerWon != SpacejackConstant.NO_PLAYER && SpacejackGameState.lastPot >= 5000) {
                                 GameState.headline = ProgramState.language.GetText("eventGamble");
                             }
                             if (input.pKey || input.spaceKey) {
@@ -291,13 +291,13 @@ namespace Game.Spacejack {
                                         card.destinationY = 24;
                                     }
                                 }
-                                SpacejackGameState.mode = 0;
+                                SpacejackGameState.mode = SpacejackConstant.END;
                             }
                             break;
                     }
                 }
 
-                if (currentTime >= lastVerticalMoveUpdate + 20) {
+                if (currentTime >= lastVerticalMoveUpdate + MiniGameConstant.CARD_VERTICAL_MOVE_TICK) {
                     foreach (var card in SpacejackGameState.cards) {
                         if (card != null) {
                             if (card.destinationY < card.y) {
@@ -311,7 +311,7 @@ namespace Game.Spacejack {
                     lastVerticalMoveUpdate = currentTime;
                 }
 
-                if (currentTime >= lastHorizontalMoveUpdate + 7) {
+                if (currentTime >= lastHorizontalMoveUpdate + MiniGameConstant.CARD_HORIZONTAL_MOVE_TICK) {
                     foreach (var card in SpacejackGameState.cards) {
                         if (card != null) {
                             if (card.destinationX < card.x) {
@@ -325,25 +325,25 @@ namespace Game.Spacejack {
                     lastHorizontalMoveUpdate = currentTime;
                 }
 
-                if (currentTime >= lastFidgetUpdate + 5000) {
+                if (currentTime >= lastFidgetUpdate + MiniGameConstant.FIDGET_TICK) {
                     foreach (var card in SpacejackGameState.playerLeftHand) {
                         if (card != null) {
-                            if (card.face == 0 || card.face == 13 || card.face == 26 || card.face == 39) {
-                                MiniGameUtil.Fidget(1);
+                            if (card.face == MiniGameConstant.HEARTS_ACE || card.face == MiniGameConstant.DIAMONDS_ACE || card.face == MiniGameConstant.CLUBS_ACE || card.face == MiniGameConstant.SPADES_ACE) {
+                                MiniGameUtil.Fidget(SpacejackConstant.LEFT_PLAYER);
                             }
                         }
                     }
                     foreach (var card in SpacejackGameState.playerTopHand) {
                         if (card != null) {
-                            if (card.face == 0 || card.face == 13 || card.face == 26 || card.face == 39) {
-                                MiniGameUtil.Fidget(2);
+                            if (card.face == MiniGameConstant.HEARTS_ACE || card.face == MiniGameConstant.DIAMONDS_ACE || card.face == MiniGameConstant.CLUBS_ACE || card.face == MiniGameConstant.SPADES_ACE) {
+                                MiniGameUtil.Fidget(SpacejackConstant.TOP_PLAYER);
                             }
                         }
                     }
                     foreach (var card in SpacejackGameState.playerRightHand) {
                         if (card != null) {
-                            if (card.face == 0 || card.face == 13 || card.face == 26 || card.face == 39) {
-                                MiniGameUtil.Fidget(3);
+                            if (card.face == MiniGameConstant.HEARTS_ACE || card.face == MiniGameConstant.DIAMONDS_ACE || card.face == MiniGameConstant.CLUBS_ACE || card.face == MiniGameConstant.SPADES_ACE) {
+                                MiniGameUtil.Fidget(SpacejackConstant.RIGHT_PLAYER);
                             }
                         }
                     }
@@ -362,7 +362,7 @@ namespace Game.Spacejack {
             if (SpacejackGameState.playerBottomBet == SpacejackGameState.playerLeftBet || SpacejackGameState.playerLeftFold || SpacejackGameState.playerBottomFold) {
                 if (SpacejackGameState.playerBottomBet == SpacejackGameState.playerTopBet || SpacejackGameState.playerTopFold || SpacejackGameState.playerBottomFold) {
                     if (SpacejackGameState.playerBottomBet == SpacejackGameState.playerRightBet || SpacejackGameState.playerRightFold || SpacejackGameState.playerBottomFold) {
-                        SpacejackGameState.mode = 5;
+                        SpacejackGameState.mode = SpacejackConstant.REVEAL;
                         SpacejackGameState.lastPot = SpacejackGameState.pot;
                     }
                 }
@@ -377,7 +377,7 @@ namespace Game.Spacejack {
         private void DealCard(byte player, bool shown) {
             MoveHand(player);
             switch (player) {
-                case 0:
+                case SpacejackConstant.BOTTOM_PLAYER:
                     if (SpacejackGameState.cards[SpacejackGameState.lastCard] == null) {
                         var card = new Card(GetRandomCard(), shown, ProgramState.midScreenX, 24, ProgramState.midScreenX - 20, 36, false);
                         SpacejackGameState.cards[SpacejackGameState.lastCard] = card;
@@ -385,36 +385,36 @@ namespace Game.Spacejack {
                         SpacejackGameState.playerBottomLastCard++;
                     }
                     break;
-                case 1:
+                case SpacejackConstant.LEFT_PLAYER:
                     if (SpacejackGameState.cards[SpacejackGameState.lastCard] == null) {
                         var card = new Card(GetRandomCard(), shown, ProgramState.midScreenX, 24, 17, 13, true);
                         SpacejackGameState.cards[SpacejackGameState.lastCard] = card;
                         SpacejackGameState.playerLeftHand[SpacejackGameState.playerLeftLastCard] = card;
                         SpacejackGameState.playerLeftLastCard++;
-                        if (card.face == 0 || card.face == 13 || card.face == 26 || card.face == 39) {
-                            MiniGameUtil.Fidget(1);
+                        if (card.face == MiniGameConstant.HEARTS_ACE || card.face == MiniGameConstant.DIAMONDS_ACE || card.face == MiniGameConstant.CLUBS_ACE || card.face == MiniGameConstant.SPADES_ACE) {
+                            MiniGameUtil.Fidget(SpacejackConstant.LEFT_PLAYER);
                         }
                     }
                     break;
-                case 2:
+                case SpacejackConstant.TOP_PLAYER:
                     if (SpacejackGameState.cards[SpacejackGameState.lastCard] == null) {
                         var card = new Card(GetRandomCard(), shown, ProgramState.midScreenX, 24, ProgramState.midScreenX + 20, 13, false);
                         SpacejackGameState.cards[SpacejackGameState.lastCard] = card;
                         SpacejackGameState.playerTopHand[SpacejackGameState.playerTopLastCard] = card;
                         SpacejackGameState.playerTopLastCard++;
-                        if (card.face == 0 || card.face == 13 || card.face == 26 || card.face == 39) {
-                            MiniGameUtil.Fidget(2);
+                        if (card.face == MiniGameConstant.HEARTS_ACE || card.face == MiniGameConstant.DIAMONDS_ACE || card.face == MiniGameConstant.CLUBS_ACE || card.face == MiniGameConstant.SPADES_ACE) {
+                            MiniGameUtil.Fidget(SpacejackConstant.TOP_PLAYER);
                         }
                     }
                     break;
-                case 3:
+                case SpacejackConstant.RIGHT_PLAYER:
                     if (SpacejackGameState.cards[SpacejackGameState.lastCard] == null) {
                         var card = new Card(GetRandomCard(), shown, ProgramState.midScreenX, 24, ProgramState.screenWidth - 17, 35, true);
                         SpacejackGameState.cards[SpacejackGameState.lastCard] = card;
                         SpacejackGameState.playerRightHand[SpacejackGameState.playerRightLastCard] = card;
                         SpacejackGameState.playerRightLastCard++;
-                        if (card.face == 0 || card.face == 13 || card.face == 26 || card.face == 39) {
-                            MiniGameUtil.Fidget(3);
+                        if (card.face == MiniGameConstant.HEARTS_ACE || card.face == MiniGameConstant.DIAMONDS_ACE || card.face == MiniGameConstant.CLUBS_ACE || card.face == MiniGameConstant.SPADES_ACE) {
+                            MiniGameUtil.Fidget(SpacejackConstant.RIGHT_PLAYER);
                         }
                     }
                     break;
@@ -424,28 +424,28 @@ namespace Game.Spacejack {
 
         private void MoveHand(byte player) {
             switch (player) {
-                case 0:
+                case SpacejackConstant.BOTTOM_PLAYER:
                     foreach (var card in SpacejackGameState.playerBottomHand) {
                         if (card != null) {
                             card.destinationX += 11;
                         }
                     }
                     break;
-                case 1:
+                case SpacejackConstant.LEFT_PLAYER:
                     foreach (var card in SpacejackGameState.playerLeftHand) {
                         if (card != null) {
                             card.destinationY += 6;
                         }
                     }
                     break;
-                case 2:
+                case SpacejackConstant.TOP_PLAYER:
                     foreach (var card in SpacejackGameState.playerTopHand) {
                         if (card != null) {
                             card.destinationX -= 11;
                         }
                     }
                     break;
-                case 3:
+                case SpacejackConstant.RIGHT_PLAYER:
                     foreach (var card in SpacejackGameState.playerRightHand) {
                         if (card != null) {
                             card.destinationY -= 6;
@@ -458,9 +458,9 @@ namespace Game.Spacejack {
         }
 
         private byte GetRandomCard() {
-            var card = (byte) random.Next(52);
+            var card = (byte) random.Next(MiniGameConstant.CARDS_IN_DECK);
             while (SpacejackGameState.cardsInPlay[card]) {
-                card = (byte) random.Next(52);
+                card = (byte) random.Next(MiniGameConstant.CARDS_IN_DECK);
             }
             SpacejackGameState.cardsInPlay[card] = true;
             return card;
