@@ -9,7 +9,7 @@ namespace Game {
         }
 
         public static void ResetSpacejack() {
-            SpacejackGameState.mode = 0;
+            SpacejackGameState.mode = SpacejackConstant.END;
             SpacejackGameState.dealCounter = 0;
             SpacejackGameState.pot = 0;
             SpacejackGameState.playerBottomFold = false;
@@ -26,17 +26,17 @@ namespace Game {
             SpacejackGameState.playerLeftLastCard = 0;
             SpacejackGameState.playerTopLastCard = 0;
             SpacejackGameState.playerRightLastCard = 0;
-            SpacejackGameState.cardsInPlay = new bool[52];
-            SpacejackGameState.cards = new Card[52];
-            SpacejackGameState.playerBottomHand = new Card[5];
-            SpacejackGameState.playerLeftHand = new Card[5];
-            SpacejackGameState.playerTopHand = new Card[5];
-            SpacejackGameState.playerRightHand = new Card[5];
-            SpacejackGameState.playerBetting = 0;
-            SpacejackGameState.playerWon = 4;
-            Fidget(1);
-            Fidget(2);
-            Fidget(3);
+            SpacejackGameState.cardsInPlay = new bool[MiniGameConstant.CARDS_IN_DECK];
+            SpacejackGameState.cards = new Card[MiniGameConstant.CARDS_IN_DECK];
+            SpacejackGameState.playerBottomHand = new Card[SpacejackConstant.MAX_HAND];
+            SpacejackGameState.playerLeftHand = new Card[SpacejackConstant.MAX_HAND];
+            SpacejackGameState.playerTopHand = new Card[SpacejackConstant.MAX_HAND];
+            SpacejackGameState.playerRightHand = new Card[SpacejackConstant.MAX_HAND];
+            SpacejackGameState.playerBetting = SpacejackConstant.BOTTOM_PLAYER;
+            SpacejackGameState.playerWon = SpacejackConstant.NO_PLAYER;
+            Fidget(SpacejackConstant.LEFT_PLAYER);
+            Fidget(SpacejackConstant.TOP_PLAYER);
+            Fidget(SpacejackConstant.RIGHT_PLAYER);
         }
 
         public static void ResetMazeBase() {
@@ -51,13 +51,13 @@ namespace Game {
 
         public static void Fidget(byte player) {
             switch (player) {
-                case 1:
+                case SpacejackConstant.LEFT_PLAYER:
                     SpacejackGameState.leftFrame = GameUtil.GetRandomFrame(GameState.doggos ? (byte) 7 : (byte) 1);
                     break;
-                case 2:
+                case SpacejackConstant.TOP_PLAYER:
                     SpacejackGameState.topFrame = GameUtil.GetRandomFrame(4);
                     break;
-                case 3:
+                case SpacejackConstant.RIGHT_PLAYER:
                     SpacejackGameState.rightFrame = GameUtil.GetRandomFrame(2);
                     break;
             }
@@ -75,7 +75,7 @@ namespace Game {
             var sum = 0;
             foreach (var card in hand) {
                 if (card != null) {
-                    if (heartsAceHigh && card.face == 0 || diamondsAceHigh && card.face == 13 || clubsAceHigh && card.face == 26 || spadesAceHigh && card.face == 39) {
+                    if (heartsAceHigh && card.face == MiniGameConstant.HEARTS_ACE || diamondsAceHigh && card.face == MiniGameConstant.DIAMONDS_ACE || clubsAceHigh && card.face == MiniGameConstant.CLUBS_ACE || spadesAceHigh && card.face == MiniGameConstant.SPADES_ACE) {
                         sum += 11;
                     } else {
                         sum += GetCardValue(card.face);
