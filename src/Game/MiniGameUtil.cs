@@ -46,7 +46,7 @@ namespace Game {
             GameState.fov = 67.08161217501922;
             GameState.fovOverlap = 77.08161217501922;
             GameState.doubleFov = 134.16322435003843;
-            MazeBase.MazeBaseGameState.state = 0;
+            MazeBase.MazeBaseGameState.state = MazeBase.MazeBaseConstant.STATE_MENU;
         }
 
         public static void Fidget(byte player) {
@@ -162,12 +162,12 @@ namespace Game {
 
         public static void AttemptToMoveEntityInDirection(Entity3D entity, byte direction) {
             switch (direction) {
-                case 0:
+                case Constant.FACING_NORTH:
                     if (TileIsPassable(entity.tileX, entity.tileZ + 1)) {
                         entity.tileZ++;
                     }
                     break;
-                case 1:
+                case Constant.FACING_NORTH_EAST:
                     if (TileIsPassable(entity.tileX, entity.tileZ + 1) &&
                         TileIsPassable(entity.tileX + 1, entity.tileZ) &&
                         TileIsPassable(entity.tileX + 1, entity.tileZ + 1)
@@ -176,12 +176,12 @@ namespace Game {
                         entity.tileZ++;
                     }
                     break;
-                case 2:
+                case Constant.FACING_EAST:
                     if (TileIsPassable(entity.tileX + 1, entity.tileZ)) {
                         entity.tileX++;
                     }
                     break;
-                case 3:
+                case Constant.FACING_SOUTH_EAST:
                     if (TileIsPassable(entity.tileX, entity.tileZ - 1) &&
                         TileIsPassable(entity.tileX + 1, entity.tileZ) &&
                         TileIsPassable(entity.tileX + 1, entity.tileZ - 1)
@@ -190,12 +190,12 @@ namespace Game {
                         entity.tileZ--;
                     }
                     break;
-                case 4:
+                case Constant.FACING_SOUTH:
                     if (TileIsPassable(entity.tileX, entity.tileZ - 1)) {
                         entity.tileZ--;
                     }
                     break;
-                case 5:
+                case Constant.FACING_SOUTH_WEST:
                     if (TileIsPassable(entity.tileX, entity.tileZ - 1) &&
                         TileIsPassable(entity.tileX - 1, entity.tileZ) &&
                         TileIsPassable(entity.tileX - 1, entity.tileZ - 1)
@@ -204,12 +204,12 @@ namespace Game {
                         entity.tileZ--;
                     }
                     break;
-                case 6:
+                case Constant.FACING_WEST:
                     if (TileIsPassable(entity.tileX - 1, entity.tileZ)) {
                         entity.tileX--;
                     }
                     break;
-                case 7:
+                case Constant.FACING_NORTH_WEST:
                     if (TileIsPassable(entity.tileX, entity.tileZ + 1) &&
                         TileIsPassable(entity.tileX - 1, entity.tileZ) &&
                         TileIsPassable(entity.tileX - 1, entity.tileZ + 1)
@@ -223,11 +223,11 @@ namespace Game {
 
         public static byte GetEntityTextureId(Entity3D entity) {
             switch (entity.type) {
-                case 0:
+                case MazeBase.MazeBaseConstant.ENT_POINTS:
                     return 58;
-                case 2:
+                case MazeBase.MazeBaseConstant.ENT_KEY:
                     return 61;
-                case 1:
+                case MazeBase.MazeBaseConstant.ENT_BADDY:
                     return 59;
                 default:
                     return 50;
