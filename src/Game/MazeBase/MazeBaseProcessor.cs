@@ -150,19 +150,19 @@ namespace Game.MazeBase
                 MazeBaseGameState.swordPosition = 20;
                 switch (GameState.player3dDirection)
                 {
-                    case 0:
+                    case Constant.FACING_NORTH:
                         CheckTileAtCoordinate(GameState.player3dX, GameState.player3dZ + 1);
                         CheckEntityAtCoordinate(GameState.player3dX, GameState.player3dZ + 1);
                         break;
-                    case 2:
+                    case Constant.FACING_EAST:
                         CheckTileAtCoordinate(GameState.player3dX + 1, GameState.player3dZ);
                         CheckEntityAtCoordinate(GameState.player3dX + 1, GameState.player3dZ);
                         break;
-                    case 4:
+                    case Constant.FACING_SOUTH:
                         CheckTileAtCoordinate(GameState.player3dX, GameState.player3dZ - 1);
                         CheckEntityAtCoordinate(GameState.player3dX, GameState.player3dZ - 1);
                         break;
-                    case 6:
+                    case Constant.FACING_WEST:
                         CheckTileAtCoordinate(GameState.player3dX - 1, GameState.player3dZ);
                         CheckEntityAtCoordinate(GameState.player3dX - 1, GameState.player3dZ);
                         break;
