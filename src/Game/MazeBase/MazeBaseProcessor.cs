@@ -623,7 +623,7 @@ namespace Game.MazeBase
             {
                 MazeBaseGameState.playerFrame = GameState.doggos ? MazeBaseConstant.PLAYER_DAMAGED_DOGGO : MazeBaseConstant.PLAYER_DAMAGED;
                 beeper.BeepError();
-                Vignette((short)4);
+                Vignette(4);
             }
             else
             {
