@@ -63,7 +63,7 @@ namespace Game.MazeBase
             diggerZ = 10;
             Dig();
 
-            for (int i = 0; i < 1000; i++)
+            for (int i = 0; i < MazeBaseConstant.MAP_DIG_ITERATIONS; i++)
             {
 
                 byte direction = (byte)random.Next(4);
@@ -244,12 +244,12 @@ namespace Game.MazeBase
                     }
 
             foreach (Entity3D entity3D in GameState.entities3d)
-                if (entity3D != null && entity3D.type == 0)
+                if (entity3D != null && entity3D.type == MazeBaseConstant.ENT_POINTS)
                     Resource.wallTextures[51].bitmap[25 - entity3D.tileX, entity3D.tileZ + 6] = 10;
             Resource.wallTextures[51].bitmap[25 - GameState.player3dX, GameState.player3dZ + 6] = 6;
 
             GeometryUtil.CalculateGeometry(ref MazeBaseGameState.geometry);
-            MazeBaseGameState.state = 1;
+            MazeBaseGameState.state = MazeBaseConstant.STATE_GAME;
 
         }
 
@@ -368,7 +368,7 @@ namespace Game.MazeBase
                     if (entity3D != null && entity3D.tileX == diggerX && entity3D.tileZ == diggerZ)
                         return;
 
-                MiniGameUtil.AddEntity(1, diggerX, diggerZ);
+                MiniGameUtil.AddEntity(MazeBaseConstant.ENT_BADDY, diggerX, diggerZ);
 
             }
 
@@ -377,7 +377,7 @@ namespace Game.MazeBase
         private static void AttemptToPlaceDoor(int iterations)
         {
 
-            if (iterations <= 500 || random.Next(2) != 0)
+            if (iterations <= MazeBaseConstant.HALF_MAP_DIG_ITERATIONS || random.Next(2) != 0)
                 return;
 
             if (diggerX > 15 || diggerX < 5 || diggerZ > 15 || diggerZ < 5)
@@ -403,7 +403,7 @@ namespace Game.MazeBase
             if (GameState.wall3dTiles[i, k] == 0 && temporaryTiles[i, k] == 0 && random.Next(10) == 0 && placedPoints < MazeBaseConstant.POINTS_PER_LEVEL[MazeBaseGameState.level])
             {
 
-                MiniGameUtil.AddEntity(0, i, k);
+                MiniGameUtil.AddEntity(MazeBaseConstant.ENT_POINTS, i, k);
                 placedPoints++;
 
             }
@@ -417,7 +417,7 @@ namespace Game.MazeBase
                     && i != 10 && k != 10 && random.Next(3) == 0 && placedKeys < placedDoors)
             {
 
-                MiniGameUtil.AddEntity(2, i, k);
+                MiniGameUtil.AddEntity(MazeBaseConstant.ENT_KEY, i, k);
                 placedKeys++;
 
             }
@@ -516,13 +516,13 @@ namespace Game.MazeBase
                 {
 
                     if (GameState.wall3dTiles[i, k - 1] == 13 && GameState.wall3dTiles[i, k + 1] != 13)
-                        MiniGameUtil.AddEntity(1, i, k + 1);
+                        MiniGameUtil.AddEntity(MazeBaseConstant.ENT_BADDY, i, k + 1);
                     else if (GameState.wall3dTiles[i, k - 1] != 13 && GameState.wall3dTiles[i, k + 1] == 13)
-                        MiniGameUtil.AddEntity(1, i, k - 1);
+                        MiniGameUtil.AddEntity(MazeBaseConstant.ENT_BADDY, i, k - 1);
                     else if (GameState.wall3dTiles[i - 1, k] == 13 && GameState.wall3dTiles[i + 1, k] != 13)
-                        MiniGameUtil.AddEntity(1, i + 1, k);
+                        MiniGameUtil.AddEntity(MazeBaseConstant.ENT_BADDY, i + 1, k);
                     else if (GameState.wall3dTiles[i - 1, k] != 13 && GameState.wall3dTiles[i + 1, k] == 13)
-                        MiniGameUtil.AddEntity(1, i - 1, k);
+                        MiniGameUtil.AddEntity(MazeBaseConstant.ENT_BADDY, i - 1, k);
 
                 }
 
