@@ -20,7 +20,7 @@ namespace Game.MazeBase
                 case MazeBaseConstant.STATE_GAME:
                     if (!GameState.recalculating3dGeometry)
                     {
-                        Graphics3D.Render3D(MazeBaseGameState.geometry, true, -40, 16);
+                        Graphics3D.Render3D(MazeBaseGameState.geometry, true, MazeBaseConstant.MAZE_BASE_WALL_FOG_RANGE, MazeBaseConstant.MAZE_BASE_FLOOR_FOG_RANGE);
                     }
                     DrawUi();
                     break;
