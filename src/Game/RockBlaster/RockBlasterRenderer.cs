@@ -60,11 +60,11 @@ namespace Game.RockBlaster {
                 }
             }
             else {
-                Graphics2D.DrawCentreText(ProgramState.language.GetText("gameOver"), (int)ProgramState.midScreenX, ProgramState.midScreenY - 4);
+                Graphics2D.DrawCentreText(ProgramState.language.GetText("gameOver"), ProgramState.midScreenX, ProgramState.midScreenY - 4);
                 if (RockBlasterGameState.points > 0) {
-                    Graphics2D.DrawCentreText(ProgramState.language.GetText("score", RockBlasterGameState.points), (int)ProgramState.midScreenX, ProgramState.midScreenY - 2);
+                    Graphics2D.DrawCentreText(ProgramState.language.GetText("score", RockBlasterGameState.points), ProgramState.midScreenX, ProgramState.midScreenY - 2);
                 }
-                Graphics2D.DrawCentreText(ProgramState.language.GetText("pressSpace"), (int)ProgramState.midScreenX, ProgramState.midScreenY + 6);
+                Graphics2D.DrawCentreText(ProgramState.language.GetText("pressSpace"), ProgramState.midScreenX, ProgramState.midScreenY + 6);
             }
         }
 

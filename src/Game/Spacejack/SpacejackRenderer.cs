@@ -54,7 +54,7 @@ namespace Game.Spacejack {
             string chitsText = ProgramState.language.GetText("chits") + ": ¢" + GameState.chits.ToString();
             Graphics2D.DrawButton(chitsText, ProgramState.actionInterfaceColour, ProgramState.screenWidth - chitsText.Length - 6, 0, 2);
 
-            Graphics2D.DrawCentreText(ProgramState.language.GetText("leave"), (int)ProgramState.midScreenX, ProgramState.screenHeight - 2, 'l');
+            Graphics2D.DrawCentreText(ProgramState.language.GetText("leave"), ProgramState.midScreenX, ProgramState.screenHeight - 2, 'l');
 
             switch (SpacejackGameState.mode) {
                 case (SpacejackConstant.END):
