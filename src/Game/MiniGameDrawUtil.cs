@@ -35,7 +35,7 @@ namespace Game {
       x -= width / 2;
       y -= height / 2;
 
-      Graphics2D.DrawRoundedBox((short)Constant.LIGHT_GREY, x, y, x + width, y + height);
+      Graphics2D.DrawRoundedBox(Constant.LIGHT_GREY, x, y, x + width, y + height);
 
 
       // Symbol
@@ -53,19 +53,19 @@ namespace Game {
       char symbol;
       if (card < MiniGameConstant.DIAMONDS_ACE) { // Hearts
         symbol = '\u2665';
-        symbolColour = (short)Constant.RED;
+        symbolColour = Constant.RED;
       }
       else if (card < MiniGameConstant.CLUBS_ACE) { // Diamonds
         symbol = '\u2666';
-        symbolColour = (short)Constant.RED;
+        symbolColour = Constant.RED;
       }
       else if (card < MiniGameConstant.SPADES_ACE) { // Clubs
         symbol = '\u2663';
-        symbolColour = (short)Constant.BLACK;
+        symbolColour = Constant.BLACK;
       }
       else {
         symbol = '\u2660';
-        symbolColour = (short)Constant.BLACK;
+        symbolColour = Constant.BLACK;
       }
       if (number != 10) {
         if (sideways) {
@@ -111,7 +111,7 @@ namespace Game {
       x -= width / 2;
       y -= height / 2;
 
-      Graphics2D.DrawRoundedBox((short)Constant.LIGHT_GREY, x, y, x + width, y + height);
+      Graphics2D.DrawRoundedBox(Constant.LIGHT_GREY, x, y, x + width, y + height);
       for (int px = x + 1; px < x + width - 1; px++) {
         for (int py = y + 1; py < y + height - 1; py++) {
           if (py % 2 == 0) {
