@@ -9,8 +9,8 @@ namespace Game {
 				for (var i = 0; i < pageContent.GetLength(1); i++) {
 					Graphics2D.DrawText(pageContent[GameState.databasePage, i], ProgramState.midScreenX - 29, ProgramState.midScreenY - 7 + i);
 				}
-				for (int i = 0; i < 59; i++) {
-					for (int j = 0; j < 14; j++) {
+				for (int i = 0; i < Constant.DATABASE_FADE_IMAGE_WIDTH; i++) {
+					for (int j = 0; j < Constant.DATABASE_FADE_IMAGE_DEPTH; j++) {
 						if (GameState.databaseFadeImage[i, j]) {
 							Graphics2D.DrawCharacterRaw((short)15, ' ', ProgramState.midScreenX + i - 29, ProgramState.midScreenY + j - 7);
 						}
