@@ -145,7 +145,7 @@ namespace Game
             Graphics2D.DrawLine(15, ProgramState.midScreenX - 39, ProgramState.midScreenY + 8, ProgramState.midScreenX + 28, ProgramState.midScreenY + 8);
             Graphics2D.DrawText(ProgramState.language.GetText("talk"), ProgramState.midScreenX - 39, ProgramState.midScreenY + 10, 't');
             Graphics2D.DrawText(ProgramState.language.GetText("playSpacejack"), ProgramState.midScreenX - 19, ProgramState.midScreenY + 10, 'p');
-            Graphics2D.DrawText(ProgramState.language.GetText("work"), (int)ProgramState.midScreenX, ProgramState.midScreenY + 10, 'o');
+            Graphics2D.DrawText(ProgramState.language.GetText("work"), ProgramState.midScreenX, ProgramState.midScreenY + 10, 'o');
             Graphics2D.DrawRightText(ProgramState.language.GetText("leave"), ProgramState.midScreenX + 28, ProgramState.midScreenY + 10, 'l');
         }
     }

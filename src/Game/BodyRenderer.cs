@@ -102,7 +102,7 @@ namespace Game
 					break;
 				case 7: halfDepth = quarterWidth = 8; break;
 				default:
-					Graphics2D.DrawText(ProgramState.language.GetText("invalid"), (int) ProgramState.midScreenX, (int) ProgramState.midScreenY);
+					Graphics2D.DrawText(ProgramState.language.GetText("invalid"), ProgramState.midScreenX, ProgramState.midScreenY);
 					break;
 			}
 			if (GameState.bodyPosX < GameState.camPosX - 20)
@@ -145,10 +145,10 @@ namespace Game
 						for (int z = 0; z < entity.GetEditableDepth(); ++z) {
 							bool land;
 							switch (lightFrom) {
-								case 0: land = x == 31 || (int) entity.GetGroundRaw(x + 1, z) == 0; break;
-								case 1: land = x != 0 && (int) entity.GetGroundRaw(x - 1, z) != 0; break;
-								case 2: land = x != 31 && (int) entity.GetGroundRaw(x + 1, z) != 0; break;
-								case 3: land = x == 0 || (int) entity.GetGroundRaw(x - 1, z) == 0; break;
+								case 0: land = x == 31 || entity.GetGroundRaw(x + 1, z) == 0; break;
+								case 1: land = x != 0 && entity.GetGroundRaw(x - 1, z) != 0; break;
+								case 2: land = x != 31 && entity.GetGroundRaw(x + 1, z) != 0; break;
+								case 3: land = x == 0 || entity.GetGroundRaw(x - 1, z) == 0; break;
 								default: land = false; break;
 							}
 							byte groundRaw = entity.GetGroundRaw(x, z);
@@ -176,10 +176,10 @@ namespace Game
 						for (int z = 0; z < editableDepth; ++z) {
 							bool land;
 							switch (lightFrom) {
-								case 0: land = x == editableWidth - 1 || (int) entity.GetGroundRaw(x + 1, z) == 0; break;
-								case 1: land = x != 0 && (int) entity.GetGroundRaw(x - 1, z) != 0; break;
-								case 2: land = x != editableWidth - 1 && (int) entity.GetGroundRaw(x + 1, z) != 0; break;
-								case 3: land = x == 0 || (int) entity.GetGroundRaw(x - 1, z) == 0; break;
+								case 0: land = x == editableWidth - 1 || entity.GetGroundRaw(x + 1, z) == 0; break;
+								case 1: land = x != 0 && entity.GetGroundRaw(x - 1, z) != 0; break;
+								case 2: land = x != editableWidth - 1 && entity.GetGroundRaw(x + 1, z) != 0; break;
+								case 3: land = x == 0 || entity.GetGroundRaw(x - 1, z) == 0; break;
 								default: land = false; break;
 							}
 							byte groundRaw = entity.GetGroundRaw(x, z);
@@ -225,7 +225,7 @@ namespace Game
 					return;
 				}
 				default:
-					Graphics2D.DrawText(ProgramState.language.GetText("invalid"), (int) ProgramState.midScreenX, (int) ProgramState.midScreenY);
+					Graphics2D.DrawText(ProgramState.language.GetText("invalid"), ProgramState.midScreenX, ProgramState.midScreenY);
 					return;
 			}
 		}
@@ -334,7 +334,7 @@ namespace Game
 				if (ProgramState.flash) {
 					DrawShip(drawX, drawY);
 				} else {
-					TileDrawUtil.DrawNormalAirTile(Constant.BUILD_MENU[(int) GameState.buildChoice].tile, drawX, drawY, 0, 0, true);
+					TileDrawUtil.DrawNormalAirTile(Constant.BUILD_MENU[GameState.buildChoice].tile, drawX, drawY, 0, 0, true);
 				}
 			} else {
 				bool passable = TileUtil.TileIsPassable(GameState.transientAirTile);
@@ -434,7 +434,7 @@ namespace Game
 		private void DrawEntityName(Entity entity, int x, int y)
 		{
 			if (entity.flag > (byte)0) {
-				Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[(int) entity.flag], '♦', x, y);
+				Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[entity.flag], '♦', x, y);
 			}
 			Graphics2D.DrawText(entity.name, entity.flag > (byte)0 ? x + 1 : x, y);
 		}
@@ -723,7 +723,7 @@ namespace Game
 				Graphics2D.DrawLine((short) 8, boxDisplayCentreX, boxDisplayCentreY - 1, boxDisplayCentreX, boxDisplayCentreY - 5, (byte) 0);
 				Graphics2D.DrawCharacter((short) 15, (short) 0, c, boxDisplayCentreX, boxDisplayCentreY - 5);
 				if (system.flag > (byte)0) {
-					Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[(int) system.flag], (short) 0, '♦', boxDisplayCentreX, boxDisplayCentreY - 6);
+					Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[system.flag], (short) 0, '♦', boxDisplayCentreX, boxDisplayCentreY - 6);
 				}
 			}
 			if (aimedSystem.e > -1) {
@@ -733,7 +733,7 @@ namespace Game
 				Graphics2D.DrawLine((short) 8, boxDisplayCentreX + 1, boxDisplayCentreY, boxDisplayCentreX + 10, boxDisplayCentreY, (byte) 1);
 				Graphics2D.DrawCharacter((short) 15, (short) 0, c, boxDisplayCentreX + 10, boxDisplayCentreY);
 				if (system.flag > (byte)0) {
-					Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[(int) system.flag], (short) 0, '♦', boxDisplayCentreX + 10, boxDisplayCentreY - 1);
+					Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[system.flag], (short) 0, '♦', boxDisplayCentreX + 10, boxDisplayCentreY - 1);
 				}
 			}
 			if (aimedSystem.s > -1) {
@@ -743,7 +743,7 @@ namespace Game
 				Graphics2D.DrawLine((short) 8, boxDisplayCentreX, boxDisplayCentreY + 1, boxDisplayCentreX, boxDisplayCentreY + 5, (byte) 2);
 				Graphics2D.DrawCharacter((short) 15, (short) 0, c, boxDisplayCentreX, boxDisplayCentreY + 5);
 				if (system.flag > (byte)0) {
-					Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[(int) system.flag], (short) 0, '♦', boxDisplayCentreX, boxDisplayCentreY + 4);
+					Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[system.flag], (short) 0, '♦', boxDisplayCentreX, boxDisplayCentreY + 4);
 				}
 			}
 			if (aimedSystem.w > -1) {
@@ -753,11 +753,11 @@ namespace Game
 				Graphics2D.DrawLine((short) 8, boxDisplayCentreX - 1, boxDisplayCentreY, boxDisplayCentreX - 10, boxDisplayCentreY, (byte) 3);
 				Graphics2D.DrawCharacter((short) 15, (short) 0, c, boxDisplayCentreX - 10, boxDisplayCentreY);
 				if (system.flag > (byte)0) {
-					Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[(int) system.flag], (short) 0, '♦', boxDisplayCentreX - 10, boxDisplayCentreY - 1);
+					Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[system.flag], (short) 0, '♦', boxDisplayCentreX - 10, boxDisplayCentreY - 1);
 				}
 			}
 			if (aimedSystem.flag > (byte)0) {
-				Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[(int) aimedSystem.flag], (short) 0, '♦', boxDisplayCentreX, boxDisplayCentreY - 1);
+				Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[aimedSystem.flag], (short) 0, '♦', boxDisplayCentreX, boxDisplayCentreY - 1);
 			}
 		}
 		private void DrawBuildMenu(int x, int y)
@@ -778,7 +778,7 @@ namespace Game
 		}
 		private void DrawBuildOverview(int x, int y)
 		{
-			BuildTemplate buildTemplate = Constant.BUILD_MENU[(int) GameState.buildChoice];
+			BuildTemplate buildTemplate = Constant.BUILD_MENU[GameState.buildChoice];
 			Graphics2D.DrawRoundedBox(ProgramState.neutralInterfaceColour, x, y, x + 30, y + 20);
 			string text = ProgramState.language.GetText(TileUtil.IsCargo(buildTemplate.tile) ? "place" : "build", ProgramState.language.GetTileName(buildTemplate.tile));
 			Graphics2D.DrawText(text, 1, 4);
@@ -804,7 +804,7 @@ namespace Game
 				return;
 			}
 			try {
-				ImageDrawUtil.DrawImage(Resource.items[(int) buildTemplate.tile], x + 2, y + 12);
+				ImageDrawUtil.DrawImage(Resource.items[buildTemplate.tile], x + 2, y + 12);
 			}
 			catch (global::System.Exception) {}
 		}

@@ -448,8 +448,8 @@ namespace Game {
             Graphics2D.DrawRoundedBox(0, x + 2, y + 1, x + 58, y + 19);
 
             // Draw procedure text.
-            Graphics2D.DrawCentreText(ProgramState.language.GetText("destructTitle"), (int)ProgramState.midScreenX, y + 1);
-            Graphics2D.DrawCentreText(ProgramState.language.GetText("destructDisclaimer"), (int)ProgramState.midScreenX, y + 3);
+            Graphics2D.DrawCentreText(ProgramState.language.GetText("destructTitle"), ProgramState.midScreenX, y + 1);
+            Graphics2D.DrawCentreText(ProgramState.language.GetText("destructDisclaimer"), ProgramState.midScreenX, y + 3);
             Graphics2D.DrawText(ProgramState.language.GetText("destructAbort"), x + 3, y + 17, 'b');
 
             // Display current password fragment.
@@ -476,7 +476,7 @@ namespace Game {
             // Show countdown.
             if (GameState.destructionCountdown > 0) {
                 // Draw procedure text.
-                Graphics2D.DrawCentreText("T - " + GameState.destructionCountdown, (int)ProgramState.midScreenX, y + 10);
+                Graphics2D.DrawCentreText("T - " + GameState.destructionCountdown, ProgramState.midScreenX, y + 10);
             }
         }
 

@@ -10,17 +10,17 @@ namespace Game {
                         if(slide.hasImage1) {
                             ImageDrawUtil.DrawImage(slide.image1, ProgramState.midScreenX - 16, ProgramState.midScreenY - 6);
                         }
-                        Graphics2D.DrawCentreText(slide.topLine, (int)ProgramState.midScreenX, ProgramState.midScreenY + 8);
-                        Graphics2D.DrawCentreText(slide.middleLine, (int)ProgramState.midScreenX, ProgramState.midScreenY + 8 + 1);
-                        Graphics2D.DrawCentreText(slide.bottomLine, (int)ProgramState.midScreenX, ProgramState.midScreenY + 8 + 2);
+                        Graphics2D.DrawCentreText(slide.topLine, ProgramState.midScreenX, ProgramState.midScreenY + 8);
+                        Graphics2D.DrawCentreText(slide.middleLine, ProgramState.midScreenX, ProgramState.midScreenY + 8 + 1);
+                        Graphics2D.DrawCentreText(slide.bottomLine, ProgramState.midScreenX, ProgramState.midScreenY + 8 + 2);
                         break;
                     case 1: //double
                         if(slide.hasImage1 && slide.hasImage2) {
                             ImageDrawUtil.DrawImage(GameState.cutsceneFrame % 2 == 0 ? slide.image1 : slide.image2, ProgramState.midScreenX - 16, ProgramState.midScreenY - 6);
                         }
-                        Graphics2D.DrawCentreText(slide.topLine, (int)ProgramState.midScreenX, ProgramState.midScreenY + 8);
-                        Graphics2D.DrawCentreText(slide.middleLine, (int)ProgramState.midScreenX, ProgramState.midScreenY + 8 + 1);
-                        Graphics2D.DrawCentreText(slide.bottomLine, (int)ProgramState.midScreenX, ProgramState.midScreenY + 8 + 2);
+                        Graphics2D.DrawCentreText(slide.topLine, ProgramState.midScreenX, ProgramState.midScreenY + 8);
+                        Graphics2D.DrawCentreText(slide.middleLine, ProgramState.midScreenX, ProgramState.midScreenY + 8 + 1);
+                        Graphics2D.DrawCentreText(slide.bottomLine, ProgramState.midScreenX, ProgramState.midScreenY + 8 + 2);
                         break;
                     case 2: //triple
                         if(slide.hasImage1 && slide.hasImage2 && slide.hasImage3) {
@@ -36,9 +36,9 @@ namespace Game {
                                     break;
                             }
                         }
-                        Graphics2D.DrawCentreText(slide.topLine, (int)ProgramState.midScreenX, ProgramState.midScreenY + 8);
-                        Graphics2D.DrawCentreText(slide.middleLine, (int)ProgramState.midScreenX, ProgramState.midScreenY + 8 + 1);
-                        Graphics2D.DrawCentreText(slide.bottomLine, (int)ProgramState.midScreenX, ProgramState.midScreenY + 8 + 2);
+                        Graphics2D.DrawCentreText(slide.topLine, ProgramState.midScreenX, ProgramState.midScreenY + 8);
+                        Graphics2D.DrawCentreText(slide.middleLine, ProgramState.midScreenX, ProgramState.midScreenY + 8 + 1);
+                        Graphics2D.DrawCentreText(slide.bottomLine, ProgramState.midScreenX, ProgramState.midScreenY + 8 + 2);
                         break;
                     case 3: //left right
                         if(slide.hasImage2) {
@@ -47,9 +47,9 @@ namespace Game {
                         if(slide.hasImage1) {
                             ImageDrawUtil.DrawImage(slide.image1, ProgramState.midScreenX - 26, ProgramState.midScreenY - 6);
                         }
-                        Graphics2D.DrawCentreText(slide.topLine, (int)ProgramState.midScreenX, ProgramState.midScreenY + 8);
-                        Graphics2D.DrawCentreText(slide.middleLine, (int)ProgramState.midScreenX, ProgramState.midScreenY + 8 + 1);
-                        Graphics2D.DrawCentreText(slide.bottomLine, (int)ProgramState.midScreenX, ProgramState.midScreenY + 8 + 2);
+                        Graphics2D.DrawCentreText(slide.topLine, ProgramState.midScreenX, ProgramState.midScreenY + 8);
+                        Graphics2D.DrawCentreText(slide.middleLine, ProgramState.midScreenX, ProgramState.midScreenY + 8 + 1);
+                        Graphics2D.DrawCentreText(slide.bottomLine, ProgramState.midScreenX, ProgramState.midScreenY + 8 + 2);
                         break;
                 }
             }

@@ -53,7 +53,7 @@ namespace Game {
                     ImageDrawUtil.DrawImage(Resource.transitionDoorBottom, 0, ProgramState.screenHeight - ProgramState.transitionDoor);
                 }
                 if(WriteUtil.saveThread != null && WriteUtil.saveThread.Status == global::System.Threading.Tasks.TaskStatus.Running) {
-                    Graphics2D.DrawButton(ProgramState.language.GetText("autosaving"), ProgramState.actionInterfaceColour, (int)(ProgramState.midScreenX - 5), 1, 2);
+                    Graphics2D.DrawButton(ProgramState.language.GetText("autosaving"), ProgramState.actionInterfaceColour, ProgramState.midScreenX - 5, 1, 2);
                 }
                 if(ProgramState.showDebug) {
                     DrawDebug();

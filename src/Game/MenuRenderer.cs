@@ -227,9 +227,9 @@ namespace Game
                         row++;
                     }
                 }
-                if(Resource.items[(int)ProgramState.debugItem] != null)
+                if(Resource.items[ProgramState.debugItem] != null)
                 {
-                    ImageDrawUtil.DrawImage(Resource.items[(int)ProgramState.debugItem], 0, 0);
+                    ImageDrawUtil.DrawImage(Resource.items[ProgramState.debugItem], 0, 0);
                     Graphics2D.DrawText(ProgramState.language.GetTileName(ProgramState.debugItem), 0, 7);
                 }
             }
@@ -343,7 +343,7 @@ namespace Game
                     case "language":
                         if (ProgramState.availableLanguages.Count > 0)
                         {
-                            string selectedLanguage = ProgramState.availableLanguages[(int)ProgramState.languageSelector];
+                            string selectedLanguage = ProgramState.availableLanguages[ProgramState.languageSelector];
                             Graphics2D.DrawText(selectedLanguage, ProgramState.midScreenX + 3, ProgramState.midScreenY + (row * 2) - 8);
                             ImageDrawUtil.DrawFlag(selectedLanguage, ProgramState.midScreenX + ProgramState.halfMidScreenX, ProgramState.midScreenY + (row * 2) - 8 - 1);
                         } else {

@@ -70,8 +70,8 @@ namespace Game {
                     Graphics2D.DrawCharacter(
                         Constant.AIR_FRONT_COLOURS[particle.type],
                         Constant.AIR_CHARACTERS[particle.type],
-                        (int)ProgramState.midScreenX + (int)particle.x - GameState.systemPosX,
-                        (int)ProgramState.midScreenY + (int)particle.y - GameState.systemPosZ
+                        ProgramState.midScreenX + (int)particle.x - GameState.systemPosX,
+                        ProgramState.midScreenY + (int)particle.y - GameState.systemPosZ
                     );
                 }
             }
@@ -122,7 +122,7 @@ namespace Game {
                             if(drawX != ProgramState.midScreenX ||
                                 drawY != ProgramState.midScreenY) {
                                 // Plot line from ship to target
-                                Graphics2D.DrawLine((short)10, (int)ProgramState.midScreenX, (int)ProgramState.midScreenY, drawX, drawY);
+                                Graphics2D.DrawLine((short)10, ProgramState.midScreenX, ProgramState.midScreenY, drawX, drawY);
                             }
                         }
                         switch(entity.type) {
@@ -582,15 +582,15 @@ namespace Game {
                         Graphics2D.DrawCharacter(
                             particle.ticks < 4 ? particle.lowColour : particle.colour,
                             '■',
-                            (int)ProgramState.midScreenX + particle.x - GameState.systemPosX,
-                            (int)ProgramState.midScreenY + particle.y - GameState.systemPosZ
+                            ProgramState.midScreenX + particle.x - GameState.systemPosX,
+                            ProgramState.midScreenY + particle.y - GameState.systemPosZ
                         );
                     } else {
                         Graphics2D.DrawCharacter(
                             particle.colour,
                             '■',
-                            (int)ProgramState.midScreenX + particle.x - GameState.systemPosX,
-                            (int)ProgramState.midScreenY + particle.y - GameState.systemPosZ
+                            ProgramState.midScreenX + particle.x - GameState.systemPosX,
+                            ProgramState.midScreenY + particle.y - GameState.systemPosZ
                         );
                     }
                 }
@@ -603,15 +603,15 @@ namespace Game {
                     (short)15, 
                     ProgramState.flash ? (short)1 : (short)9,
                     Graphics2D.GetArrow12(GameState.shipDirection),
-                    (int)ProgramState.midScreenX, 
-                    (int)ProgramState.midScreenY
+                    ProgramState.midScreenX, 
+                    ProgramState.midScreenY
                 );
             } else {
                 Graphics2D.DrawCharacter(
                     (short)15,
                     Graphics2D.GetArrow12(GameState.shipDirection),
-                    (int)ProgramState.midScreenX,
-                    (int)ProgramState.midScreenY
+                    ProgramState.midScreenX,
+                    ProgramState.midScreenY
                 );
             }
         }
