@@ -60,10 +60,10 @@ namespace Game
 					quarterCloudMapWidth = 40;
 					cloudTrimX = cloudTrimZ = 0;
 					cloudHeight = 3;
-					litFrontCloudColour = (short)15;
-					litRearCloudColour = (short)7;
-					dimFrontCloudColour = (short)7;
-					dimRearCloudColour = (short)8;
+					litFrontCloudColour = 15;
+					litRearCloudColour = 7;
+					dimFrontCloudColour = 7;
+					dimRearCloudColour = 8;
 					break;
 				case 3:
 					halfDepth = 32;
@@ -77,10 +77,10 @@ namespace Game
 					quarterCloudMapWidth = 80;
 					cloudTrimX = cloudTrimZ = 0;
 					cloudHeight = 6;
-					litFrontCloudColour = (short)15;
-					litRearCloudColour = (short)11;
-					dimFrontCloudColour = (short)8;
-					dimRearCloudColour = (short)1;
+					litFrontCloudColour = 15;
+					litRearCloudColour = 11;
+					dimFrontCloudColour = 8;
+					dimRearCloudColour = 1;
 					break;
 				case 4:
 					halfDepth = 32;
@@ -95,10 +95,10 @@ namespace Game
 					cloudTrimX = 64;
 					cloudTrimZ = 0;
 					cloudHeight = 12;
-					litFrontCloudColour = (short)10;
-					litRearCloudColour = (short)14;
-					dimFrontCloudColour = (short)2;
-					dimRearCloudColour = (short)6;
+					litFrontCloudColour = 10;
+					litRearCloudColour = 14;
+					dimFrontCloudColour = 2;
+					dimRearCloudColour = 6;
 					break;
 				case 7: halfDepth = quarterWidth = 8; break;
 				default:
@@ -153,7 +153,7 @@ namespace Game
 							}
 							byte groundRaw = entity.GetGroundRaw(x, z);
 							if (groundRaw > 0) {
-								TileDrawUtil.DrawAirOnGround(entity, groundRaw, (byte) 134, drawX, drawY, x, z, x, systemLit & land, (short) 8);
+								TileDrawUtil.DrawAirOnGround(entity, groundRaw, 134, drawX, drawY, x, z, x, systemLit & land, 8);
 							}
 						}
 					}
@@ -165,7 +165,7 @@ namespace Game
 					int drawX = ProgramState.midScreenX - halfEditableWidth - GameState.camPosX;
 					int drawY = ProgramState.midScreenY - halfDepth - GameState.camPosZ;
 					if (entity.type == 4) {
-						SpaceDrawUtil.DrawGasGiant(2, 6, drawX + halfEditableWidth, drawY + halfDepth, (short) 128, 0.1f * (GameState.inSystem % 10), GameState.gasGiantAngle);
+						SpaceDrawUtil.DrawGasGiant(2, 6, drawX + halfEditableWidth, drawY + halfDepth, 128, 0.1f * (GameState.inSystem % 10), GameState.gasGiantAngle);
 						long millis = ProgramUtil.GetMillis();
 						if (millis >= lastGasGiantUpdate + 200L) {
 							GameState.gasGiantAngle = ProgramUtil.WrapValue(GameState.gasGiantAngle + 1);
@@ -183,19 +183,19 @@ namespace Game
 								default: land = false; break;
 							}
 							byte groundRaw = entity.GetGroundRaw(x, z);
-							TileDrawUtil.DrawAirOnGround(entity, entity.GetAirRaw(x, z), groundRaw, drawX, drawY, x, z, x, systemLit & land, (short) 8);
+							TileDrawUtil.DrawAirOnGround(entity, entity.GetAirRaw(x, z), groundRaw, drawX, drawY, x, z, x, systemLit & land, 8);
 							if (entity.type == 4) {
 								int cloudX = x + (GameState.flipSide ? 0 : halfCloudMapWidth);
 								
 								float cloudScaleX = 1f;
 								float cloudScaleZ = 1f;
 								if (cloudMap[(int) (cloudX * cloudScaleX), (int) (z * cloudScaleZ)] && random.Next(1000) == 0 && groundRaw > 0) {
-									Graphics2D.DrawDiagonalLine((short) 15, drawX + x, drawY + z, x + ProgramState.midScreenX - quarterCloudMapWidth - GameState.camPosX - cloudSphereSize + cloudTrimX, z + ProgramState.midScreenY - halfCloudMapDepth - GameState.camPosZ + cloudTrimZ);
+									Graphics2D.DrawDiagonalLine(15, drawX + x, drawY + z, x + ProgramState.midScreenX - quarterCloudMapWidth - GameState.camPosX - cloudSphereSize + cloudTrimX, z + ProgramState.midScreenY - halfCloudMapDepth - GameState.camPosZ + cloudTrimZ);
 								}
 							}
 						}
 					}
-					DrawExtraFlatLayer(entity, editableWidth, editableDepth, drawX, drawY, (short) 8);
+					DrawExtraFlatLayer(entity, editableWidth, editableDepth, drawX, drawY, 8);
 					return;
 				}
 				case 2:
@@ -266,7 +266,7 @@ namespace Game
 								lit = !lit;
 							}
 							TileDrawUtil.DrawNormalGroundTile(airRaw, drawX + x, drawY + z, x, z, groundColour, sunlit & lit);
-						} else if (airRaw >= (byte) 212 && airRaw <= 217) {
+						} else if (airRaw >= 212 && airRaw <= 217) {
 							TileDrawUtil.DrawSpecialAirTile(airRaw, drawX + x, drawY + z, groundColour, false);
 							if (GameState.energyFunnelFired > 0) {
 								int funnelX = GameState.energyFunnelFiredPosX - GameState.camPosX + ProgramState.midScreenX;
@@ -345,17 +345,17 @@ namespace Game
 			if (ProgramState.showUi)
             {
 				if (ProgramState.flash) {
-					Graphics2D.DrawCharacter((short)15, '├', 0, drawY);
-					Graphics2D.DrawCharacter((short)15, '┤', ProgramState.screenWidth - 1, drawY);
-					Graphics2D.DrawCharacter((short)15, '┬', drawX, 0);
-					Graphics2D.DrawCharacter((short)15, '┴', drawX, ProgramState.screenHeight - 1);
+					Graphics2D.DrawCharacter(15, '├', 0, drawY);
+					Graphics2D.DrawCharacter(15, '┤', ProgramState.screenWidth - 1, drawY);
+					Graphics2D.DrawCharacter(15, '┬', drawX, 0);
+					Graphics2D.DrawCharacter(15, '┴', drawX, ProgramState.screenHeight - 1);
 					}
 				else
 					{
-						Graphics2D.DrawCharacter((short)0, (short)15, '├', 0, drawY);
-						Graphics2D.DrawCharacter((short)0, (short)15, '┤', ProgramState.screenWidth - 1, drawY);
-						Graphics2D.DrawCharacter((short)0, (short)15, '┬', drawX, 0);
-						Graphics2D.DrawCharacter((short)0, (short)15, '┴', drawX, ProgramState.screenHeight - 1);
+						Graphics2D.DrawCharacter(0, 15, '├', 0, drawY);
+						Graphics2D.DrawCharacter(0, 15, '┤', ProgramState.screenWidth - 1, drawY);
+						Graphics2D.DrawCharacter(0, 15, '┬', drawX, 0);
+						Graphics2D.DrawCharacter(0, 15, '┴', drawX, ProgramState.screenHeight - 1);
 					}
 			}
 			DrawCatchmentArea(GameState.transientAirTile, drawX, drawY);
@@ -364,12 +364,12 @@ namespace Game
 		{
 			if (GameState.mineTick == 0) {
 				if (GameState.shields) {
-					Graphics2D.DrawCharacter((short)15, ProgramState.flash ? (short)1 : (short)9, Graphics2D.GetArrow4(GameState.shipDirection), drawX, drawY);
+					Graphics2D.DrawCharacter(15, ProgramState.flash ? (short)1 : (short)9, Graphics2D.GetArrow4(GameState.shipDirection), drawX, drawY);
 				} else {
-					Graphics2D.DrawCharacter((short)15, Graphics2D.GetArrow4(GameState.shipDirection), drawX, drawY);
+					Graphics2D.DrawCharacter(15, Graphics2D.GetArrow4(GameState.shipDirection), drawX, drawY);
 				}
 			} else {
-				Graphics2D.DrawCharacter((short)15, ProgramState.flash ? (short)4 : (short)8, Graphics2D.GetArrow4(GameState.shipDirection), drawX, drawY);
+				Graphics2D.DrawCharacter(15, ProgramState.flash ? (short)4 : (short)8, Graphics2D.GetArrow4(GameState.shipDirection), drawX, drawY);
 			}
 		}
 		private void DrawCatchmentArea(byte tile, int drawX, int drawY)
@@ -433,10 +433,10 @@ namespace Game
 		}
 		private void DrawEntityName(Entity entity, int x, int y)
 		{
-			if (entity.flag > (byte)0) {
+			if (entity.flag > 0) {
 				Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[entity.flag], '♦', x, y);
 			}
-			Graphics2D.DrawText(entity.name, entity.flag > (byte)0 ? x + 1 : x, y);
+			Graphics2D.DrawText(entity.name, entity.flag > 0 ? x + 1 : x, y);
 		}
 		private void DrawTileInfo(Entity entity, short tile, int x, int y)
 		{
@@ -452,7 +452,7 @@ namespace Game
 						TileDrawUtil.DrawNormalGroundTile(tileId, x + tileName.Length + 3, y, 0, 0, GameUtil.GetSoilColour(entity.subType), false);
 						return;
 					}
-					TileDrawUtil.DrawNormalGroundTile(tileId, x + tileName.Length + 3, y, 0, 0, (short) 8, false);
+					TileDrawUtil.DrawNormalGroundTile(tileId, x + tileName.Length + 3, y, 0, 0, 8, false);
 					return;
 				}
 				TileDrawUtil.DrawNormalAirTile(tileId, x + tileName.Length + 3, y, 0, 0, false);
@@ -474,22 +474,22 @@ namespace Game
 				
 				if (GameState.buildMenuOpen) {
 					Graphics2D.DrawText(ProgramState.language.GetText("buildPrompt"), x + 1, y + 4, ' ');
-				} else if (ActionUtil.CanPerform((byte)7)) {
+				} else if (ActionUtil.CanPerform(7)) {
 					Graphics2D.DrawText(ProgramState.language.GetText("beamUp"), x + 1, y + 4, ' ');
 				}
 			}
 			if ((GameState.inSystem != 0 || GameState.inEntity != 0) && !(GameState.inSystem == GameState.lintorianSystem || GameState.inSystem == GameState.beeboopSystem || GameState.inSystem == GameState.grogSystem)) {
-				if (ActionUtil.CanPerform((byte)18)) {
+				if (ActionUtil.CanPerform(18)) {
 					Graphics2D.DrawText(ProgramState.language.GetText("deconstruct"), x + 1, y + 5, 't');
 				}
-				if (GameState.transientGroundTile == (byte)109 && ActionUtil.CanPerform(7)) {
+				if (GameState.transientGroundTile == 109 && ActionUtil.CanPerform(7)) {
 					Graphics2D.DrawText(ProgramState.language.GetText("collect"), x + 1, y + 6, 'l');
 				}
 				if (TileUtil.TileCanBeToggled(GameState.transientAirTile)) {
 					Graphics2D.DrawText(ProgramState.language.GetText("toggle"), x + 1, y + 6, 'g');
 				}
 				if (GameState.mineTick == 0) {
-					if (TileUtil.TileIsMinableOrExtractable(GameState.transientGroundTile) && ActionUtil.CanPerform((byte)21)) {
+					if (TileUtil.TileIsMinableOrExtractable(GameState.transientGroundTile) && ActionUtil.CanPerform(21)) {
 						Graphics2D.DrawText(ProgramState.language.GetText("mine"), x + 1, y + 7, 'm');
 					}
 				} else {
@@ -518,7 +518,7 @@ namespace Game
 			if (entity.type == 3) {
 				DrawGroundPreview(x, y + 3, GameUtil.GetSoilColour(entity.subType));
 			} else {
-				DrawGroundPreview(x, y + 3, (short) 8);
+				DrawGroundPreview(x, y + 3, 8);
 			}
 		}
 		private void DrawAirPreview(int x, int y)
@@ -543,11 +543,11 @@ namespace Game
 			Graphics2D.DrawText(ProgramState.language.GetText("terraformer"), boxStartX + 2, boxStartY + 1);
 			Graphics2D.DrawText(ProgramState.language.GetText("soilColour"), boxStartX + 3, boxStartY + 3);
 			if (entity.type == 3) {
-				Graphics2D.DrawCharacter((short) 4, '█', boxStartX + 4, boxStartY + 4);
-				Graphics2D.DrawCharacter((short) 6, '█', boxStartX + 6, boxStartY + 4);
-				Graphics2D.DrawCharacter((short) 5, '█', boxStartX + 8, boxStartY + 4);
-				Graphics2D.DrawCharacter((short) 8, '█', boxStartX + 10, boxStartY + 4);
-				Graphics2D.DrawCharacter((short) 4, '↑', boxStartX + 4 + entity.subType * 2, boxStartY + 5);
+				Graphics2D.DrawCharacter(4, '█', boxStartX + 4, boxStartY + 4);
+				Graphics2D.DrawCharacter(6, '█', boxStartX + 6, boxStartY + 4);
+				Graphics2D.DrawCharacter(5, '█', boxStartX + 8, boxStartY + 4);
+				Graphics2D.DrawCharacter(8, '█', boxStartX + 10, boxStartY + 4);
+				Graphics2D.DrawCharacter(4, '↑', boxStartX + 4 + entity.subType * 2, boxStartY + 5);
 			} else {
 				Graphics2D.DrawText(ProgramState.language.GetText("noSoil"), boxStartX + 4, boxStartY + 4);
 			}
@@ -559,7 +559,7 @@ namespace Game
 		{
 			Graphics2D.DrawRoundedBox(ProgramState.actionInterfaceColour, boxStartX, boxStartY, boxEndX, boxStartY + 20);
 			Graphics2D.DrawText(ProgramState.language.GetText("energyFunnel"), boxStartX + 2, boxStartY + 1);
-			Graphics2D.DrawRoundedBox((short) 0, boxEndX - 30, boxStartY + 1, boxEndX - 2, boxStartY + 14);
+			Graphics2D.DrawRoundedBox(0, boxEndX - 30, boxStartY + 1, boxEndX - 2, boxStartY + 14);
 			if (GameState.transientAirTile == 216) {
 				if (GameUtil.SystemHasSun(system)) {
 					Graphics2D.DrawText(ProgramState.language.GetText("energyFunnelOnline"), boxStartX + 3, boxStartY + 3);
@@ -620,92 +620,92 @@ namespace Game
 			switch (aimedEntity.type) {
 				case 2:
 					if (systemLit) {
-						SpaceDrawUtil.DrawSphere((short) 7, (short) 8, boxDisplayCentreX, boxDisplayCentreY, 3, aimedEntity.angle, aimedEntity.distance / 10);
+						SpaceDrawUtil.DrawSphere(7, 8, boxDisplayCentreX, boxDisplayCentreY, 3, aimedEntity.angle, aimedEntity.distance / 10);
 						break;
 					}
-					SpaceDrawUtil.DrawFilledCircle((short) 8, boxDisplayCentreX, boxDisplayCentreY, 3);
+					SpaceDrawUtil.DrawFilledCircle(8, boxDisplayCentreX, boxDisplayCentreY, 3);
 					break;
 				case 3:
 					if (systemLit) {
-						SpaceDrawUtil.DrawSphere((short) 9, (short) 1, boxDisplayCentreX, boxDisplayCentreY, 5, aimedEntity.angle, aimedEntity.distance / 10);
+						SpaceDrawUtil.DrawSphere(9, 1, boxDisplayCentreX, boxDisplayCentreY, 5, aimedEntity.angle, aimedEntity.distance / 10);
 						switch (aimedEntity.subType) {
 							case 1:
-								SpaceDrawUtil.DrawSphere((short) 14, (short) 6, boxDisplayCentreX, boxDisplayCentreY, 4, aimedEntity.angle, aimedEntity.distance / 10);
+								SpaceDrawUtil.DrawSphere(14, 6, boxDisplayCentreX, boxDisplayCentreY, 4, aimedEntity.angle, aimedEntity.distance / 10);
 								break;
 							case 2:
-								SpaceDrawUtil.DrawSphere((short) 13, (short) 5, boxDisplayCentreX, boxDisplayCentreY, 4, aimedEntity.angle, aimedEntity.distance / 10);
+								SpaceDrawUtil.DrawSphere(13, 5, boxDisplayCentreX, boxDisplayCentreY, 4, aimedEntity.angle, aimedEntity.distance / 10);
 								break;
 							case 3:
-								SpaceDrawUtil.DrawSphere((short) 7, (short) 8, boxDisplayCentreX, boxDisplayCentreY, 4, aimedEntity.angle, aimedEntity.distance / 10);
+								SpaceDrawUtil.DrawSphere(7, 8, boxDisplayCentreX, boxDisplayCentreY, 4, aimedEntity.angle, aimedEntity.distance / 10);
 								break;
 							case 4:
-								SpaceDrawUtil.DrawEgg((short) 7, (short) 14, boxDisplayCentreX, boxDisplayCentreY, 4, aimedEntity.angle);
+								SpaceDrawUtil.DrawEgg(7, 14, boxDisplayCentreX, boxDisplayCentreY, 4, aimedEntity.angle);
 								break;
 							case 5:
 							case 6:
 							case 7:
 							case 8:
-								SpaceDrawUtil.DrawSphere((short) 9, (short) 1, boxDisplayCentreX, boxDisplayCentreY, 4, aimedEntity.angle, aimedEntity.distance / 10);
+								SpaceDrawUtil.DrawSphere(9, 1, boxDisplayCentreX, boxDisplayCentreY, 4, aimedEntity.angle, aimedEntity.distance / 10);
 								break;
 							default:
-								SpaceDrawUtil.DrawSphere((short) 12, (short) 4, boxDisplayCentreX, boxDisplayCentreY, 4, aimedEntity.angle, aimedEntity.distance / 10);
+								SpaceDrawUtil.DrawSphere(12, 4, boxDisplayCentreX, boxDisplayCentreY, 4, aimedEntity.angle, aimedEntity.distance / 10);
 								break;
 						}
 					} else {
-						SpaceDrawUtil.DrawFilledCircle((short) 1, boxDisplayCentreX, boxDisplayCentreY, 5);
+						SpaceDrawUtil.DrawFilledCircle(1, boxDisplayCentreX, boxDisplayCentreY, 5);
 						switch (aimedEntity.subType) {
 							case 1:
-								SpaceDrawUtil.DrawFilledCircle((short) 6, boxDisplayCentreX, boxDisplayCentreY, 4);
+								SpaceDrawUtil.DrawFilledCircle(6, boxDisplayCentreX, boxDisplayCentreY, 4);
 								break;
 							case 2:
-								SpaceDrawUtil.DrawFilledCircle((short) 5, boxDisplayCentreX, boxDisplayCentreY, 4);
+								SpaceDrawUtil.DrawFilledCircle(5, boxDisplayCentreX, boxDisplayCentreY, 4);
 								break;
 							case 3:
-								SpaceDrawUtil.DrawFilledCircle((short) 8, boxDisplayCentreX, boxDisplayCentreY, 4);
+								SpaceDrawUtil.DrawFilledCircle(8, boxDisplayCentreX, boxDisplayCentreY, 4);
 								break;
 							case 4:
-								SpaceDrawUtil.DrawFilledCircle((short) 14, boxDisplayCentreX, boxDisplayCentreY, 4);
+								SpaceDrawUtil.DrawFilledCircle(14, boxDisplayCentreX, boxDisplayCentreY, 4);
 								break;
 							case 5:
 							case 6:
 							case 7:
 							case 8:
-								SpaceDrawUtil.DrawFilledCircle((short) 1, boxDisplayCentreX, boxDisplayCentreY, 4);
+								SpaceDrawUtil.DrawFilledCircle(1, boxDisplayCentreX, boxDisplayCentreY, 4);
 								break;
 							default:
-								SpaceDrawUtil.DrawFilledCircle((short) 4, boxDisplayCentreX, boxDisplayCentreY, 4);
+								SpaceDrawUtil.DrawFilledCircle(4, boxDisplayCentreX, boxDisplayCentreY, 4);
 								break;
 						}
 					}
 					break;
 				case 4:
 					if (systemLit) {
-						SpaceDrawUtil.DrawSphere((short) 10, (short) 2, boxDisplayCentreX, boxDisplayCentreY, 5, aimedEntity.angle, aimedEntity.distance / 10);
+						SpaceDrawUtil.DrawSphere(10, 2, boxDisplayCentreX, boxDisplayCentreY, 5, aimedEntity.angle, aimedEntity.distance / 10);
 					} else {
-						SpaceDrawUtil.DrawFilledCircle((short) 2, boxDisplayCentreX, boxDisplayCentreY, 5);
+						SpaceDrawUtil.DrawFilledCircle(2, boxDisplayCentreX, boxDisplayCentreY, 5);
 					}
-					SpaceDrawUtil.DrawCircle((short) 15, ProgramState.wipeColour, boxDisplayCentreX, boxDisplayCentreY, 9, '≡');
+					SpaceDrawUtil.DrawCircle(15, ProgramState.wipeColour, boxDisplayCentreX, boxDisplayCentreY, 9, '≡');
 					break;
 				case 8:
-					SpaceDrawUtil.DrawSphere((short) 12, (short) 4, boxDisplayCentreX, boxDisplayCentreY, 3, aimedEntity.angle, aimedEntity.distance / 10);
-					SpaceDrawUtil.DrawSphere((short) 12, (short) 4, boxDisplayCentreX + 3, (int)((double) boxDisplayCentreY + global::System.Math.Sin((GameState.wormAngle + 30f) * (global::System.Math.PI / 180.0)) + 0.5), 2, aimedEntity.angle, aimedEntity.distance / 10);
-					SpaceDrawUtil.DrawSphere((short) 12, (short) 4, boxDisplayCentreX + 6, (int)((double) boxDisplayCentreY + global::System.Math.Sin((GameState.wormAngle + 60f) * (global::System.Math.PI / 180.0)) + 0.5), 2, aimedEntity.angle, aimedEntity.distance / 10);
-					SpaceDrawUtil.DrawSphere((short) 12, (short) 4, boxDisplayCentreX + 9, (int)((double) boxDisplayCentreY + global::System.Math.Sin((GameState.wormAngle + 90f) * (global::System.Math.PI / 180.0)) + 0.5), 2, aimedEntity.angle, aimedEntity.distance / 10);
-					SpaceDrawUtil.DrawSphere((short) 12, (short) 4, boxDisplayCentreX + 12, (int)((double) boxDisplayCentreY + global::System.Math.Sin((GameState.wormAngle + 120f) * (global::System.Math.PI / 180.0)) + 0.5), 2, aimedEntity.angle, aimedEntity.distance / 10);
-					Graphics2D.DrawCharacter((short) 7, ProgramState.wipeColour, '◄', boxDisplayCentreX - 3, boxDisplayCentreY - 1);
-					Graphics2D.DrawCharacter((short) 7, ProgramState.wipeColour, '◄', boxDisplayCentreX - 3, boxDisplayCentreY);
+					SpaceDrawUtil.DrawSphere(12, 4, boxDisplayCentreX, boxDisplayCentreY, 3, aimedEntity.angle, aimedEntity.distance / 10);
+					SpaceDrawUtil.DrawSphere(12, 4, boxDisplayCentreX + 3, (int)(boxDisplayCentreY + global::System.Math.Sin((GameState.wormAngle + 30f) * (global::System.Math.PI / 180.0)) + 0.5), 2, aimedEntity.angle, aimedEntity.distance / 10);
+					SpaceDrawUtil.DrawSphere(12, 4, boxDisplayCentreX + 6, (int)(boxDisplayCentreY + global::System.Math.Sin((GameState.wormAngle + 60f) * (global::System.Math.PI / 180.0)) + 0.5), 2, aimedEntity.angle, aimedEntity.distance / 10);
+					SpaceDrawUtil.DrawSphere(12, 4, boxDisplayCentreX + 9, (int)(boxDisplayCentreY + global::System.Math.Sin((GameState.wormAngle + 90f) * (global::System.Math.PI / 180.0)) + 0.5), 2, aimedEntity.angle, aimedEntity.distance / 10);
+					SpaceDrawUtil.DrawSphere(12, 4, boxDisplayCentreX + 12, (int)(boxDisplayCentreY + global::System.Math.Sin((GameState.wormAngle + 120f) * (global::System.Math.PI / 180.0)) + 0.5), 2, aimedEntity.angle, aimedEntity.distance / 10);
+					Graphics2D.DrawCharacter(7, ProgramState.wipeColour, '◄', boxDisplayCentreX - 3, boxDisplayCentreY - 1);
+					Graphics2D.DrawCharacter(7, ProgramState.wipeColour, '◄', boxDisplayCentreX - 3, boxDisplayCentreY);
 					break;
 				case 9:
-					SpaceDrawUtil.DrawSphere((short) 8, (short) 5, boxDisplayCentreX, boxDisplayCentreY, 2, aimedEntity.angle, aimedEntity.distance / 10);
-					SpaceDrawUtil.DrawSphere((short) 8, (short) 9, boxDisplayCentreX + 3, (int)((double) boxDisplayCentreY + global::System.Math.Sin((GameState.wormholeAngle + 10f) * (global::System.Math.PI / 180.0)) + 0.5), 3, aimedEntity.angle, aimedEntity.distance / 10);
-					SpaceDrawUtil.DrawSphere((short) 8, (short) 5, boxDisplayCentreX + 6, (int)((double) boxDisplayCentreY + global::System.Math.Sin((GameState.wormholeAngle + 20f) * (global::System.Math.PI / 180.0)) + 0.5), 3, aimedEntity.angle, aimedEntity.distance / 10);
-					Graphics2D.DrawCharacter(ProgramState.flash ? (short) 3 : (short) 9, '☼', boxDisplayCentreX + 3, (int)((double) boxDisplayCentreY + global::System.Math.Sin((GameState.wormholeAngle + 20f) * (global::System.Math.PI / 180.0)) + 0.5));
-					SpaceDrawUtil.DrawSphere((short) 8, (short) 9, boxDisplayCentreX + 9, (int)((double) boxDisplayCentreY + global::System.Math.Sin((GameState.wormholeAngle + 30f) * (global::System.Math.PI / 180.0)) + 0.5), 2, aimedEntity.angle, aimedEntity.distance / 10);
-					SpaceDrawUtil.DrawSphere((short) 8, (short) 5, boxDisplayCentreX + 12, (int)((double) boxDisplayCentreY + global::System.Math.Sin((GameState.wormholeAngle + 40f) * (global::System.Math.PI / 180.0)) + 0.5), 2, aimedEntity.angle, aimedEntity.distance / 10);
+					SpaceDrawUtil.DrawSphere(8, 5, boxDisplayCentreX, boxDisplayCentreY, 2, aimedEntity.angle, aimedEntity.distance / 10);
+					SpaceDrawUtil.DrawSphere(8, 9, boxDisplayCentreX + 3, (int)(boxDisplayCentreY + global::System.Math.Sin((GameState.wormholeAngle + 10f) * (global::System.Math.PI / 180.0)) + 0.5), 3, aimedEntity.angle, aimedEntity.distance / 10);
+					SpaceDrawUtil.DrawSphere(8, 5, boxDisplayCentreX + 6, (int)(boxDisplayCentreY + global::System.Math.Sin((GameState.wormholeAngle + 20f) * (global::System.Math.PI / 180.0)) + 0.5), 3, aimedEntity.angle, aimedEntity.distance / 10);
+					Graphics2D.DrawCharacter(ProgramState.flash ? (short) 3 : (short) 9, '☼', boxDisplayCentreX + 3, (int)(boxDisplayCentreY + global::System.Math.Sin((GameState.wormholeAngle + 20f) * (global::System.Math.PI / 180.0)) + 0.5));
+					SpaceDrawUtil.DrawSphere(8, 9, boxDisplayCentreX + 9, (int)(boxDisplayCentreY + global::System.Math.Sin((GameState.wormholeAngle + 30f) * (global::System.Math.PI / 180.0)) + 0.5), 2, aimedEntity.angle, aimedEntity.distance / 10);
+					SpaceDrawUtil.DrawSphere(8, 5, boxDisplayCentreX + 12, (int)(boxDisplayCentreY + global::System.Math.Sin((GameState.wormholeAngle + 40f) * (global::System.Math.PI / 180.0)) + 0.5), 2, aimedEntity.angle, aimedEntity.distance / 10);
 					break;
 				default:
 					Constant.ENTITY_CHARACTERS.TryGetValue((short) aimedEntity.type, out c);
-					Graphics2D.DrawCharacter((short) 15, c, boxDisplayCentreX, boxDisplayCentreY);
+					Graphics2D.DrawCharacter(15, c, boxDisplayCentreX, boxDisplayCentreY);
 					break;
 			}
 		}
@@ -715,49 +715,49 @@ namespace Game
 			Graphics2D.DrawRightText(ProgramState.language.GetText("energyFunnelZoomIn"), boxEndX - 3, boxStartY + 16, GameState.energyFunnelZoomedIn ? 'o' : 'i');
 			char ch;
 			Constant.CENTRE_CHARACTERS.TryGetValue((short) aimedSystem.type, out ch);
-			Graphics2D.DrawCharacter((short) 15, (short) 0, ch, boxDisplayCentreX, boxDisplayCentreY);
+			Graphics2D.DrawCharacter(15, 0, ch, boxDisplayCentreX, boxDisplayCentreY);
 			if (aimedSystem.n > -1) {
 				System system = GameState.systems[aimedSystem.n];
 				char c;
 				Constant.CENTRE_CHARACTERS.TryGetValue((short) system.type, out c);
-				Graphics2D.DrawLine((short) 8, boxDisplayCentreX, boxDisplayCentreY - 1, boxDisplayCentreX, boxDisplayCentreY - 5, (byte) 0);
-				Graphics2D.DrawCharacter((short) 15, (short) 0, c, boxDisplayCentreX, boxDisplayCentreY - 5);
-				if (system.flag > (byte)0) {
-					Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[system.flag], (short) 0, '♦', boxDisplayCentreX, boxDisplayCentreY - 6);
+				Graphics2D.DrawLine(8, boxDisplayCentreX, boxDisplayCentreY - 1, boxDisplayCentreX, boxDisplayCentreY - 5, 0);
+				Graphics2D.DrawCharacter(15, 0, c, boxDisplayCentreX, boxDisplayCentreY - 5);
+				if (system.flag > 0) {
+					Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[system.flag], 0, '♦', boxDisplayCentreX, boxDisplayCentreY - 6);
 				}
 			}
 			if (aimedSystem.e > -1) {
 				System system = GameState.systems[aimedSystem.e];
 				char c;
 				Constant.CENTRE_CHARACTERS.TryGetValue((short) system.type, out c);
-				Graphics2D.DrawLine((short) 8, boxDisplayCentreX + 1, boxDisplayCentreY, boxDisplayCentreX + 10, boxDisplayCentreY, (byte) 1);
-				Graphics2D.DrawCharacter((short) 15, (short) 0, c, boxDisplayCentreX + 10, boxDisplayCentreY);
-				if (system.flag > (byte)0) {
-					Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[system.flag], (short) 0, '♦', boxDisplayCentreX + 10, boxDisplayCentreY - 1);
+				Graphics2D.DrawLine(8, boxDisplayCentreX + 1, boxDisplayCentreY, boxDisplayCentreX + 10, boxDisplayCentreY, 1);
+				Graphics2D.DrawCharacter(15, 0, c, boxDisplayCentreX + 10, boxDisplayCentreY);
+				if (system.flag > 0) {
+					Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[system.flag], 0, '♦', boxDisplayCentreX + 10, boxDisplayCentreY - 1);
 				}
 			}
 			if (aimedSystem.s > -1) {
 				System system = GameState.systems[aimedSystem.s];
 				char c;
 				Constant.CENTRE_CHARACTERS.TryGetValue((short) system.type, out c);
-				Graphics2D.DrawLine((short) 8, boxDisplayCentreX, boxDisplayCentreY + 1, boxDisplayCentreX, boxDisplayCentreY + 5, (byte) 2);
-				Graphics2D.DrawCharacter((short) 15, (short) 0, c, boxDisplayCentreX, boxDisplayCentreY + 5);
-				if (system.flag > (byte)0) {
-					Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[system.flag], (short) 0, '♦', boxDisplayCentreX, boxDisplayCentreY + 4);
+				Graphics2D.DrawLine(8, boxDisplayCentreX, boxDisplayCentreY + 1, boxDisplayCentreX, boxDisplayCentreY + 5, 2);
+				Graphics2D.DrawCharacter(15, 0, c, boxDisplayCentreX, boxDisplayCentreY + 5);
+				if (system.flag > 0) {
+					Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[system.flag], 0, '♦', boxDisplayCentreX, boxDisplayCentreY + 4);
 				}
 			}
 			if (aimedSystem.w > -1) {
 				System system = GameState.systems[aimedSystem.w];
 				char c;
 				Constant.CENTRE_CHARACTERS.TryGetValue((short) system.type, out c);
-				Graphics2D.DrawLine((short) 8, boxDisplayCentreX - 1, boxDisplayCentreY, boxDisplayCentreX - 10, boxDisplayCentreY, (byte) 3);
-				Graphics2D.DrawCharacter((short) 15, (short) 0, c, boxDisplayCentreX - 10, boxDisplayCentreY);
-				if (system.flag > (byte)0) {
-					Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[system.flag], (short) 0, '♦', boxDisplayCentreX - 10, boxDisplayCentreY - 1);
+				Graphics2D.DrawLine(8, boxDisplayCentreX - 1, boxDisplayCentreY, boxDisplayCentreX - 10, boxDisplayCentreY, 3);
+				Graphics2D.DrawCharacter(15, 0, c, boxDisplayCentreX - 10, boxDisplayCentreY);
+				if (system.flag > 0) {
+					Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[system.flag], 0, '♦', boxDisplayCentreX - 10, boxDisplayCentreY - 1);
 				}
 			}
-			if (aimedSystem.flag > (byte)0) {
-				Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[aimedSystem.flag], (short) 0, '♦', boxDisplayCentreX, boxDisplayCentreY - 1);
+			if (aimedSystem.flag > 0) {
+				Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[aimedSystem.flag], 0, '♦', boxDisplayCentreX, boxDisplayCentreY - 1);
 			}
 		}
 		private void DrawBuildMenu(int x, int y)
@@ -765,15 +765,15 @@ namespace Game
 			int length = Constant.BUILD_MENU.GetLength(0);
 			Graphics2D.DrawRoundedBox(ProgramState.neutralInterfaceColour, x, y, ProgramState.screenWidth, y + 6 + Constant.BUILD_MENU.Length);
 			Graphics2D.DrawText(ProgramState.language.GetText("buildMenu"), x + 1, y + 1, 'u');
-			Graphics2D.DrawLine((short) 15, x + 1, y + 2, ProgramState.screenWidth - 2, y + 2);
-			Graphics2D.DrawCharacter((short) 4, '→', x + 1, y + 3 + GameState.buildChoice);
-			Graphics2D.DrawCharacter((short) 4, '←', ProgramState.screenWidth - 3, y + 3 + GameState.buildChoice);
+			Graphics2D.DrawLine(15, x + 1, y + 2, ProgramState.screenWidth - 2, y + 2);
+			Graphics2D.DrawCharacter(4, '→', x + 1, y + 3 + GameState.buildChoice);
+			Graphics2D.DrawCharacter(4, '←', ProgramState.screenWidth - 3, y + 3 + GameState.buildChoice);
 			for (int index = 0; index < length; ++index) {
 				BuildTemplate buildTemplate = Constant.BUILD_MENU[index];
 				Graphics2D.DrawText(ProgramState.language.GetTileName(buildTemplate.tile), x + 4, y + 3 + index);
 				TileDrawUtil.DrawNormalAirTile(buildTemplate.tile, x + 2, y + 3 + index, 0, 0, true);
 			}
-			Graphics2D.DrawLine((short) 15, x + 1, y + 3 + length, ProgramState.screenWidth - 2, y + 3 + length);
+			Graphics2D.DrawLine(15, x + 1, y + 3 + length, ProgramState.screenWidth - 2, y + 3 + length);
 			Graphics2D.DrawText(ProgramState.language.GetText("buildMenuInstructions"), x + 1, y + 4 + length);
 		}
 		private void DrawBuildOverview(int x, int y)
@@ -788,18 +788,18 @@ namespace Game
 				int amount = InventoryUtil.GetAmount(GameState.inventory, tile);
 				int required = buildTemplate.resources[index, 1];
 				if (amount < required && ProgramState.flash) {
-					Graphics2D.DrawColouredText(ProgramState.language.GetTileName(tile) + " (" + amount + "/" + required + ")", (short) 4, x + 3, y + 2 + index);
+					Graphics2D.DrawColouredText(ProgramState.language.GetTileName(tile) + " (" + amount + "/" + required + ")", 4, x + 3, y + 2 + index);
 				} else {
 					Graphics2D.DrawText(ProgramState.language.GetTileName(tile) + " (" + amount + "/" + required + ")", x + 3, y + 2 + index);
 				}
 				TileDrawUtil.DrawNormalAirTile(tile, x + 1, y + 2 + index, 0, 0, false);
 			}
-			if (ActionUtil.CanPerform((byte)20)) {
+			if (ActionUtil.CanPerform(20)) {
 				Graphics2D.DrawText(ProgramState.language.GetText("buildInstructions"), x + 1, y + 9);
 			}
 			short[,] image;
 			if (Constant.BUILDING_IMAGES.TryGetValue(buildTemplate.tile, out image)) {
-				Graphics2D.DrawRoundedBox((short) 0, x + 1, y + 11, x + 19, y + 19);
+				Graphics2D.DrawRoundedBox(0, x + 1, y + 11, x + 19, y + 19);
 				ImageDrawUtil.DrawImage(image, x + 2, y + 12);
 				return;
 			}

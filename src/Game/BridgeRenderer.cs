@@ -245,8 +245,8 @@ namespace Game {
                                 byte tile = entity.GetGroundRaw(planetColumn, planetRow);
 
                                 // If the tile is not blank, draw it.
-                                if (tile > (byte)0) {
-                                    TileDrawUtil.DrawAirOnGround(entity, tile, (byte)134, planetX, planetY, planetColumn, planetRow, planetColumn, (invert && edge), 8);
+                                if (tile > 0) {
+                                    TileDrawUtil.DrawAirOnGround(entity, tile, 134, planetX, planetY, planetColumn, planetRow, planetColumn, (invert && edge), 8);
                                 }
                             }
                         }

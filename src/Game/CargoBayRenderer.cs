@@ -61,7 +61,7 @@ namespace Game {
 				label = ProgramState.language.GetTileName((byte)GameState.inventory[GameState.cargoChoice, 0]) +
 					" (x" + GameState.inventory[GameState.cargoChoice, 1] + ")";
 			}
-			Graphics2D.DrawButton(label, (short)9, 16 + ((GameState.cargoChoice % 5) * 18) - (label.Length / 2), 2 + ((GameState.cargoChoice / 5) * 7), 3);
+			Graphics2D.DrawButton(label, 9, 16 + ((GameState.cargoChoice % 5) * 18) - (label.Length / 2), 2 + ((GameState.cargoChoice / 5) * 7), 3);
 		}
 
 		private void DrawContextControls(int x, int y) {

@@ -12,7 +12,7 @@ namespace Game {
 				for (int i = 0; i < Constant.DATABASE_FADE_IMAGE_WIDTH; i++) {
 					for (int j = 0; j < Constant.DATABASE_FADE_IMAGE_DEPTH; j++) {
 						if (GameState.databaseFadeImage[i, j]) {
-							Graphics2D.DrawCharacterRaw((short)15, ' ', ProgramState.midScreenX + i - 29, ProgramState.midScreenY + j - 7);
+							Graphics2D.DrawCharacterRaw(15, ' ', ProgramState.midScreenX + i - 29, ProgramState.midScreenY + j - 7);
 						}
 					}
 				}

@@ -20,13 +20,13 @@ namespace Game {
 			int degs = (int)(((float)GameState.fuelConversionTicks / (float)threshold) * 360);
 			SpaceDrawUtil.DrawFilledCircle(8, x, y, 6);
 			SpaceDrawUtil.DrawPieSlice(1, x, y, 6, 0, degs);
-			SpaceDrawUtil.DrawCircle((short)15, x, y, 7);
+			SpaceDrawUtil.DrawCircle(15, x, y, 7);
 		}
 
 		private void DrawEngineeringInterface() {
 			Graphics2D.DrawRoundedBox(ProgramState.actionInterfaceColour, ProgramState.midScreenX - 20, ProgramState.midScreenY - 10, ProgramState.midScreenX + 20, ProgramState.midScreenY + 19);
 			Graphics2D.DrawText(ProgramState.language.GetText("engineering"), ProgramState.midScreenX - 19, ProgramState.midScreenY - 9);
-			Graphics2D.DrawLine((short)15, ProgramState.midScreenX - 19, ProgramState.midScreenY - 8, ProgramState.midScreenX + 19, ProgramState.midScreenY - 8);
+			Graphics2D.DrawLine(15, ProgramState.midScreenX - 19, ProgramState.midScreenY - 8, ProgramState.midScreenX + 19, ProgramState.midScreenY - 8);
 			// Draw left and right side cursors.
 			for (short i = 0; i < 10; i++) {
 				Graphics2D.DrawText("[", ProgramState.midScreenX - 19, ProgramState.midScreenY + i - 6);
@@ -51,8 +51,8 @@ namespace Game {
 				Graphics2D.DrawColouredText(ProgramState.language.GetText("damaged"), 4, ProgramState.midScreenX - 16 + ProgramState.language.GetText("telepopper").Length, ProgramState.midScreenY - 3);
 			}
 			// Draw component cursor.
-			Graphics2D.DrawCharacter((short)4, '→', ProgramState.midScreenX - 20, ProgramState.midScreenY + GameState.componentChoice - 6);
-			Graphics2D.DrawCharacter((short)4, '←', ProgramState.midScreenX + 19, ProgramState.midScreenY + GameState.componentChoice - 6);
+			Graphics2D.DrawCharacter(4, '→', ProgramState.midScreenX - 20, ProgramState.midScreenY + GameState.componentChoice - 6);
+			Graphics2D.DrawCharacter(4, '←', ProgramState.midScreenX + 19, ProgramState.midScreenY + GameState.componentChoice - 6);
 			// Draw addons.
 			for (short i = 0; i < GameState.addons.Length; i++) {
 				switch (GameState.addons[i]) {
@@ -77,7 +77,7 @@ namespace Game {
 				}
 			}
 			// Draw description line.
-			Graphics2D.DrawLine((short)15, ProgramState.midScreenX - 19, ProgramState.midScreenY + 4, ProgramState.midScreenX + 19, ProgramState.midScreenY + 4);
+			Graphics2D.DrawLine(15, ProgramState.midScreenX - 19, ProgramState.midScreenY + 4, ProgramState.midScreenX + 19, ProgramState.midScreenY + 4);
 			// Draw repair materials.
 			if (GameState.componentChoice < 4 && GameState.shipComponents[GameState.componentChoice] == true) {
 				BuildTemplate buildTemplate = Constant.REPAIR_MENU[GameState.componentChoice];
@@ -92,18 +92,18 @@ namespace Game {
 				}
 			}
 			// Draw petroop section.
-			Graphics2D.DrawLine((short)15, ProgramState.midScreenX - 19, ProgramState.midScreenY + 8, ProgramState.midScreenX + 19, ProgramState.midScreenY + 8);
+			Graphics2D.DrawLine(15, ProgramState.midScreenX - 19, ProgramState.midScreenY + 8, ProgramState.midScreenX + 19, ProgramState.midScreenY + 8);
 			Graphics2D.DrawText(ProgramState.language.GetText("petroop"), ProgramState.midScreenX - 19, ProgramState.midScreenY + 9);
 			Graphics2D.DrawRoundedBox(0, ProgramState.midScreenX - 19, ProgramState.midScreenY + 10, ProgramState.midScreenX + (GameState.maxPetroop * 2) - 19, ProgramState.midScreenY + 13);
 			for (short i = 0; i < GameState.petroop * 2; i++) {
-				Graphics2D.DrawCharacter((short)13, (short)0, '█', ProgramState.midScreenX + i - 19, ProgramState.midScreenY + 11);
+				Graphics2D.DrawCharacter(13, 0, '█', ProgramState.midScreenX + i - 19, ProgramState.midScreenY + 11);
 			}
 			Graphics2D.DrawText(
 				GameState.petroop + "/" + GameState.maxPetroop,
 				ProgramState.midScreenX + (GameState.maxPetroop * 2) - 18, ProgramState.midScreenY + 11
 			);
 			// Draw fuel conversion.
-			Graphics2D.DrawLine((short)15, ProgramState.midScreenX - 19, ProgramState.midScreenY + 13, ProgramState.midScreenX + 19, ProgramState.midScreenY + 13);
+			Graphics2D.DrawLine(15, ProgramState.midScreenX - 19, ProgramState.midScreenY + 13, ProgramState.midScreenX + 19, ProgramState.midScreenY + 13);
 			// Petroop containment upgrade.
 			if (GameState.maxPetroop < 15 && ActionUtil.CanPerform(5)) {
 				Graphics2D.DrawText(
@@ -127,7 +127,7 @@ namespace Game {
 			if (GameState.destructionSystemOn && GameState.destructionCountdown > 0) {
 				UiUtil.DrawCountdownClock(ProgramState.midScreenX - 6, 2);
 				if (ProgramState.flash) {
-					Graphics2D.DrawCharacter((short)4, '█', 92, 33);
+					Graphics2D.DrawCharacter(4, '█', 92, 33);
 				}
 			}
 		}

@@ -18,7 +18,7 @@ namespace Game
                     }
                 }
                             
-                ImageDrawUtil.DrawImage(GameState.bufferedIntroImage, (short)0, (short)0);
+                ImageDrawUtil.DrawImage(GameState.bufferedIntroImage, 0, 0);
 
                 // Letterbox.
                 Graphics2D.DrawBox(0, 0, 0, 16, ProgramState.screenHeight);
@@ -63,9 +63,9 @@ namespace Game
                 }
 
                 // Fade.
-                ImageDrawUtil.DrawImage(GameState.fadeImage, (short)0, (short)0);
-                ImageDrawUtil.DrawImage(GameState.fadeImage, ProgramState.midScreenX, (short)0);
-                ImageDrawUtil.DrawImage(GameState.fadeImage, (short)0, ProgramState.midScreenY);
+                ImageDrawUtil.DrawImage(GameState.fadeImage, 0, 0);
+                ImageDrawUtil.DrawImage(GameState.fadeImage, ProgramState.midScreenX, 0);
+                ImageDrawUtil.DrawImage(GameState.fadeImage, 0, ProgramState.midScreenY);
                 ImageDrawUtil.DrawImage(GameState.fadeImage, ProgramState.midScreenX, ProgramState.midScreenY);
             }
         }

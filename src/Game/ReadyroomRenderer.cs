@@ -15,9 +15,9 @@ namespace Game {
 			for (byte i = 0; i < 16; i++) {
 				if (GameState.lookingAtCollectible == i && ProgramState.flash && ProgramState.showUi) {
 					if (i >= 8) {
-						Graphics2D.DrawCharacter((short)1, '▼', x + 5 + ((i - 8) * 10), y);
+						Graphics2D.DrawCharacter(1, '▼', x + 5 + ((i - 8) * 10), y);
 					} else {
-						Graphics2D.DrawCharacter((short)1, '▼', x + 5 + (i * 10), y + 8);
+						Graphics2D.DrawCharacter(1, '▼', x + 5 + (i * 10), y + 8);
 					}
 				}
 				if (AttributeUtil.Contains(GameState.collectibles, (byte)(i + 240))) {

@@ -96,7 +96,7 @@ namespace Game {
                                 int targetDrawX = entity.target.x - GameState.systemPosX + ProgramState.midScreenX;
                                 int targetDrawY = entity.target.z - GameState.systemPosZ + ProgramState.midScreenY;
                                 Graphics2D.DrawLine(
-                                    (short)4,
+                                    4,
                                     drawX,
                                     drawY,
                                     targetDrawX,
@@ -122,19 +122,19 @@ namespace Game {
                             if(drawX != ProgramState.midScreenX ||
                                 drawY != ProgramState.midScreenY) {
                                 // Plot line from ship to target
-                                Graphics2D.DrawLine((short)10, ProgramState.midScreenX, ProgramState.midScreenY, drawX, drawY);
+                                Graphics2D.DrawLine(10, ProgramState.midScreenX, ProgramState.midScreenY, drawX, drawY);
                             }
                         }
                         switch(entity.type) {
                             default:
                                 if(ProgramState.flash && transmission != null && transmission.systemIndex == GameState.inSystem && transmission.entityIndex == i && ProgramState.showUi) {
-                                    Graphics2D.DrawCharacter((short)1, '►', drawX - 1, drawY);
-                                    Graphics2D.DrawCharacter((short)1, '◄', drawX + 1, drawY);
-                                    Graphics2D.DrawCharacter((short)1, '▼', drawX, drawY - 1);
-                                    Graphics2D.DrawCharacter((short)1, '▲', drawX, drawY + 1);
+                                    Graphics2D.DrawCharacter(1, '►', drawX - 1, drawY);
+                                    Graphics2D.DrawCharacter(1, '◄', drawX + 1, drawY);
+                                    Graphics2D.DrawCharacter(1, '▼', drawX, drawY - 1);
+                                    Graphics2D.DrawCharacter(1, '▲', drawX, drawY + 1);
                                 }
                                 Constant.ENTITY_CHARACTERS.TryGetValue(entity.type, out char portChar);
-                                Graphics2D.DrawCharacter((short)15, portChar, drawX, drawY);
+                                Graphics2D.DrawCharacter(15, portChar, drawX, drawY);
                                 if(ProgramState.showUi) {
                                     if(entity.flag > 0) {
                                         Graphics2D.DrawCharacter(
@@ -149,10 +149,10 @@ namespace Game {
                                 break;
                             case 1:
                                 if(ProgramState.flash && transmission != null && transmission.systemIndex == GameState.inSystem && transmission.entityIndex == i && ProgramState.showUi) {
-                                    Graphics2D.DrawCharacter((short)1, '►', drawX - 2, drawY);
-                                    Graphics2D.DrawCharacter((short)1, '◄', drawX + 2, drawY);
-                                    Graphics2D.DrawCharacter((short)1, '▼', drawX, drawY - 2);
-                                    Graphics2D.DrawCharacter((short)1, '▲', drawX, drawY + 2);
+                                    Graphics2D.DrawCharacter(1, '►', drawX - 2, drawY);
+                                    Graphics2D.DrawCharacter(1, '◄', drawX + 2, drawY);
+                                    Graphics2D.DrawCharacter(1, '▼', drawX, drawY - 2);
+                                    Graphics2D.DrawCharacter(1, '▲', drawX, drawY + 2);
                                 }
                                 for(int xX = 0; xX < 3; xX++) {
                                     for(int xY = 0; xY < 3; xY++) {
@@ -410,7 +410,7 @@ namespace Game {
                                         11
                                     );
                                 }
-                                SpaceDrawUtil.DrawCircle((short)15, drawX, drawY, 19, '≡');
+                                SpaceDrawUtil.DrawCircle(15, drawX, drawY, 19, '≡');
                                 if(ProgramState.showUi) {
                                     if(entity.flag > 0) {
                                         Graphics2D.DrawCharacter(
@@ -425,10 +425,10 @@ namespace Game {
                                 break;
                             case 8:
                                 if(ProgramState.flash && transmission != null && transmission.systemIndex == GameState.inSystem && transmission.entityIndex == i && ProgramState.showUi) {
-                                    Graphics2D.DrawCharacter((short)1, '►', drawX - 5, drawY);
-                                    Graphics2D.DrawCharacter((short)1, '◄', drawX + 16, drawY);
-                                    Graphics2D.DrawCharacter((short)1, '▼', drawX, drawY - 3);
-                                    Graphics2D.DrawCharacter((short)1, '▲', drawX, drawY + 3);
+                                    Graphics2D.DrawCharacter(1, '►', drawX - 5, drawY);
+                                    Graphics2D.DrawCharacter(1, '◄', drawX + 16, drawY);
+                                    Graphics2D.DrawCharacter(1, '▼', drawX, drawY - 3);
+                                    Graphics2D.DrawCharacter(1, '▲', drawX, drawY + 3);
                                 }
                                 SpaceDrawUtil.DrawSphere(
                                     12,
@@ -476,14 +476,14 @@ namespace Game {
                                     entity.distance / 10
                                 );
                                 Graphics2D.DrawCharacter(
-                                    (short)7,
+                                    7,
                                     ProgramState.wipeColour,
                                     '◄',
                                     drawX - 3,
                                     drawY - 1
                                 );
                                 Graphics2D.DrawCharacter(
-                                    (short)7,
+                                    7,
                                     ProgramState.wipeColour,
                                     '◄',
                                     drawX - 3,
@@ -502,10 +502,10 @@ namespace Game {
                                 break;
                             case 9:
                                 if(ProgramState.flash && transmission != null && transmission.systemIndex == GameState.inSystem && transmission.entityIndex == i && ProgramState.showUi) {
-                                    Graphics2D.DrawCharacter((short)1, '►', drawX - 5, drawY);
-                                    Graphics2D.DrawCharacter((short)1, '◄', drawX + 16, drawY);
-                                    Graphics2D.DrawCharacter((short)1, '▼', drawX, drawY - 3);
-                                    Graphics2D.DrawCharacter((short)1, '▲', drawX, drawY + 3);
+                                    Graphics2D.DrawCharacter(1, '►', drawX - 5, drawY);
+                                    Graphics2D.DrawCharacter(1, '◄', drawX + 16, drawY);
+                                    Graphics2D.DrawCharacter(1, '▼', drawX, drawY - 3);
+                                    Graphics2D.DrawCharacter(1, '▲', drawX, drawY + 3);
                                 }
                                 SpaceDrawUtil.DrawSphere(
                                     8,
@@ -600,7 +600,7 @@ namespace Game {
         private void DrawShip() {
             if(GameState.shields) {
                 Graphics2D.DrawCharacter(
-                    (short)15, 
+                    15, 
                     ProgramState.flash ? (short)1 : (short)9,
                     Graphics2D.GetArrow12(GameState.shipDirection),
                     ProgramState.midScreenX, 
@@ -608,7 +608,7 @@ namespace Game {
                 );
             } else {
                 Graphics2D.DrawCharacter(
-                    (short)15,
+                    15,
                     Graphics2D.GetArrow12(GameState.shipDirection),
                     ProgramState.midScreenX,
                     ProgramState.midScreenY
@@ -703,8 +703,8 @@ namespace Game {
                     }
                     Graphics2D.DrawColouredRightText(entity.name, entity.visited ? Colour.Invert(ProgramState.neutralInterfaceColour) : (short)15, ProgramState.screenWidth - 4, y + 1 + i);
                     if(GameState.targetEntity == i) {
-                        Graphics2D.DrawCharacter((short)4, '→', x + 1, y + 1 + i);
-                        Graphics2D.DrawCharacter((short)4, '←', ProgramState.screenWidth - 3, y + 1 + i);
+                        Graphics2D.DrawCharacter(4, '→', x + 1, y + 1 + i);
+                        Graphics2D.DrawCharacter(4, '←', ProgramState.screenWidth - 3, y + 1 + i);
                     }
                 }
             }
@@ -731,13 +731,13 @@ namespace Game {
                     Graphics2D.DrawRightText(ProgramState.language.GetText("production"), x + 11, y + 5);
                     Graphics2D.DrawRoundedBox(0, x + 13, y + 2, x + 39, y + 7);
                     for(short i = 0; i < targetEntity.ratingScience; i += 10) {
-                        Graphics2D.DrawCharacter((short)9, (short)0, '■', x + 13 + (i / 10), y + 3);
+                        Graphics2D.DrawCharacter(9, 0, '■', x + 13 + (i / 10), y + 3);
                     }
                     for(short i = 0; i < targetEntity.ratingTourism; i += 10) {
-                        Graphics2D.DrawCharacter((short)13, (short)0, '■', x + 13 + (i / 10), y + 4);
+                        Graphics2D.DrawCharacter(13, 0, '■', x + 13 + (i / 10), y + 4);
                     }
                     for(short i = 0; i < targetEntity.ratingProduction; i += 10) {
-                        Graphics2D.DrawCharacter((short)10, (short)0, '■', x + 13 + (i / 10), y + 5);
+                        Graphics2D.DrawCharacter(10, 0, '■', x + 13 + (i / 10), y + 5);
                     }
                 }
             }
