@@ -13,13 +13,13 @@ namespace Game
 
         private void DrawShop(string title)
         {
-            Graphics2D.DrawRoundedBox(ProgramState.neutralInterfaceColour, (short)(ProgramState.midScreenX - 40), (short)(ProgramState.midScreenY - 10), (short)(ProgramState.midScreenX + 30), (short)(ProgramState.midScreenY + 12));
-            Graphics2D.DrawText(title, (short)(ProgramState.midScreenX - 39), (short)(ProgramState.midScreenY - 9));
+            Graphics2D.DrawRoundedBox(ProgramState.neutralInterfaceColour, ProgramState.midScreenX - 40, ProgramState.midScreenY - 10, ProgramState.midScreenX + 30, ProgramState.midScreenY + 12);
+            Graphics2D.DrawText(title, ProgramState.midScreenX - 39, ProgramState.midScreenY - 9);
             string temp = ProgramState.language.GetText("chits") + ": ¢" + GameState.chits;
-            Graphics2D.DrawColouredText(temp, 4, (short)(ProgramState.midScreenX + 28 - temp.Length), (short)(ProgramState.midScreenY - 9));
-            Graphics2D.DrawRightText(ProgramState.language.GetText("you"), (short)(ProgramState.midScreenX + 14), (short)(ProgramState.midScreenY - 7));
-            Graphics2D.DrawRightText(ProgramState.language.GetText("buy"), (short)(ProgramState.midScreenX + 22), (short)(ProgramState.midScreenY - 7));
-            Graphics2D.DrawRightText(ProgramState.language.GetText("sell"), (short)(ProgramState.midScreenX + 28), (short)(ProgramState.midScreenY - 7));
+            Graphics2D.DrawColouredText(temp, 4, ProgramState.midScreenX + 28 - temp.Length, ProgramState.midScreenY - 9);
+            Graphics2D.DrawRightText(ProgramState.language.GetText("you"), ProgramState.midScreenX + 14, ProgramState.midScreenY - 7);
+            Graphics2D.DrawRightText(ProgramState.language.GetText("buy"), ProgramState.midScreenX + 22, ProgramState.midScreenY - 7);
+            Graphics2D.DrawRightText(ProgramState.language.GetText("sell"), ProgramState.midScreenX + 28, ProgramState.midScreenY - 7);
 
             if (GameState.currentMenu != null && GameState.currentMenu.Length > 0)
             {
@@ -37,41 +37,41 @@ namespace Game
                         index -= GameState.currentMenu.GetLength(0);
                     }
 
-                    Graphics2D.DrawText(ProgramState.language.GetTileName((byte)GameState.currentMenu[index].ItemId), (short)(ProgramState.midScreenX - 19), (short)(ProgramState.midScreenY - 2 + (i * 2)));
+                    Graphics2D.DrawText(ProgramState.language.GetTileName((byte)GameState.currentMenu[index].ItemId), ProgramState.midScreenX - 19, ProgramState.midScreenY - 2 + (i * 2));
 
                     if (i > -2)
                     {
-                        Graphics2D.DrawLine(15, (short)(ProgramState.midScreenX - 20), (short)(ProgramState.midScreenY - 3 + (i * 2)), (short)(ProgramState.midScreenX + 28), (short)(ProgramState.midScreenY - 3 + (i * 2)));
+                        Graphics2D.DrawLine(15, ProgramState.midScreenX - 20, ProgramState.midScreenY - 3 + (i * 2), ProgramState.midScreenX + 28, ProgramState.midScreenY - 3 + (i * 2));
                     }
 
                     int amount = InventoryUtil.GetAmount(GameState.inventory, (byte)GameState.currentMenu[index].ItemId);
-                    Graphics2D.DrawColouredText("x" + amount, (amount > 0 ? (short)4 : (short)15), (short)(ProgramState.midScreenX + 9), (short)(ProgramState.midScreenY - 2 + (i * 2)));
+                    Graphics2D.DrawColouredText("x" + amount, (amount > 0 ? (short)4 : (short)15), ProgramState.midScreenX + 9, ProgramState.midScreenY - 2 + (i * 2));
                     if (GameState.currentMenu[index].BuyPrice > -1)
                     {
-                        Graphics2D.DrawRightText("¢" + GameUtil.AdjustBuyPrice(GameState.currentMenu[index].BuyPrice, GameState.inEntity), (short)(ProgramState.midScreenX + 22), (short)(ProgramState.midScreenY - 2 + (i * 2)));
+                        Graphics2D.DrawRightText("¢" + GameUtil.AdjustBuyPrice(GameState.currentMenu[index].BuyPrice, GameState.inEntity), ProgramState.midScreenX + 22, ProgramState.midScreenY - 2 + (i * 2));
                     }
 
                     if (GameState.currentMenu[index].SellPrice > -1)
                     {
-                        Graphics2D.DrawRightText("¢" + GameUtil.AdjustSellPrice(GameState.currentMenu[index].SellPrice, GameState.inEntity), (short)(ProgramState.midScreenX + 28), (short)(ProgramState.midScreenY - 2 + (i * 2)));                        
+                        Graphics2D.DrawRightText("¢" + GameUtil.AdjustSellPrice(GameState.currentMenu[index].SellPrice, GameState.inEntity), ProgramState.midScreenX + 28, ProgramState.midScreenY - 2 + (i * 2));                        
                     }
                 }
 
-                Graphics2D.DrawCharacter(4, '→', (short)(ProgramState.midScreenX - 20), (short)(ProgramState.midScreenY - 2));
-                Graphics2D.DrawRoundedBox(0, (short)(ProgramState.midScreenX - 39), (short)(ProgramState.midScreenY - 5), (short)(ProgramState.midScreenX - 21), (short)(ProgramState.midScreenY + 3));
-                ImageDrawUtil.DrawImage(Resource.items[GameState.currentMenu[GameState.menuChoice].ItemId], (short)(ProgramState.midScreenX - 38), (short)(ProgramState.midScreenY - 4));
+                Graphics2D.DrawCharacter(4, '→', ProgramState.midScreenX - 20, ProgramState.midScreenY - 2);
+                Graphics2D.DrawRoundedBox(0, ProgramState.midScreenX - 39, ProgramState.midScreenY - 5, ProgramState.midScreenX - 21, ProgramState.midScreenY + 3);
+                ImageDrawUtil.DrawImage(Resource.items[GameState.currentMenu[GameState.menuChoice].ItemId], ProgramState.midScreenX - 38, ProgramState.midScreenY - 4);
             }
 
-            Graphics2D.DrawLine(15, (short)(ProgramState.midScreenX + 8), (short)(ProgramState.midScreenY - 7), (short)(ProgramState.midScreenX + 8), (short)(ProgramState.midScreenY + 4));
-            Graphics2D.DrawLine(15, (short)(ProgramState.midScreenX + 16), (short)(ProgramState.midScreenY - 7), (short)(ProgramState.midScreenX + 16), (short)(ProgramState.midScreenY + 4));
-            Graphics2D.DrawLine(15, (short)(ProgramState.midScreenX + 23), (short)(ProgramState.midScreenY - 7), (short)(ProgramState.midScreenX + 23), (short)(ProgramState.midScreenY + 4));
+            Graphics2D.DrawLine(15, ProgramState.midScreenX + 8, ProgramState.midScreenY - 7, ProgramState.midScreenX + 8, ProgramState.midScreenY + 4);
+            Graphics2D.DrawLine(15, ProgramState.midScreenX + 16, ProgramState.midScreenY - 7, ProgramState.midScreenX + 16, ProgramState.midScreenY + 4);
+            Graphics2D.DrawLine(15, ProgramState.midScreenX + 23, ProgramState.midScreenY - 7, ProgramState.midScreenX + 23, ProgramState.midScreenY + 4);
 
-            Graphics2D.DrawText(ProgramState.language.GetText("info"), (short)(ProgramState.midScreenX - 39), (short)(ProgramState.midScreenY + 6), 'i');
-            Graphics2D.DrawRightText(ProgramState.language.GetText("buyHelp"), (short)(ProgramState.midScreenX + 28), (short)(ProgramState.midScreenY + 6));
-            Graphics2D.DrawRightText(ProgramState.language.GetText("sellHelp"), (short)(ProgramState.midScreenX + 28), (short)(ProgramState.midScreenY + 7));
+            Graphics2D.DrawText(ProgramState.language.GetText("info"), ProgramState.midScreenX - 39, ProgramState.midScreenY + 6, 'i');
+            Graphics2D.DrawRightText(ProgramState.language.GetText("buyHelp"), ProgramState.midScreenX + 28, ProgramState.midScreenY + 6);
+            Graphics2D.DrawRightText(ProgramState.language.GetText("sellHelp"), ProgramState.midScreenX + 28, ProgramState.midScreenY + 7);
 
-            Graphics2D.DrawLine(15, (short)(ProgramState.midScreenX - 39), (short)(ProgramState.midScreenY + 8), (short)(ProgramState.midScreenX + 28), (short)(ProgramState.midScreenY + 8));
-            Graphics2D.DrawRightText(ProgramState.language.GetText("leave"), (short)(ProgramState.midScreenX + 28), (short)(ProgramState.midScreenY + 10), 'l');
+            Graphics2D.DrawLine(15, ProgramState.midScreenX - 39, ProgramState.midScreenY + 8, ProgramState.midScreenX + 28, ProgramState.midScreenY + 8);
+            Graphics2D.DrawRightText(ProgramState.language.GetText("leave"), ProgramState.midScreenX + 28, ProgramState.midScreenY + 10, 'l');
         }
         
         private void DrawTileInfo(int x, int y)
