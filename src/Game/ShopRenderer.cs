@@ -15,8 +15,8 @@ namespace Game
         {
             Graphics2D.DrawRoundedBox(ProgramState.neutralInterfaceColour, ProgramState.midScreenX - 40, ProgramState.midScreenY - 10, ProgramState.midScreenX + 30, ProgramState.midScreenY + 12);
             Graphics2D.DrawText(title, ProgramState.midScreenX - 39, ProgramState.midScreenY - 9);
-            string temp = ProgramState.language.GetText("chits") + ": ¢" + GameState.chits;
-            Graphics2D.DrawColouredText(temp, 4, ProgramState.midScreenX + 28 - temp.Length, ProgramState.midScreenY - 9);
+            string chitsText = ProgramState.language.GetText("chits") + ": ¢" + GameState.chits;
+            Graphics2D.DrawColouredText(chitsText, 4, ProgramState.midScreenX + 28 - chitsText.Length, ProgramState.midScreenY - 9);
             Graphics2D.DrawRightText(ProgramState.language.GetText("you"), ProgramState.midScreenX + 14, ProgramState.midScreenY - 7);
             Graphics2D.DrawRightText(ProgramState.language.GetText("buy"), ProgramState.midScreenX + 22, ProgramState.midScreenY - 7);
             Graphics2D.DrawRightText(ProgramState.language.GetText("sell"), ProgramState.midScreenX + 28, ProgramState.midScreenY - 7);
