@@ -704,7 +704,7 @@ namespace Game
 					SpaceDrawUtil.DrawSphere(8, 5, boxDisplayCentreX + 12, (int)(boxDisplayCentreY + global::System.Math.Sin((GameState.wormholeAngle + 40f) * (global::System.Math.PI / 180.0)) + 0.5), 2, aimedEntity.angle, aimedEntity.distance / 10);
 					break;
 				default:
-					Constant.ENTITY_CHARACTERS.TryGetValue((short) aimedEntity.type, out c);
+					Constant.ENTITY_CHARACTERS.TryGetValue(aimedEntity.type, out c);
 					Graphics2D.DrawCharacter(15, c, boxDisplayCentreX, boxDisplayCentreY);
 					break;
 			}
@@ -714,12 +714,12 @@ namespace Game
 			Graphics2D.DrawRightText(ProgramState.language.GetText("energyFunnelAimCosmos"), boxEndX - 3, boxStartY + 15);
 			Graphics2D.DrawRightText(ProgramState.language.GetText("energyFunnelZoomIn"), boxEndX - 3, boxStartY + 16, GameState.energyFunnelZoomedIn ? 'o' : 'i');
 			char ch;
-			Constant.CENTRE_CHARACTERS.TryGetValue((short) aimedSystem.type, out ch);
+			Constant.CENTRE_CHARACTERS.TryGetValue(aimedSystem.type, out ch);
 			Graphics2D.DrawCharacter(15, 0, ch, boxDisplayCentreX, boxDisplayCentreY);
 			if (aimedSystem.n > -1) {
 				System system = GameState.systems[aimedSystem.n];
 				char c;
-				Constant.CENTRE_CHARACTERS.TryGetValue((short) system.type, out c);
+				Constant.CENTRE_CHARACTERS.TryGetValue(system.type, out c);
 				Graphics2D.DrawLine(8, boxDisplayCentreX, boxDisplayCentreY - 1, boxDisplayCentreX, boxDisplayCentreY - 5, 0);
 				Graphics2D.DrawCharacter(15, 0, c, boxDisplayCentreX, boxDisplayCentreY - 5);
 				if (system.flag > 0) {
@@ -729,7 +729,7 @@ namespace Game
 			if (aimedSystem.e > -1) {
 				System system = GameState.systems[aimedSystem.e];
 				char c;
-				Constant.CENTRE_CHARACTERS.TryGetValue((short) system.type, out c);
+				Constant.CENTRE_CHARACTERS.TryGetValue(system.type, out c);
 				Graphics2D.DrawLine(8, boxDisplayCentreX + 1, boxDisplayCentreY, boxDisplayCentreX + 10, boxDisplayCentreY, 1);
 				Graphics2D.DrawCharacter(15, 0, c, boxDisplayCentreX + 10, boxDisplayCentreY);
 				if (system.flag > 0) {
@@ -739,7 +739,7 @@ namespace Game
 			if (aimedSystem.s > -1) {
 				System system = GameState.systems[aimedSystem.s];
 				char c;
-				Constant.CENTRE_CHARACTERS.TryGetValue((short) system.type, out c);
+				Constant.CENTRE_CHARACTERS.TryGetValue(system.type, out c);
 				Graphics2D.DrawLine(8, boxDisplayCentreX, boxDisplayCentreY + 1, boxDisplayCentreX, boxDisplayCentreY + 5, 2);
 				Graphics2D.DrawCharacter(15, 0, c, boxDisplayCentreX, boxDisplayCentreY + 5);
 				if (system.flag > 0) {
@@ -749,7 +749,7 @@ namespace Game
 			if (aimedSystem.w > -1) {
 				System system = GameState.systems[aimedSystem.w];
 				char c;
-				Constant.CENTRE_CHARACTERS.TryGetValue((short) system.type, out c);
+				Constant.CENTRE_CHARACTERS.TryGetValue(system.type, out c);
 				Graphics2D.DrawLine(8, boxDisplayCentreX - 1, boxDisplayCentreY, boxDisplayCentreX - 10, boxDisplayCentreY, 3);
 				Graphics2D.DrawCharacter(15, 0, c, boxDisplayCentreX - 10, boxDisplayCentreY);
 				if (system.flag > 0) {

@@ -89,7 +89,7 @@ namespace Game {
 		private void DrawCrewInfo(int x, int y) {
 			if (GameState.showInfoForCrew > -1) {
 				string crewInfo = "";
-				byte[] crewActions = Constant.CREW_ACTION_MAP[(byte)GameState.showInfoForCrew];
+				byte[] crewActions = Constant.CREW_ACTION_MAP[GameState.showInfoForCrew];
 				int crewActionCount = 0;
 				foreach (byte crewAction in crewActions) {
 					crewInfo += "• " + ProgramState.language.GetActionName(crewAction);

@@ -18,12 +18,12 @@ namespace Game
 
         public Renderer()
         {
-            ProgramState.midScreenX = (short)(ProgramState.screenWidth / 2);
-            ProgramState.midScreenY = (short)(ProgramState.screenHeight / 2);
-            ProgramState.halfMidScreenX = (short)(ProgramState.midScreenX / 2);
-            ProgramState.halfMidScreenY = (short)(ProgramState.midScreenY / 2);
-            ProgramState.doubleScreenX = (short)(ProgramState.screenWidth * 2);
-            ProgramState.doubleScreenY = (short)(ProgramState.screenHeight * 2);
+            ProgramState.midScreenX = ProgramState.screenWidth / 2;
+            ProgramState.midScreenY = ProgramState.screenHeight / 2;
+            ProgramState.halfMidScreenX = ProgramState.midScreenX / 2;
+            ProgramState.halfMidScreenY = ProgramState.midScreenY / 2;
+            ProgramState.doubleScreenX = ProgramState.screenWidth * 2;
+            ProgramState.doubleScreenY = ProgramState.screenHeight * 2;
             ProgramState.wipeColour = 0;
 
             InitialisationUtil.GenerateClouds();
