@@ -51,7 +51,7 @@ namespace Game
                         Graphics2D.DrawWindow(ProgramState.language.GetText("credits"), ProgramState.actionInterfaceColour, 10, 10, ProgramState.screenWidth - 10, ProgramState.screenHeight - 10);
                         if (GameState.windowScale > 0.9f)
                         {
-                            DrawCredits(); ;
+                            DrawCredits();
                         }
                         break;
                     case MENU_DELETE_CONFIRM:
