@@ -443,7 +443,7 @@ namespace Game {
                                     12,
                                     4,
                                     drawX + 3,
-                                    (int)(drawY + global::System.Math.Sin((GameState.wormAngle + 30f) * 0.017453292519943295) + 0.5),
+                                    (int)(drawY + global::System.Math.Sin((GameState.wormAngle + 30f) * Constant.DEGREES_TO_RADIANS) + 0.5),
                                     2,
                                     entity.angle,
                                     entity.distance / 10
@@ -452,7 +452,7 @@ namespace Game {
                                     12,
                                     4,
                                     drawX + 6,
-                                    (int)(drawY + global::System.Math.Sin((GameState.wormAngle + 60f) * 0.017453292519943295) + 0.5),
+                                    (int)(drawY + global::System.Math.Sin((GameState.wormAngle + 60f) * Constant.DEGREES_TO_RADIANS) + 0.5),
                                     2,
                                     entity.angle,
                                     entity.distance / 10
@@ -461,7 +461,7 @@ namespace Game {
                                     12,
                                     4,
                                     drawX + 9,
-                                    (int)(drawY + global::System.Math.Sin((GameState.wormAngle + 90f) * 0.017453292519943295) + 0.5),
+                                    (int)(drawY + global::System.Math.Sin((GameState.wormAngle + 90f) * Constant.DEGREES_TO_RADIANS) + 0.5),
                                     2,
                                     entity.angle,
                                     entity.distance / 10
@@ -470,7 +470,7 @@ namespace Game {
                                     12,
                                     4,
                                     drawX + 12,
-                                    (int)(drawY + global::System.Math.Sin((GameState.wormAngle + 120f) * 0.017453292519943295) + 0.5),
+                                    (int)(drawY + global::System.Math.Sin((GameState.wormAngle + 120f) * Constant.DEGREES_TO_RADIANS) + 0.5),
                                     2,
                                     entity.angle,
                                     entity.distance / 10
@@ -520,7 +520,7 @@ namespace Game {
                                     8,
                                     9,
                                     drawX + 3,
-                                    (int)(drawY + global::System.Math.Sin((GameState.wormholeAngle + 10f) * 0.017453292519943295) + 0.5),
+                                    (int)(drawY + global::System.Math.Sin((GameState.wormholeAngle + 10f) * Constant.DEGREES_TO_RADIANS) + 0.5),
                                     3,
                                     entity.angle,
                                     entity.distance / 10
@@ -529,7 +529,7 @@ namespace Game {
                                     8,
                                     5,
                                     drawX + 6,
-                                    (int)(drawY + global::System.Math.Sin((GameState.wormholeAngle + 20f) * 0.017453292519943295) + 0.5),
+                                    (int)(drawY + global::System.Math.Sin((GameState.wormholeAngle + 20f) * Constant.DEGREES_TO_RADIANS) + 0.5),
                                     3,
                                     entity.angle,
                                     entity.distance / 10
@@ -538,13 +538,13 @@ namespace Game {
                                     ProgramState.flash ? (short)3 : (short)9,
                                     '☼',
                                     drawX + 3,
-                                    (int)(drawY + global::System.Math.Sin((GameState.wormholeAngle + 20f) * 0.017453292519943295) + 0.5)
+                                    (int)(drawY + global::System.Math.Sin((GameState.wormholeAngle + 20f) * Constant.DEGREES_TO_RADIANS) + 0.5)
                                 );
                                 SpaceDrawUtil.DrawSphere(
                                     8,
                                     9,
                                     drawX + 9,
-                                    (int)(drawY + global::System.Math.Sin((GameState.wormholeAngle + 30f) * 0.017453292519943295) + 0.5),
+                                    (int)(drawY + global::System.Math.Sin((GameState.wormholeAngle + 30f) * Constant.DEGREES_TO_RADIANS) + 0.5),
                                     2,
                                     entity.angle,
                                     entity.distance / 10
@@ -553,7 +553,7 @@ namespace Game {
                                     8,
                                     5,
                                     drawX + 12,
-                                    (int)(drawY + global::System.Math.Sin((GameState.wormholeAngle + 40f) * 0.017453292519943295) + 0.5),
+                                    (int)(drawY + global::System.Math.Sin((GameState.wormholeAngle + 40f) * Constant.DEGREES_TO_RADIANS) + 0.5),
                                     2,
                                     entity.angle,
                                     entity.distance / 10
