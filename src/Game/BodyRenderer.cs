@@ -474,7 +474,7 @@ namespace Game
 				
 				if (GameState.buildMenuOpen) {
 					Graphics2D.DrawText(ProgramState.language.GetText("buildPrompt"), x + 1, y + 4, ' ');
-				} else if (ActionUtil.CanPerform(7)) {
+				} else if (ActionUtil.CanPerform(Constant.ACTION_HARVEST)) {
 					Graphics2D.DrawText(ProgramState.language.GetText("beamUp"), x + 1, y + 4, ' ');
 				}
 			}
@@ -482,14 +482,14 @@ namespace Game
 				if (ActionUtil.CanPerform(18)) {
 					Graphics2D.DrawText(ProgramState.language.GetText("deconstruct"), x + 1, y + 5, 't');
 				}
-				if (GameState.transientGroundTile == 109 && ActionUtil.CanPerform(7)) {
+				if (GameState.transientGroundTile == 109 && ActionUtil.CanPerform(Constant.ACTION_HARVEST)) {
 					Graphics2D.DrawText(ProgramState.language.GetText("collect"), x + 1, y + 6, 'l');
 				}
 				if (TileUtil.TileCanBeToggled(GameState.transientAirTile)) {
 					Graphics2D.DrawText(ProgramState.language.GetText("toggle"), x + 1, y + 6, 'g');
 				}
 				if (GameState.mineTick == 0) {
-					if (TileUtil.TileIsMinableOrExtractable(GameState.transientGroundTile) && ActionUtil.CanPerform(21)) {
+					if (TileUtil.TileIsMinableOrExtractable(GameState.transientGroundTile) && ActionUtil.CanPerform(Constant.ACTION_MINE)) {
 						Graphics2D.DrawText(ProgramState.language.GetText("mine"), x + 1, y + 7, 'm');
 					}
 				} else {
@@ -794,7 +794,7 @@ namespace Game
 				}
 				TileDrawUtil.DrawNormalAirTile(tile, x + 1, y + 2 + index, 0, 0, false);
 			}
-			if (ActionUtil.CanPerform(20)) {
+			if (ActionUtil.CanPerform(Constant.ACTION_BUILD)) {
 				Graphics2D.DrawText(ProgramState.language.GetText("buildInstructions"), x + 1, y + 9);
 			}
 			short[,] image;

@@ -105,7 +105,7 @@ namespace Game {
 			// Draw fuel conversion.
 			Graphics2D.DrawLine(15, ProgramState.midScreenX - 19, ProgramState.midScreenY + 13, ProgramState.midScreenX + 19, ProgramState.midScreenY + 13);
 			// Petroop containment upgrade.
-			if (GameState.maxPetroop < 15 && ActionUtil.CanPerform(5)) {
+			if (GameState.maxPetroop < 15 && ActionUtil.CanPerform(Constant.ACTION_BUILDING)) {
 				Graphics2D.DrawText(
 					ProgramState.language.GetText("upgradePetroop"), ProgramState.midScreenX - 19, ProgramState.midScreenY + 14, 'g'
 				);
