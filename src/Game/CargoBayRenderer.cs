@@ -69,7 +69,7 @@ namespace Game {
 			if (GameState.inventory[GameState.cargoChoice, 0] != 0 && GameState.inventory[GameState.cargoChoice, 1] > 0) {
 				Graphics2D.DrawText(ProgramState.language.GetText("info"), x + 1, y + 1, 'i');
 				// Beam down.
-				if (ActionUtil.CanPerform(Constant.ACTION_TRANSPORT) && GameState.location == 2) {
+				if (ActionUtil.CanPerform(Constant.ACTION_TRANSPORT) && GameState.location == Constant.LOCATION_BODY) {
 					Entity entity = GameUtil.GetCurrentEntity();
 					if (entity.type == 2 || entity.type == 3 || entity.type == 1 || entity.type == 4) {
 						if (GameState.inSystem != 0 || GameState.inEntity != 0) {
@@ -115,7 +115,7 @@ namespace Game {
 					}
 				}
 				// Fit addon.
-				if (ActionUtil.CanPerform(Constant.ACTION_BUILDING) && GameState.location == 2) {
+				if (ActionUtil.CanPerform(Constant.ACTION_BUILDING) && GameState.location == Constant.LOCATION_BODY) {
 					Entity entity = GameUtil.GetCurrentEntity();
 					if (entity.type == 2 || entity.type == 3 || entity.type == 1 || entity.type == 4) {
 						if (GameState.inSystem != 0 || GameState.inEntity != 0) {

@@ -140,7 +140,7 @@ namespace Game {
 					Graphics2D.DrawText(ProgramState.language.GetText("repair"), x + 1, y + 1, 'p');
 				}
 			} else { // Remove is available on all addon rows.
-				if (GameState.location == 2) {
+				if (GameState.location == Constant.LOCATION_BODY) {
 					if (GameState.addons[GameState.componentChoice - 4] > 0) {
 						Graphics2D.DrawText(ProgramState.language.GetText("remove"), x + 1, y + 1, 'm');
 					}
