@@ -482,7 +482,7 @@ namespace Game
 				if (ActionUtil.CanPerform(18)) {
 					Graphics2D.DrawText(ProgramState.language.GetText("deconstruct"), x + 1, y + 5, 't');
 				}
-				if (GameState.transientGroundTile == 109 && ActionUtil.CanPerform(Constant.ACTION_HARVEST)) {
+				if (GameState.transientGroundTile == Constant.TILE_GROUND_YARD && ActionUtil.CanPerform(Constant.ACTION_HARVEST)) {
 					Graphics2D.DrawText(ProgramState.language.GetText("collect"), x + 1, y + 6, 'l');
 				}
 				if (TileUtil.TileCanBeToggled(GameState.transientAirTile)) {

@@ -105,7 +105,7 @@ namespace Game {
 								// Fill yard.
 								if (
 									!TileUtil.TileIsAddon(GameState.inventory[GameState.cargoChoice, 0]) && 
-									entity.GetGround(worldPosX, worldPosZ) == 109
+									entity.GetGround(worldPosX, worldPosZ) == Constant.TILE_GROUND_YARD
 								) {
 									Graphics2D.DrawText(ProgramState.language.GetText("fillYard"), x + 1, y + 2, 'f');
 								}
@@ -151,15 +151,15 @@ namespace Game {
 								if (
 									TileUtil.TileIsAddon(GameState.inventory[GameState.cargoChoice, 0]) && 
 									(
-										entity.GetAir(worldPosX - 1, worldPosZ - 1) == 214 ||
-										entity.GetAir(worldPosX, worldPosZ - 1) == 214 ||
-										entity.GetAir(worldPosX + 1, worldPosZ - 1) == 214 ||
-										entity.GetAir(worldPosX - 1, worldPosZ) == 214 ||
-										entity.GetAir(worldPosX, worldPosZ) == 214 ||
-										entity.GetAir(worldPosX + 1, worldPosZ) == 214 ||
-										entity.GetAir(worldPosX - 1, worldPosZ + 1) == 214 ||
-										entity.GetAir(worldPosX, worldPosZ + 1) == 214 ||
-										entity.GetAir(worldPosX + 1, worldPosZ + 1) == 214
+										entity.GetAir(worldPosX - 1, worldPosZ - 1) == Constant.TILE_AIR_SHIPYARD ||
+										entity.GetAir(worldPosX, worldPosZ - 1) == Constant.TILE_AIR_SHIPYARD ||
+										entity.GetAir(worldPosX + 1, worldPosZ - 1) == Constant.TILE_AIR_SHIPYARD ||
+										entity.GetAir(worldPosX - 1, worldPosZ) == Constant.TILE_AIR_SHIPYARD ||
+										entity.GetAir(worldPosX, worldPosZ) == Constant.TILE_AIR_SHIPYARD ||
+										entity.GetAir(worldPosX + 1, worldPosZ) == Constant.TILE_AIR_SHIPYARD ||
+										entity.GetAir(worldPosX - 1, worldPosZ + 1) == Constant.TILE_AIR_SHIPYARD ||
+										entity.GetAir(worldPosX, worldPosZ + 1) == Constant.TILE_AIR_SHIPYARD ||
+										entity.GetAir(worldPosX + 1, worldPosZ + 1) == Constant.TILE_AIR_SHIPYARD
 									)
 								) {
 									Graphics2D.DrawText(ProgramState.language.GetText("fitAddon"), x + 1, y + 2, 'f');

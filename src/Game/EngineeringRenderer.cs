@@ -110,7 +110,7 @@ namespace Game {
 					ProgramState.language.GetText("upgradePetroop"), ProgramState.midScreenX - 19, ProgramState.midScreenY + 14, 'g'
 				);
 				Graphics2D.DrawText(
-					"(" + ProgramState.language.GetTileName(130) + " " + InventoryUtil.GetAmount(GameState.inventory, 130) + "/" + 10 + ")",
+					"(" + ProgramState.language.GetTileName(Constant.TILE_CARGO_PETROOP) + " " + InventoryUtil.GetAmount(GameState.inventory, Constant.TILE_CARGO_PETROOP) + "/" + 10 + ")",
 					ProgramState.midScreenX - 18, ProgramState.midScreenY + 15
 				);
 			}
@@ -121,7 +121,7 @@ namespace Game {
 				Graphics2D.DrawText(ProgramState.language.GetText(GameState.convertFuelToPetroop ? "convertFuelOn" : "convertFuelOff"), ProgramState.midScreenX - 17, ProgramState.midScreenY + 16);
 			}
 			Graphics2D.DrawText(
-				"(" + ProgramState.language.GetTileName(138) + " " + InventoryUtil.GetAmount(GameState.inventory, 138) + "/" + 5 + ")",
+				"(" + ProgramState.language.GetTileName(Constant.TILE_FUEL) + " " + InventoryUtil.GetAmount(GameState.inventory, Constant.TILE_FUEL) + "/" + 5 + ")",
 				ProgramState.midScreenX - 18, ProgramState.midScreenY + 17
 			);
 			if (GameState.destructionSystemOn && GameState.destructionCountdown > 0) {

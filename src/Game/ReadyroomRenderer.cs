@@ -20,21 +20,21 @@ namespace Game {
 						Graphics2D.DrawCharacter(1, '▼', x + 5 + (i * 10), y + 8);
 					}
 				}
-				if (AttributeUtil.Contains(GameState.collectibles, (byte)(i + 240))) {
+				if (AttributeUtil.Contains(GameState.collectibles, (byte)(i + Constant.TILE_COLLECTIBLES_START))) {
 					hasCollectibles = true;
 					if (i >= 8) {
-						ImageDrawUtil.DrawImage(Resource.items[i + 240], x + ((i - 8) * 10), y + 1);
+						ImageDrawUtil.DrawImage(Resource.items[i + Constant.TILE_COLLECTIBLES_START], x + ((i - 8) * 10), y + 1);
 					} else {
-						ImageDrawUtil.DrawImage(Resource.items[i + 240], x + (i * 10), y + 9);
+						ImageDrawUtil.DrawImage(Resource.items[i + Constant.TILE_COLLECTIBLES_START], x + (i * 10), y + 9);
 					}
 					if (GameState.lookingAtCollectible == i && ProgramState.showUi) {
-						Graphics2D.DrawButton(ProgramState.language.GetTileName((byte)(i + 240)), ProgramState.actionInterfaceColour, x, y + 18);
+						Graphics2D.DrawButton(ProgramState.language.GetTileName((byte)(i + Constant.TILE_COLLECTIBLES_START)), ProgramState.actionInterfaceColour, x, y + 18);
 					}
 				}
 			}
 			for (byte i = 0; i < 16; i++) {
 				if (hasCollectibles) {
-					if (!AttributeUtil.Contains(GameState.collectibles, (byte)(i + 240))) {
+					if (!AttributeUtil.Contains(GameState.collectibles, (byte)(i + Constant.TILE_COLLECTIBLES_START))) {
 						if (GameState.lookingAtCollectible == i && ProgramState.showUi) {
 							Graphics2D.DrawButton(ProgramState.language.GetText("noCollectible"), ProgramState.actionInterfaceColour, x, y + 18);
 						}
