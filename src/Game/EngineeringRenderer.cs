@@ -16,7 +16,7 @@ namespace Game {
 
 		private void DrawPetroopConversionPie(int x, int y) {
 			Graphics2D.DrawRoundedBox(ProgramState.actionInterfaceColour, x - 6 - 2, y - 3 - 1, x + 6 + 3, y + 3 + 2);
-			int threshold = AttributeUtil.Contains(GameState.addons, 8) ? 50 : 100;
+			int threshold = AttributeUtil.Contains(GameState.addons, Constant.ADDON_ID_RATE_CONVERTER) ? Constant.FUEL_CONVERSION_RATE_CONVERTER : Constant.FUEL_CONVERSION_RATE_NORMAL;
 			int degs = (int)(((float)GameState.fuelConversionTicks / (float)threshold) * 360);
 			SpaceDrawUtil.DrawFilledCircle(8, x, y, 6);
 			SpaceDrawUtil.DrawPieSlice(1, x, y, 6, 0, degs);
@@ -79,7 +79,7 @@ namespace Game {
 			// Draw description line.
 			Graphics2D.DrawLine(15, ProgramState.midScreenX - 19, ProgramState.midScreenY + 4, ProgramState.midScreenX + 19, ProgramState.midScreenY + 4);
 			// Draw repair materials.
-			if (GameState.componentChoice < 4 && GameState.shipComponents[GameState.componentChoice] == true) {
+			if (GameState.componentChoice < Constant.COMPONENT_A && GameState.shipComponents[GameState.componentChoice] == true) {
 				BuildTemplate buildTemplate = Constant.REPAIR_MENU[GameState.componentChoice];
 				Graphics2D.DrawText(ProgramState.language.GetText("repairCost"), ProgramState.midScreenX - 19, ProgramState.midScreenY + 5, 'p');
 				for (int i = 0; i < buildTemplate.resources.GetLength(0); i++) {
@@ -121,7 +121,7 @@ namespace Game {
 				Graphics2D.DrawText(ProgramState.language.GetText(GameState.convertFuelToPetroop ? "convertFuelOn" : "convertFuelOff"), ProgramState.midScreenX - 17, ProgramState.midScreenY + 16);
 			}
 			Graphics2D.DrawText(
-				"(" + ProgramState.language.GetTileName(Constant.TILE_FUEL) + " " + InventoryUtil.GetAmount(GameState.inventory, Constant.TILE_FUEL) + "/" + 5 + ")",
+				"(" + ProgramState.language.GetTileName(Constant.TILE_FUEL) + " " + InventoryUtil.GetAmount(GameState.inventory, Constant.TILE_FUEL) + "/" + Constant.FUEL_TO_PETROOP_MAKE_SIZE + ")",
 				ProgramState.midScreenX - 18, ProgramState.midScreenY + 17
 			);
 			if (GameState.destructionSystemOn && GameState.destructionCountdown > 0) {
@@ -135,13 +135,13 @@ namespace Game {
 		private void DrawContextControls(int x, int y) {
 			Graphics2D.DrawRoundedBox(ProgramState.neutralInterfaceColour, x, y, x + 17, ProgramState.screenHeight);
 			// Repair is only available on main component choice rows.
-			if (GameState.componentChoice < 4) {
+			if (GameState.componentChoice < Constant.COMPONENT_A) {
 				if (GameState.shipComponents[GameState.componentChoice] == true && ActionUtil.CanPerform(4)) {
 					Graphics2D.DrawText(ProgramState.language.GetText("repair"), x + 1, y + 1, 'p');
 				}
 			} else { // Remove is available on all addon rows.
 				if (GameState.location == Constant.LOCATION_BODY) {
-					if (GameState.addons[GameState.componentChoice - 4] > 0) {
+					if (GameState.addons[GameState.componentChoice - Constant.COMPONENT_A] > 0) {
 						Graphics2D.DrawText(ProgramState.language.GetText("remove"), x + 1, y + 1, 'm');
 					}
 				}
