@@ -143,17 +143,17 @@ namespace Game
 					int drawY = ProgramState.midScreenY - halfDepth - GameState.camPosZ;
 					for (int x = 0; x < entity.GetEditableWidth(); ++x) {
 						for (int z = 0; z < entity.GetEditableDepth(); ++z) {
-							bool land;
+							bool lit;
 							switch (lightFrom) {
-								case 0: land = x == 31 || entity.GetGroundRaw(x + 1, z) == 0; break;
-								case 1: land = x != 0 && entity.GetGroundRaw(x - 1, z) != 0; break;
-								case 2: land = x != 31 && entity.GetGroundRaw(x + 1, z) != 0; break;
-								case 3: land = x == 0 || entity.GetGroundRaw(x - 1, z) == 0; break;
-								default: land = false; break;
+								case 0: lit = x == 31 || entity.GetGroundRaw(x + 1, z) == 0; break;
+								case 1: lit = x != 0 && entity.GetGroundRaw(x - 1, z) != 0; break;
+								case 2: lit = x != 31 && entity.GetGroundRaw(x + 1, z) != 0; break;
+								case 3: lit = x == 0 || entity.GetGroundRaw(x - 1, z) == 0; break;
+								default: lit = false; break;
 							}
 							byte groundRaw = entity.GetGroundRaw(x, z);
 							if (groundRaw > 0) {
-								TileDrawUtil.DrawAirOnGround(entity, groundRaw, 134, drawX, drawY, x, z, x, systemLit & land, 8);
+								TileDrawUtil.DrawAirOnGround(entity, groundRaw, 134, drawX, drawY, x, z, x, systemLit & lit, 8);
 							}
 						}
 					}
@@ -174,16 +174,16 @@ namespace Game
 					}
 					for (int x = 0; x < editableWidth; ++x) {
 						for (int z = 0; z < editableDepth; ++z) {
-							bool land;
+							bool lit;
 							switch (lightFrom) {
-								case 0: land = x == editableWidth - 1 || entity.GetGroundRaw(x + 1, z) == 0; break;
-								case 1: land = x != 0 && entity.GetGroundRaw(x - 1, z) != 0; break;
-								case 2: land = x != editableWidth - 1 && entity.GetGroundRaw(x + 1, z) != 0; break;
-								case 3: land = x == 0 || entity.GetGroundRaw(x - 1, z) == 0; break;
-								default: land = false; break;
+								case 0: lit = x == editableWidth - 1 || entity.GetGroundRaw(x + 1, z) == 0; break;
+								case 1: lit = x != 0 && entity.GetGroundRaw(x - 1, z) != 0; break;
+								case 2: lit = x != editableWidth - 1 && entity.GetGroundRaw(x + 1, z) != 0; break;
+								case 3: lit = x == 0 || entity.GetGroundRaw(x - 1, z) == 0; break;
+								default: lit = false; break;
 							}
 							byte groundRaw = entity.GetGroundRaw(x, z);
-							TileDrawUtil.DrawAirOnGround(entity, entity.GetAirRaw(x, z), groundRaw, drawX, drawY, x, z, x, systemLit & land, 8);
+							TileDrawUtil.DrawAirOnGround(entity, entity.GetAirRaw(x, z), groundRaw, drawX, drawY, x, z, x, systemLit & lit, 8);
 							if (entity.type == 4) {
 								int cloudX = x + (GameState.flipSide ? 0 : halfCloudMapWidth);
 								
