@@ -202,7 +202,7 @@ namespace Game {
                         int planetY = y - 18;
 
                         // Find whether to sunny side up or down.
-                        bool invert = !((system.type == 1)
+                        bool systemLit = !((system.type == 1)
                             || (system.type == 7)
                             || (system.type == 3));
 
@@ -246,7 +246,7 @@ namespace Game {
 
                                 // If the tile is not blank, draw it.
                                 if (tile > 0) {
-                                    TileDrawUtil.DrawAirOnGround(entity, tile, 134, planetX, planetY, planetColumn, planetRow, planetColumn, (invert && edge), 8);
+                                    TileDrawUtil.DrawAirOnGround(entity, tile, 134, planetX, planetY, planetColumn, planetRow, planetColumn, (systemLit && edge), 8);
                                 }
                             }
                         }
