@@ -133,8 +133,8 @@ namespace Game {
                                     Graphics2D.DrawCharacter(1, '▼', drawX, drawY - 1);
                                     Graphics2D.DrawCharacter(1, '▲', drawX, drawY + 1);
                                 }
-                                Constant.ENTITY_CHARACTERS.TryGetValue(entity.type, out char portChar);
-                                Graphics2D.DrawCharacter(15, portChar, drawX, drawY);
+                                Constant.ENTITY_CHARACTERS.TryGetValue(entity.type, out char entityChar);
+                                Graphics2D.DrawCharacter(15, entityChar, drawX, drawY);
                                 if(ProgramState.showUi) {
                                     if(entity.flag > 0) {
                                         Graphics2D.DrawCharacter(
