@@ -44,11 +44,11 @@ namespace Game
 			}
 			switch (currentEntity.type)
 			{
-				case 1:
+				case Constant.ENTITY_TYPE_ROCKS:
 					halfDepth = 16;
 					quarterWidth = 16;
 					break;
-				case 2:
+				case Constant.ENTITY_TYPE_MOON:
 					halfDepth = 16;
 					quarterWidth = 32;
 					cloudSphereSize = quarterWidth;
@@ -65,7 +65,7 @@ namespace Game
 					dimFrontCloudColour = 7;
 					dimRearCloudColour = 8;
 					break;
-				case 3:
+				case Constant.ENTITY_TYPE_PLANET:
 					halfDepth = 32;
 					quarterWidth = 64;
 					cloudSphereSize = quarterWidth;
@@ -82,7 +82,7 @@ namespace Game
 					dimFrontCloudColour = 8;
 					dimRearCloudColour = 1;
 					break;
-				case 4:
+				case Constant.ENTITY_TYPE_GAS_GIANT:
 					halfDepth = 32;
 					quarterWidth = 32;
 					cloudSphereSize = 64;
@@ -100,7 +100,7 @@ namespace Game
 					dimFrontCloudColour = 2;
 					dimRearCloudColour = 6;
 					break;
-				case 7: halfDepth = quarterWidth = 8; break;
+				case Constant.ENTITY_TYPE_STATION: halfDepth = quarterWidth = 8; break;
 				default:
 					Graphics2D.DrawText(ProgramState.language.GetText("invalid"), ProgramState.midScreenX, ProgramState.midScreenY);
 					break;
@@ -137,7 +137,7 @@ namespace Game
 			byte lightFrom = 360 - entity.angle >= 90 ? (360 - entity.angle < 180 ? (byte) 1 : ((360 - entity.angle < 270 ? (byte) 0 : (byte) 3))) : (byte) 2;
 			switch (entity.type)
 			{
-				case 7:
+				case Constant.ENTITY_TYPE_STATION:
 				{
 					int drawX = ProgramState.midScreenX - halfEditableWidth - GameState.camPosX;
 					int drawY = ProgramState.midScreenY - halfDepth - GameState.camPosZ;
@@ -159,12 +159,12 @@ namespace Game
 					}
 					return;
 				}
-				case 1:
-				case 4:
+				case Constant.ENTITY_TYPE_ROCKS:
+				case Constant.ENTITY_TYPE_GAS_GIANT:
 				{
 					int drawX = ProgramState.midScreenX - halfEditableWidth - GameState.camPosX;
 					int drawY = ProgramState.midScreenY - halfDepth - GameState.camPosZ;
-					if (entity.type == 4) {
+					if (entity.type == Constant.ENTITY_TYPE_GAS_GIANT) {
 						SpaceDrawUtil.DrawGasGiant(2, 6, drawX + halfEditableWidth, drawY + halfDepth, 128, 0.1f * (GameState.inSystem % 10), GameState.gasGiantAngle);
 						long millis = ProgramUtil.GetMillis();
 						if (millis >= lastGasGiantUpdate + 200L) {
@@ -184,7 +184,7 @@ namespace Game
 							}
 							byte groundRaw = entity.GetGroundRaw(x, z);
 							TileDrawUtil.DrawAirOnGround(entity, entity.GetAirRaw(x, z), groundRaw, drawX, drawY, x, z, x, systemLit & lit, 8);
-							if (entity.type == 4) {
+							if (entity.type == Constant.ENTITY_TYPE_GAS_GIANT) {
 								int cloudX = x + (GameState.flipSide ? 0 : halfCloudMapWidth);
 								
 								float cloudScaleX = 1f;
@@ -198,15 +198,15 @@ namespace Game
 					DrawExtraFlatLayer(entity, editableWidth, editableDepth, drawX, drawY, 8);
 					return;
 				}
-				case 2:
-				case 3:
+				case Constant.ENTITY_TYPE_MOON:
+				case Constant.ENTITY_TYPE_PLANET:
 				{
 					int drawXFinal = ProgramState.midScreenX - editableWidth - GameState.camPosX;
 					int drawYFinal = ProgramState.midScreenY - halfDepth - GameState.camPosZ;
 					int sunMin = (int) ((360 - entity.angle - 90) / 360f * width);
 					int sunMax = (int) ((360 - entity.angle + 90) / 360f * width);
 					short groundColour = 8;
-					if (entity.type == 3) {
+					if (entity.type == Constant.ENTITY_TYPE_PLANET) {
 						groundColour = GameUtil.GetSoilColour(entity.subType);
 						SpaceDrawUtil.DrawAtmosphere(9, drawXFinal + 64, drawYFinal + 32, 62, 68);
 					}
@@ -292,7 +292,7 @@ namespace Game
 		}
 		private void DrawClouds(Entity entity, bool systemLit, bool front)
 		{
-			if (entity.type == 2 || entity.type == 3 || entity.type == 4) {
+			if (entity.type == Constant.ENTITY_TYPE_MOON || entity.type == Constant.ENTITY_TYPE_PLANET || entity.type == Constant.ENTITY_TYPE_GAS_GIANT) {
 				int width = entity.GetWidth();
 				int startX = ProgramState.midScreenX - quarterCloudMapWidth - GameState.camPosX - cloudSphereSize + cloudTrimX;
 				int startY = ProgramState.midScreenY - halfCloudMapDepth - GameState.camPosZ + cloudTrimZ;
@@ -321,7 +321,7 @@ namespace Game
 		}
 		private void DrawFlippers(Entity entity)
 		{
-			if (entity.type == 3 || entity.type == 2) {
+			if (entity.type == Constant.ENTITY_TYPE_PLANET || entity.type == Constant.ENTITY_TYPE_MOON) {
 				int startX = ProgramState.midScreenX - entity.GetEditableWidth() - GameState.camPosX;
 				int startY = ProgramState.midScreenY - halfDepth - GameState.camPosZ;
 				Graphics2D.DrawCharacter(ProgramState.flash ? (short) 4 : (short) 1, ProgramState.flash ? (short) 1 : (short) 4, '◄', startX - 2, startY + halfDepth);
@@ -411,7 +411,7 @@ namespace Game
 				case 0:
 					DrawContextControls(entity, 0, ProgramState.screenHeight - 10);
 					DrawControlsHelp(entity, 18, ProgramState.screenHeight - 6);
-					if ((entity.type == 2 || entity.type == 3 || entity.type == 1 || entity.type == 4) && (GameState.inSystem != 0 || GameState.inEntity != 0) && !(GameState.inSystem == GameState.lintorianSystem || GameState.inSystem == GameState.beeboopSystem || GameState.inSystem == GameState.grogSystem)) {
+					if ((entity.type == Constant.ENTITY_TYPE_MOON || entity.type == Constant.ENTITY_TYPE_PLANET || entity.type == Constant.ENTITY_TYPE_ROCKS || entity.type == Constant.ENTITY_TYPE_GAS_GIANT) && (GameState.inSystem != 0 || GameState.inEntity != 0) && !(GameState.inSystem == GameState.lintorianSystem || GameState.inSystem == GameState.beeboopSystem || GameState.inSystem == GameState.grogSystem)) {
 						if (GameState.buildMenuOpen) {
 							DrawBuildMenu(ProgramState.screenWidth - 24, 3);
 							DrawBuildOverview(0, 3);
@@ -448,7 +448,7 @@ namespace Game
 				Graphics2D.DrawText(tileName, x + 2, y);
 				if (TileUtil.TileIsGround(tileId))
                 {
-					if (entity.type == 3) {
+					if (entity.type == Constant.ENTITY_TYPE_PLANET) {
 						TileDrawUtil.DrawNormalGroundTile(tileId, x + tileName.Length + 3, y, 0, 0, GameUtil.GetSoilColour(entity.subType), false);
 						return;
 					}
@@ -466,10 +466,10 @@ namespace Game
 			} else {
 				Graphics2D.DrawText(ProgramState.language.GetText("info"), x + 1, y + 2, 'i');
 			}
-			if (entity.type == 2 || entity.type == 3) {
+			if (entity.type == Constant.ENTITY_TYPE_MOON || entity.type == Constant.ENTITY_TYPE_PLANET) {
 				Graphics2D.DrawText(ProgramState.language.GetText("flip"), x + 1, y + 3, 'f');
 			}
-			if ((entity.type == 2 || entity.type == 3 || entity.type == 1 || entity.type == 4) && (GameState.inSystem != 0 || GameState.inEntity != 0) && !(GameState.inSystem == GameState.lintorianSystem || GameState.inSystem == GameState.beeboopSystem || GameState.inSystem == GameState.grogSystem)) {
+			if ((entity.type == Constant.ENTITY_TYPE_MOON || entity.type == Constant.ENTITY_TYPE_PLANET || entity.type == Constant.ENTITY_TYPE_ROCKS || entity.type == Constant.ENTITY_TYPE_GAS_GIANT) && (GameState.inSystem != 0 || GameState.inEntity != 0) && !(GameState.inSystem == GameState.lintorianSystem || GameState.inSystem == GameState.beeboopSystem || GameState.inSystem == GameState.grogSystem)) {
 				Graphics2D.DrawText(ProgramState.language.GetText("plan"), x + 1, y + 1, 'p');
 				
 				if (GameState.buildMenuOpen) {
@@ -515,7 +515,7 @@ namespace Game
 		private void DrawControlsHelp(Entity entity, int x, int y)
 		{
 			DrawAirPreview(x, y);
-			if (entity.type == 3) {
+			if (entity.type == Constant.ENTITY_TYPE_PLANET) {
 				DrawGroundPreview(x, y + 3, GameUtil.GetSoilColour(entity.subType));
 			} else {
 				DrawGroundPreview(x, y + 3, 8);
@@ -542,7 +542,7 @@ namespace Game
 			Graphics2D.DrawRoundedBox(ProgramState.actionInterfaceColour, boxStartX, boxStartY, boxEndX, boxStartY + 20);
 			Graphics2D.DrawText(ProgramState.language.GetText("terraformer"), boxStartX + 2, boxStartY + 1);
 			Graphics2D.DrawText(ProgramState.language.GetText("soilColour"), boxStartX + 3, boxStartY + 3);
-			if (entity.type == 3) {
+			if (entity.type == Constant.ENTITY_TYPE_PLANET) {
 				Graphics2D.DrawCharacter(4, '█', boxStartX + 4, boxStartY + 4);
 				Graphics2D.DrawCharacter(6, '█', boxStartX + 6, boxStartY + 4);
 				Graphics2D.DrawCharacter(5, '█', boxStartX + 8, boxStartY + 4);
