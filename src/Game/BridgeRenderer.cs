@@ -532,7 +532,7 @@ namespace Game {
                 if (GameState.bodyAvailable && AttributeUtil.Contains(GameState.addons, Constant.ADDON_ID_TRANSPORTER)) {
                     byte type = entity.type;
 
-                    if ((type == 5) || (type == 10) || (type == 11)) {
+                    if ((type == Constant.ENTITY_TYPE_MATERIAL) || (type == Constant.ENTITY_TYPE_HEART) || (type == Constant.ENTITY_TYPE_HUSK)) {
                         Graphics2D.DrawText(ProgramState.language.GetText("grab", entityName), x + 3, y + 8, 'g');
                     }
                 }

@@ -71,7 +71,7 @@ namespace Game {
 				// Beam down.
 				if (ActionUtil.CanPerform(Constant.ACTION_TRANSPORT) && GameState.location == Constant.LOCATION_BODY) {
 					Entity entity = GameUtil.GetCurrentEntity();
-					if (entity.type == 2 || entity.type == 3 || entity.type == 1 || entity.type == 4) {
+					if (entity.type == Constant.ENTITY_TYPE_MOON || entity.type == Constant.ENTITY_TYPE_PLANET || entity.type == Constant.ENTITY_TYPE_ROCKS || entity.type == Constant.ENTITY_TYPE_GAS_GIANT) {
 						if (GameState.inSystem != 0 || GameState.inEntity != 0) {
 							if (
 								GameState.inSystem != GameState.lintorianSystem &&
@@ -82,19 +82,19 @@ namespace Game {
 								int worldPosX;
 								int worldPosZ;
 								switch (entity.type) {
-									case 4:
+									case Constant.ENTITY_TYPE_GAS_GIANT:
 										worldPosX = GameState.bodyPosX + 64;
 										worldPosZ = GameState.bodyPosZ + 32;
 										break;
-									case 1:
+									case Constant.ENTITY_TYPE_ROCKS:
 										worldPosX = GameState.bodyPosX + 32;
 										worldPosZ = GameState.bodyPosZ + 16;
 										break;
-									case 2:
+									case Constant.ENTITY_TYPE_MOON:
 										worldPosX = GameState.bodyPosX + 64 + (GameState.flipSide ? 64 : 0);
 										worldPosZ = GameState.bodyPosZ + 16;
 										break;
-									case 3:
+									case Constant.ENTITY_TYPE_PLANET:
 										worldPosX = GameState.bodyPosX + 128 + (GameState.flipSide ? 128 : 0);
 										worldPosZ = GameState.bodyPosZ + 32;
 										break;
@@ -117,7 +117,7 @@ namespace Game {
 				// Fit addon.
 				if (ActionUtil.CanPerform(Constant.ACTION_BUILDING) && GameState.location == Constant.LOCATION_BODY) {
 					Entity entity = GameUtil.GetCurrentEntity();
-					if (entity.type == 2 || entity.type == 3 || entity.type == 1 || entity.type == 4) {
+					if (entity.type == Constant.ENTITY_TYPE_MOON || entity.type == Constant.ENTITY_TYPE_PLANET || entity.type == Constant.ENTITY_TYPE_ROCKS || entity.type == Constant.ENTITY_TYPE_GAS_GIANT) {
 						if (GameState.inSystem != 0 || GameState.inEntity != 0) {
 							if (
 								GameState.inSystem != GameState.lintorianSystem &&
@@ -128,19 +128,19 @@ namespace Game {
 								int worldPosX;
 								int worldPosZ;
 								switch (entity.type) {
-									case 4:
+									case Constant.ENTITY_TYPE_GAS_GIANT:
 										worldPosX = GameState.bodyPosX + 64;
 										worldPosZ = GameState.bodyPosZ + 32;
 										break;
-									case 1:
+									case Constant.ENTITY_TYPE_ROCKS:
 										worldPosX = GameState.bodyPosX + 32;
 										worldPosZ = GameState.bodyPosZ + 16;
 										break;
-									case 2:
+									case Constant.ENTITY_TYPE_MOON:
 										worldPosX = GameState.bodyPosX + 64 + (GameState.flipSide ? 64 : 0);
 										worldPosZ = GameState.bodyPosZ + 16;
 										break;
-									case 3:
+									case Constant.ENTITY_TYPE_PLANET:
 										worldPosX = GameState.bodyPosX + 128 + (GameState.flipSide ? 128 : 0);
 										worldPosZ = GameState.bodyPosZ + 32;
 										break;

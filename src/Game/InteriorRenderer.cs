@@ -142,7 +142,7 @@ namespace Game
         {
             if (GameState.room == 5)
             {
-                if (entity != null && entity.type == 7 && entity.GetGround(GameState.transientPlayerTileX, GameState.transientPlayerTileZ) == 104)
+                if (entity != null && entity.type == Constant.ENTITY_TYPE_STATION && entity.GetGround(GameState.transientPlayerTileX, GameState.transientPlayerTileZ) == 104)
                 {
                     this.DrawGeneralStationControls(ProgramState.screenWidth - 22, ProgramState.screenHeight - 17);
                 } 

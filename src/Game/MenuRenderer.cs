@@ -90,7 +90,7 @@ namespace Game
             //Colour of the soil for this entity
             short soilColour = 8;
 
-            if (entity.type == 3)
+            if (entity.type == Constant.ENTITY_TYPE_PLANET)
             {
                 //Get the soil colour for this entity subtype
                 soilColour = GameUtil.GetSoilColour(entity.subType);

@@ -88,7 +88,7 @@ namespace Game {
                 for(int i = 0; i < inSystem.entities.Length; i++) {
                     Entity entity = inSystem.entities[i];
                     if(entity != null) {
-                        if(entity.type == 6) {
+                        if(entity.type == Constant.ENTITY_TYPE_SHIP) {
                             if(entity.target != null) {
                                 // Plot grid line
                                 int drawX = entity.x - GameState.systemPosX + ProgramState.midScreenX;
