@@ -140,7 +140,7 @@ namespace Game
 
         private void DrawUi(Entity entity)
         {
-            if (GameState.room == 5)
+            if (GameState.room == Constant.ROOM_SHIP_STARGAZE)
             {
                 if (entity != null && entity.type == Constant.ENTITY_TYPE_STATION && entity.GetGround(GameState.transientPlayerTileX, GameState.transientPlayerTileZ) == 104)
                 {
@@ -199,7 +199,7 @@ namespace Game
 
         private void DrawControlsHelp(int x, int y)
         {
-            if (GameState.room == 5)
+            if (GameState.room == Constant.ROOM_SHIP_STARGAZE)
             {
                 Graphics2D.DrawButton(ProgramState.language.GetText("fastWalk"), ProgramState.actionInterfaceColour, x, y);
                 Graphics2D.DrawButton(ProgramState.language.GetText("walk"), ProgramState.actionInterfaceColour, x, y + 2);
