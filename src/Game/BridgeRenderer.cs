@@ -195,18 +195,18 @@ namespace Game {
                         // Break to prevent further drawing.
                         break;
 
-                    // Draw planets.
+                    // Draw stations.
                     case 7:
-                        // Find the top left corner of the planet.
-                        int planetX = x - 30;
-                        int planetY = y - 18;
+                        // Find the top left corner of the station.
+                        int stationX = x - 30;
+                        int stationY = y - 18;
 
                         // Find whether to sunny side up or down.
                         bool systemLit = !((system.type == 1)
                             || (system.type == 7)
                             || (system.type == 3));
 
-                        // Find which direction planet is facing.
+                        // Find which direction the station is facing.
                         byte direction;
 
                         if (360 - entity.angle < 90) {
@@ -221,32 +221,32 @@ namespace Game {
                         }
 
                         // Draw the entity.
-                        for (int planetColumn = 0; planetColumn < entity.GetEditableWidth(); planetColumn++) {
-                            for (int planetRow = 0; planetRow < entity.GetEditableDepth(); planetRow++) {
+                        for (int stationColumn = 0; stationColumn < entity.GetEditableWidth(); stationColumn++) {
+                            for (int stationRow = 0; stationRow < entity.GetEditableDepth(); stationRow++) {
                                 // Find whether the tile lies on a shaded edge.
                                 bool edge;
 
                                 switch (direction) {
                                     case 0:
-                                        edge = (planetColumn == 31) || entity.GetGroundRaw(planetColumn + 1, planetRow) == 0;
+                                        edge = (stationColumn == 31) || entity.GetGroundRaw(stationColumn + 1, stationRow) == 0;
                                         break;
                                     case 1:
-                                        edge = (planetColumn != 0) && entity.GetGroundRaw(planetColumn - 1, planetRow) != 0;
+                                        edge = (stationColumn != 0) && entity.GetGroundRaw(stationColumn - 1, stationRow) != 0;
                                         break;
                                     case 2:
-                                        edge = (planetColumn != 31) && entity.GetGroundRaw(planetColumn + 1, planetRow) != 0;
+                                        edge = (stationColumn != 31) && entity.GetGroundRaw(stationColumn + 1, stationRow) != 0;
                                         break;
                                     default:
-                                        edge = (planetColumn == 0) || entity.GetGroundRaw(planetColumn - 1, planetRow) == 0;
+                                        edge = (stationColumn == 0) || entity.GetGroundRaw(stationColumn - 1, stationRow) == 0;
                                         break;
                                 }
 
                                 // Get the tile in the position being drawn.
-                                byte tile = entity.GetGroundRaw(planetColumn, planetRow);
+                                byte tile = entity.GetGroundRaw(stationColumn, stationRow);
 
                                 // If the tile is not blank, draw it.
                                 if (tile > 0) {
-                                    TileDrawUtil.DrawAirOnGround(entity, tile, 134, planetX, planetY, planetColumn, planetRow, planetColumn, (systemLit && edge), 8);
+                                    TileDrawUtil.DrawAirOnGround(entity, tile, 134, stationX, stationY, stationColumn, stationRow, stationColumn, (systemLit && edge), 8);
                                 }
                             }
                         }
