@@ -57,7 +57,7 @@ namespace Game {
             if (entity != null) {
                 // Use a switch to draw the entities.
                 switch (entity.type) {
-                    // Draw artifacts.
+                    // Draw rocks.
                     case 1:
                         // Draw larger particles relative to the point at the passed coordinates.
                         SpaceDrawUtil.DrawSphere(7, 8, x - 20, y - 9, 5, 135, 10);
@@ -68,15 +68,15 @@ namespace Game {
                         SpaceDrawUtil.DrawSphere(7, 8, x - 19, y - 20, 3, 135, 10);
                         SpaceDrawUtil.DrawSphere(7, 8, x + 35, y - 20, 5, 135, 10);
                         break;
-                    // Draw anomalies.
+                    // Draw moons.
                     case 2:
                         // Draw particles relative to the point at the passed coordinates.
                         SpaceDrawUtil.DrawSphere(7, 8, x - 30, y - 10, 12, 135, 10);
                         break;
-                    // Draw stations.
+                    // Draw planets.
                     case 3:
                         // Draw a sphere relative to the point at the passed coordinates.
-                        // The colours of the spheres depends on the station type.
+                        // The colours of the spheres depends on the planet type.
                         switch (entity.subType) {
                             case 1:
                                 SpaceDrawUtil.DrawSphere(14, 6, x - 30, y - 10, 20, 135, 10);
@@ -103,12 +103,12 @@ namespace Game {
 
                         // Break to prevent further drawing.
                         break;
-                    // Draw brigs.
+                    // Draw gas giants.
                     case 4:
                         // Draw particles relative to the point at the passed coordinates.
                         SpaceDrawUtil.DrawSphere(10, 2, x - 30, y - 10, 20, 135, 10);
 
-                        // Draw a brig.
+                        // Draw the rings.
                         Graphics2D.DrawText("≡≡≡", x - 10, y - 13);
                         Graphics2D.DrawText("≡≡", x - 7, y - 12);
                         Graphics2D.DrawText("≡", x - 5, y - 11);
