@@ -153,7 +153,7 @@ namespace Game
 							}
 							byte groundRaw = entity.GetGroundRaw(x, z);
 							if (groundRaw > 0) {
-								TileDrawUtil.DrawAirOnGround(entity, groundRaw, 134, drawX, drawY, x, z, x, systemLit & lit, 8);
+								TileDrawUtil.DrawAirOnGround(entity, groundRaw, Constant.TILE_PLATING, drawX, drawY, x, z, x, systemLit & lit, 8);
 							}
 						}
 					}

@@ -246,7 +246,7 @@ namespace Game {
 
                                 // If the tile is not blank, draw it.
                                 if (tile > 0) {
-                                    TileDrawUtil.DrawAirOnGround(entity, tile, 134, stationX, stationY, stationColumn, stationRow, stationColumn, (systemLit && edge), 8);
+                                    TileDrawUtil.DrawAirOnGround(entity, tile, Constant.TILE_PLATING, stationX, stationY, stationColumn, stationRow, stationColumn, (systemLit && edge), 8);
                                 }
                             }
                         }
