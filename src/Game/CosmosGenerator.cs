@@ -368,19 +368,19 @@ namespace Game
 
         private static int DistanceToNearestSystem(int x, int z)
         {
-            int ni = int.MaxValue;
+            int nearestDistance = int.MaxValue;
             for (int i = 0; i < systemCount; i++)
             {
                 int dx = x - systems[i].x;
                 int dz = z - systems[i].z;
                 int dt = (dx * dx) + (dz * dz);
-                if (dt < ni)
+                if (dt < nearestDistance)
                 {
-                    ni = dt;
+                    nearestDistance = dt;
                 }
             }
 
-            return ni;
+            return nearestDistance;
         }
 
         private static void GenerateSystems()
