@@ -354,16 +354,16 @@ namespace Game
             }
 
             AddMessage(ProgramState.language.GetText("generateCleanup"));
-            int totalBodyCount = 0;
+            int isolatedSystemCount = 0;
             for (int i = 0; i < 255; i++)
             {
                 if (GameState.systems[i].n == -1 && GameState.systems[i].s == -1 && GameState.systems[i].e == -1 && GameState.systems[i].w == -1)
                 {
-                    totalBodyCount++;
+                    isolatedSystemCount++;
                 }
             }
 
-            return totalBodyCount < 25;
+            return isolatedSystemCount < 25;
         }
 
         private static int DistanceToNearestSystem(int x, int z)
