@@ -1661,8 +1661,8 @@ namespace Game
                 groundHexes[i] = (byte)random.Next(1, 15);
             }
 
-            int centreX = 8;
-            int rad = 10;
+            int clusterCount = 8;
+            int width = 10;
             int depth = 63;
             int rotation = 0;
             byte gas = groundHexes[random.Next(groundHexes.Length)];
@@ -1670,18 +1670,18 @@ namespace Game
 
             for (; depth > 1; depth--)
             {
-                int centreY = (int)(64 + Math.Cos(rotation * Constant.DEGREES_TO_RADIANS) * depth);
-                int holeY = (int)(32 + Math.Sin(rotation * Constant.DEGREES_TO_RADIANS) * depth * 0.5);
+                int centreX = (int)(64 + Math.Cos(rotation * Constant.DEGREES_TO_RADIANS) * depth);
+                int centreY = (int)(32 + Math.Sin(rotation * Constant.DEGREES_TO_RADIANS) * depth * 0.5);
 
                 if (random.Next(2) == 0)
                 {
-                    for (byte i = 0; i < centreX; i++)
+                    for (byte i = 0; i < clusterCount; i++)
                     {
-                        int clusterCentreX = centreY;
-                        int clusterCentreY = holeY;
+                        int clusterCentreX = centreX;
+                        int clusterCentreY = centreY;
 
                         byte direction = (byte)random.Next(4);
-                        for (byte j = 0; j < rad; j++)
+                        for (byte j = 0; j < width; j++)
                         {
                             switch (direction)
                             {
