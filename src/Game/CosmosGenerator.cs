@@ -1666,7 +1666,7 @@ namespace Game
             int depth = 63;
             int rotation = 0;
             byte gas = groundHexes[random.Next(groundHexes.Length)];
-            int coolIncrementurrr = 0;
+            int layersSinceSwitch = 0;
 
             for (; depth > 1; depth--)
             {
@@ -1739,14 +1739,14 @@ namespace Game
                     }
                 }
 
-                if (coolIncrementurrr > 50)
+                if (layersSinceSwitch > 50)
                 {
                     // Switch element
                     gas = groundHexes[random.Next(groundHexes.Length)];
-                    coolIncrementurrr = 0;
+                    layersSinceSwitch = 0;
                 }
 
-                coolIncrementurrr++;
+                layersSinceSwitch++;
                 rotation += 20;
             }
         }
