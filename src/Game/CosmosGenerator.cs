@@ -1900,39 +1900,39 @@ namespace Game
                     // It's a cross bb
                     for (int j = 0; j < 16; j++)
                     {
-                        int baboonBanana;
+                        int width;
                         switch (j)
                         {
                             case 0:
                             case 1:
-                                baboonBanana = 0;
+                                width = 0;
                                 break;
                             case 2:
-                                baboonBanana = 8;
+                                width = 8;
                                 break;
                             case 3:
-                                baboonBanana = 10;
+                                width = 10;
                                 break;
                             case 4:
-                                baboonBanana = 12;
+                                width = 12;
                                 break;
                             case 7:
-                                baboonBanana = 3;
+                                width = 3;
                                 break;
                             case 8:
-                                baboonBanana = 4;
+                                width = 4;
                                 break;
                             case 9:
-                                baboonBanana = 5;
+                                width = 5;
                                 break;
                             case 15:
-                                baboonBanana = 1;
+                                width = 1;
                                 break;
                             default:
-                                baboonBanana = 2;
+                                width = 2;
                                 break;
                         }
-                        for (int i = centreX - baboonBanana; i <= centreX + baboonBanana; i++)
+                        for (int i = centreX - width; i <= centreX + width; i++)
                         {
                             entity.SetGroundRaw(i, j, 134);
                         }
