@@ -691,17 +691,17 @@ namespace Game
                         break;
                 }
 
-                int breakout = random.Next(36) * 10;
-                bool coolBreakoutDuplicateLoop = false;
-                while (!coolBreakoutDuplicateLoop)
+                int angle = random.Next(36) * 10;
+                bool angleIsUnique = false;
+                while (!angleIsUnique)
                 {
-                    coolBreakoutDuplicateLoop = true;
+                    angleIsUnique = true;
                     foreach (Entity entity in system.entities)
                     {
-                        if (entity != null && entity.angle == breakout)
+                        if (entity != null && entity.angle == angle)
                         {
-                            coolBreakoutDuplicateLoop = false;
-                            breakout = random.Next(36) * 10;
+                            angleIsUnique = false;
+                            angle = random.Next(36) * 10;
                             break;
                         }
                     }
@@ -709,11 +709,11 @@ namespace Game
 
                 if (type == 6)
                 {
-                    system.entities[i] = new Entity(name, type, subType, distance, breakout, true, 0, 100, 100);
+                    system.entities[i] = new Entity(name, type, subType, distance, angle, true, 0, 100, 100);
                 }
                 else
                 {
-                    system.entities[i] = new Entity(name, type, subType, distance, breakout);
+                    system.entities[i] = new Entity(name, type, subType, distance, angle);
                 }
 
                 switch (system.entities[i].type)
