@@ -648,7 +648,7 @@ namespace Game
                         distance = random.Next(40, 180);
                         if (isWaterWorldPlanet)
                         {
-                            subType = (byte)random.Next(4) switch
+                            subType = random.Next(4) switch
                             {
                                 0 => 5,
                                 1 => 6,
@@ -658,7 +658,7 @@ namespace Game
                         }
                         else
                         {
-                            subType = (byte)random.Next(4) switch
+                            subType = random.Next(4) switch
                             {
                                 0 => 0,
                                 1 => 1,
