@@ -133,7 +133,7 @@ namespace Game
                 {
                     foreach (Entity entity in systems[i].entities)
                     {
-                        if (entity.type == 3 && entity.hasCivilisation)
+                        if (entity.type == Constant.ENTITY_TYPE_PLANET && entity.hasCivilisation)
                         {
                             systems[i].name = "Lintor";
                             entity.name = "Lintor Prime";
@@ -154,7 +154,7 @@ namespace Game
                 {
                     foreach (Entity entity in systems[i].entities)
                     {
-                        if (entity.type == 3 && entity.hasCivilisation)
+                        if (entity.type == Constant.ENTITY_TYPE_PLANET && entity.hasCivilisation)
                         {
                             systems[i].name = "10011001";
                             entity.name = "Beep bop";
@@ -178,7 +178,7 @@ namespace Game
                     byte planetCounter = 0;
                     foreach (Entity entity in systems[i].entities)
                     {
-                        if (entity.type == 3)
+                        if (entity.type == Constant.ENTITY_TYPE_PLANET)
                         {
                             planetCounter += 1;
                         }
@@ -191,7 +191,7 @@ namespace Game
                         systems[i].type = 1;
                         foreach (Entity entity in systems[i].entities)
                         {
-                            if (entity.type == 3)
+                            if (entity.type == Constant.ENTITY_TYPE_PLANET)
                             {
                                 if (!grogFound)
                                 {
@@ -246,7 +246,7 @@ namespace Game
             {
                 foreach (Entity entity in systems[mostEasternSystemIndex].entities)
                 {
-                    if (entity.type == 3 && !entity.hasCivilisation)
+                    if (entity.type == Constant.ENTITY_TYPE_PLANET && !entity.hasCivilisation)
                     {
                         entity.name = "East Eregg";
                         entity.subType = 4;
@@ -270,7 +270,7 @@ namespace Game
             {
                 foreach (Entity entity in systems[mostWesternSystemIndex].entities)
                 {
-                    if (entity.type == 3 && !entity.hasCivilisation)
+                    if (entity.type == Constant.ENTITY_TYPE_PLANET && !entity.hasCivilisation)
                     {
                         entity.name = "West Eros";
                         entity.subType = 4;
@@ -599,13 +599,13 @@ namespace Game
             if (first)
             {
                 planetCount++;
-                system.entities[0] = new Entity(GameState.doggos ? "Doggus Prime" : "Cattus Prime", 3, (byte)random.Next(4), 80, 0);
+                system.entities[0] = new Entity(GameState.doggos ? "Doggus Prime" : "Cattus Prime", Constant.ENTITY_TYPE_PLANET, (byte)random.Next(4), 80, 0);
                 system.entities[0].ratingScience = 100;
                 system.entities[0].ratingTourism = 50;
                 system.entities[0].ratingProduction = 10;
                 GenerateBarrenPlanetMap(system.entities[0], true, first);
                 GeneratePlanetPetroopStation(system.entities[0], true);
-                system.entities[1] = new Entity("Space Dock 1", 7, 0, 200, 1);
+                system.entities[1] = new Entity("Space Dock 1", Constant.ENTITY_TYPE_STATION, 0, 200, 1);
                 system.hasStation = true;
                 GenerateStationMap(system, system.entities[1]);
             }
@@ -619,20 +619,20 @@ namespace Game
                 bool isWaterWorldPlanet = false;
                 switch (type)
                 {
-                    case 2:
+                    case Constant.ENTITY_TYPE_MOON:
                         moonCount++;
                         totalMoonCount += 1;
                         name = system.name + " " + ProgramState.language.GetText("minor") + " " + moonCount;
                         distance = random.Next(30, 160);
                         break;
-                    case 1:
+                    case Constant.ENTITY_TYPE_ROCKS:
                     default:
                         name = ProgramState.language.GetText("rocks") + " " + (char)(asteroidCount + 65);
                         asteroidCount++;
                         totalRockCount++;
                         distance = random.Next(40, 120);
                         break;
-                    case 3:
+                    case Constant.ENTITY_TYPE_PLANET:
                         planetCount++;
                         totalRockyPlanetCount += 1;
                         isWaterWorldPlanet = totalRockyPlanetCount % 6 == 0;
@@ -667,23 +667,23 @@ namespace Game
                             };
                         }
                         break;
-                    case 4:
+                    case Constant.ENTITY_TYPE_GAS_GIANT:
                         planetCount++;
                         totalGasPlanetCount += 1;
                         name = system.name + " " + planetCount;
                         distance = random.Next(40, 180);
                         break;
-                    case 5:
+                    case Constant.ENTITY_TYPE_MATERIAL:
                         name = LanguageUtil.GenerateMaterialName();
                         totalDebrisCount++;
                         distance = random.Next(40, 200);
                         break;
-                    case 6:
+                    case Constant.ENTITY_TYPE_SHIP:
                         name = LanguageUtil.GenerateVesselName();
                         totalShipCount++;
                         distance = random.Next(40, 200);
                         break;
-                    case 7:
+                    case Constant.ENTITY_TYPE_STATION:
                         name = LanguageUtil.GenerateStationName(system);
                         totalSpaceStationCount++;
                         distance = random.Next(80, 220);
@@ -707,7 +707,7 @@ namespace Game
                     }
                 }
 
-                if (type == 6)
+                if (type == Constant.ENTITY_TYPE_SHIP)
                 {
                     system.entities[i] = new Entity(name, type, subType, distance, angle, true, 0, 100, 100);
                 }
@@ -718,13 +718,13 @@ namespace Game
 
                 switch (system.entities[i].type)
                 {
-                    case 1:
+                    case Constant.ENTITY_TYPE_ROCKS:
                         GenerateRocksMap(system.entities[i]);
                         break;
-                    case 2:
+                    case Constant.ENTITY_TYPE_MOON:
                         GenerateMoonMap(system.entities[i]);
                         break;
-                    case 3:
+                    case Constant.ENTITY_TYPE_PLANET:
                         if (isWaterWorldPlanet)
                         {
                             GenerateWaterWorldPlanetMap(system.entities[i], lithrogenRocks, false);
@@ -736,10 +736,10 @@ namespace Game
 
                         GeneratePlanetPetroopStation(system.entities[i], false);
                         break;
-                    case 7:
+                    case Constant.ENTITY_TYPE_STATION:
                         GenerateStationMap(system, system.entities[i]);
                         break;
-                    case 4:
+                    case Constant.ENTITY_TYPE_GAS_GIANT:
                         GenerateGasGiantMap(system.entities[i]);
                         break;
                 }
@@ -748,22 +748,22 @@ namespace Game
 
                 if (entityCount % 100 == 0)
                 {
-                    placeExtraNextTime = 8;
+                    placeExtraNextTime = Constant.ENTITY_TYPE_WHALE;
                 }
                 if (entityCount % 200 == 0)
                 {
-                    placeExtraNextTime = 9;
+                    placeExtraNextTime = Constant.ENTITY_TYPE_WORM;
                 }
             }
 
             switch (placeEntity)
             {
-                case 8:
-                    system.entities[entityNumber] = new Entity(LanguageUtil.GenerateUnknownName(), 8, 0, random.Next(40, 180), random.Next(36) * 10, true, 30, 4, 100);
+                case Constant.ENTITY_TYPE_WHALE:
+                    system.entities[entityNumber] = new Entity(LanguageUtil.GenerateUnknownName(), Constant.ENTITY_TYPE_WHALE, 0, random.Next(40, 180), random.Next(36) * 10, true, 30, 4, 100);
                     placeExtraNextTime = 0;
                     break;
-                case 9:
-                    system.entities[entityNumber] = new Entity(LanguageUtil.GenerateUnknownName(), 9, 0, random.Next(40, 180), random.Next(36) * 10, false, 20, 100, 25);
+                case Constant.ENTITY_TYPE_WORM:
+                    system.entities[entityNumber] = new Entity(LanguageUtil.GenerateUnknownName(), Constant.ENTITY_TYPE_WORM, 0, random.Next(40, 180), random.Next(36) * 10, false, 20, 100, 25);
                     placeExtraNextTime = 0;
                     break;
             }
@@ -790,41 +790,41 @@ namespace Game
             byte type;
             if (chance < 20)
             {
-                type = 1;
+                type = Constant.ENTITY_TYPE_ROCKS;
             }
             else if (chance < 40)
             {
-                type = 5;
+                type = Constant.ENTITY_TYPE_MATERIAL;
             }
             else if (chance < 60)
             {
-                type = 2;
+                type = Constant.ENTITY_TYPE_MOON;
             }
             else if (chance < 80)
             {
-                type = 3;
+                type = Constant.ENTITY_TYPE_PLANET;
             }
             else if (chance < 90)
             {
-                type = 4;
+                type = Constant.ENTITY_TYPE_GAS_GIANT;
             }
             else if (chance < 92)
             {
-                type = 6;
+                type = Constant.ENTITY_TYPE_SHIP;
             }
             else if (system.hasStation)
             {
-                type = 6;
+                type = Constant.ENTITY_TYPE_SHIP;
             }
             else
             {
-                type = 7;
+                type = Constant.ENTITY_TYPE_STATION;
             }
 
             switch (system.type)
             {
                 case 2 or 1:
-                    if (type.Equals(3) || type.Equals(4))
+                    if (type.Equals(Constant.ENTITY_TYPE_PLANET) || type.Equals(Constant.ENTITY_TYPE_GAS_GIANT))
                     {
                         return GetEntityForSystem(system);
                     }
@@ -833,7 +833,7 @@ namespace Game
                         return type;
                     }
                 case 3:
-                    if (type.Equals(6) || type.Equals(7))
+                    if (type.Equals(Constant.ENTITY_TYPE_SHIP) || type.Equals(Constant.ENTITY_TYPE_STATION))
                     {
                         return type;
                     }
@@ -842,7 +842,7 @@ namespace Game
                         return GetEntityForSystem(system);
                     }
                 case 7:
-                    if (type.Equals(2) || type.Equals(3))
+                    if (type.Equals(Constant.ENTITY_TYPE_MOON) || type.Equals(Constant.ENTITY_TYPE_PLANET))
                     {
                         return GetEntityForSystem(system);
                     }
@@ -853,7 +853,7 @@ namespace Game
                 case 4 or 5 or 6:
                     return type switch
                     {
-                        1 or 5 => type,
+                        Constant.ENTITY_TYPE_ROCKS or Constant.ENTITY_TYPE_MATERIAL => type,
                         _ => GetEntityForSystem(system),
                     };
                 default:
@@ -2058,7 +2058,7 @@ namespace Game
                 if (systemIndex > 0 && system.entities.Length != 0)
                 {
                     Entity entity = system.entities[random.Next(system.entities.Length)];
-                    if (entity.hasLithrogen && entity.type >= 1 && entity.type <= 4)
+                    if (entity.hasLithrogen && entity.type >= Constant.ENTITY_TYPE_ROCKS && entity.type <= Constant.ENTITY_TYPE_GAS_GIANT)
                     {
                         byte looper = 0;
                         while (!placedUrchin && looper < 128)
@@ -2086,7 +2086,7 @@ namespace Game
                 if (systemIndex > 0 && system.entities.Length != 0)
                 {
                     Entity entity = system.entities[random.Next(system.entities.Length)];
-                    if (entity.type >= 1 && entity.type <= 4)
+                    if (entity.type >= Constant.ENTITY_TYPE_ROCKS && entity.type <= Constant.ENTITY_TYPE_GAS_GIANT)
                     {
                         byte looper = 0;
 
@@ -2115,7 +2115,7 @@ namespace Game
                 if (systemIndex > 0 && system.entities.Length != 0)
                 {
                     Entity entity = system.entities[random.Next(system.entities.Length)];
-                    if (entity.type >= 1 && entity.type <= 4)
+                    if (entity.type >= Constant.ENTITY_TYPE_ROCKS && entity.type <= Constant.ENTITY_TYPE_GAS_GIANT)
                     {
                         byte looper = 0;
                         while (!placedShip && looper < 128)
@@ -2143,7 +2143,7 @@ namespace Game
                 if (systemIndex > 0 && system.entities.Length != 0)
                 {
                     Entity entity = system.entities[random.Next(system.entities.Length)];
-                    if (entity.type >= 1 && entity.type <= 4)
+                    if (entity.type >= Constant.ENTITY_TYPE_ROCKS && entity.type <= Constant.ENTITY_TYPE_GAS_GIANT)
                     {
                         byte looper = 0;
                         while (!placedRelic && looper < 128)
@@ -2171,7 +2171,7 @@ namespace Game
                 if (systemIndex > 0 && system.entities.Length != 0)
                 {
                     Entity entity = system.entities[random.Next(system.entities.Length)];
-                    if (entity.type == 1)
+                    if (entity.type == Constant.ENTITY_TYPE_ROCKS)
                     {
                         byte looper = 0;
                         while (!placed437 && looper < 128)
@@ -2199,7 +2199,7 @@ namespace Game
                 if (systemIndex > 0 && system.entities.Length != 0)
                 {
                     Entity entity = system.entities[random.Next(system.entities.Length)];
-                    if (entity.hasCivilisation && entity.type == 3)
+                    if (entity.hasCivilisation && entity.type == Constant.ENTITY_TYPE_PLANET)
                     {
                         byte looper = 0;
                         while (!placedScrolls && looper < 128)
@@ -2227,7 +2227,7 @@ namespace Game
                 if (systemIndex > 0 && system.entities.Length != 0)
                 {
                     Entity entity = system.entities[random.Next(system.entities.Length)];
-                    if (entity.type >= 1 && entity.type <= 4)
+                    if (entity.type >= Constant.ENTITY_TYPE_ROCKS && entity.type <= Constant.ENTITY_TYPE_GAS_GIANT)
                     {
                         byte looper = 0;
                         while (!placedBeandog && looper < 128)
@@ -2255,7 +2255,7 @@ namespace Game
                 if (systemIndex > 0 && system.entities.Length != 0)
                 {
                     Entity entity = system.entities[random.Next(system.entities.Length)];
-                    if (entity.type >= 1 && entity.type <= 4)
+                    if (entity.type >= Constant.ENTITY_TYPE_ROCKS && entity.type <= Constant.ENTITY_TYPE_GAS_GIANT)
                     {
                         byte looper = 0;
                         while (!placedFossil && looper < 128)
@@ -2283,7 +2283,7 @@ namespace Game
                 if (systemIndex > 0 && system.entities.Length != 0)
                 {
                     Entity entity = system.entities[random.Next(system.entities.Length)];
-                    if (entity.hasLithrogen && entity.type == 3)
+                    if (entity.hasLithrogen && entity.type == Constant.ENTITY_TYPE_PLANET)
                     {
                         byte looper = 0;
                         while (!placedTrash && looper < 128)
@@ -2311,7 +2311,7 @@ namespace Game
                 if (systemIndex > 0 && system.entities.Length != 0)
                 {
                     Entity entity = system.entities[random.Next(system.entities.Length)];
-                    if (entity.type >= 1 && entity.type <= 4)
+                    if (entity.type >= Constant.ENTITY_TYPE_ROCKS && entity.type <= Constant.ENTITY_TYPE_GAS_GIANT)
                     {
                         byte looper = 0;
                         while (!placedBlade && looper < 128)
@@ -2339,7 +2339,7 @@ namespace Game
                 if (systemIndex > 0 && system.entities.Length != 0)
                 {
                     Entity entity = system.entities[random.Next(system.entities.Length)];
-                    if (entity.type >= 1 && entity.type <= 4)
+                    if (entity.type >= Constant.ENTITY_TYPE_ROCKS && entity.type <= Constant.ENTITY_TYPE_GAS_GIANT)
                     {
                         byte looper = 0;
                         while (!placedRobuddy && looper < 128)
@@ -2367,7 +2367,7 @@ namespace Game
                 if (systemIndex > 0 && system.entities.Length != 0)
                 {
                     Entity entity = system.entities[random.Next(system.entities.Length)];
-                    if (entity.type == 2)
+                    if (entity.type == Constant.ENTITY_TYPE_MOON)
                     {
                         byte looper = 0;
                         while (!placedFootprint && looper < 128)
