@@ -2065,7 +2065,7 @@ namespace Game
                         {
                             int x = random.Next(entity.GetWidth());
                             int y = random.Next(entity.GetEditableDepth());
-                            if (entity.GetGroundRaw(x, y) == 1 && entity.GetAirRaw(x, y) < 240)
+                            if (entity.GetGroundRaw(x, y) == 1 && entity.GetAirRaw(x, y) < Constant.TILE_COLLECTIBLES_START)
                             {
                                 entity.SetAirRaw(x, y, 240);
                                 placedUrchin = true;
@@ -2094,7 +2094,7 @@ namespace Game
                         {
                             int x = random.Next(entity.GetWidth());
                             int y = random.Next(entity.GetEditableDepth());
-                            if (entity.GetGroundRaw(x, y) != 0 && entity.GetAirRaw(x, y) < 240)
+                            if (entity.GetGroundRaw(x, y) != 0 && entity.GetAirRaw(x, y) < Constant.TILE_COLLECTIBLES_START)
                             {
                                 entity.SetAirRaw(x, y, 241);
                                 placedSocks = true;
@@ -2122,7 +2122,7 @@ namespace Game
                         {
                             int x = random.Next(entity.GetWidth());
                             int y = random.Next(entity.GetEditableDepth());
-                            if (entity.GetGroundRaw(x, y) != 0 && entity.GetAirRaw(x, y) < 240)
+                            if (entity.GetGroundRaw(x, y) != 0 && entity.GetAirRaw(x, y) < Constant.TILE_COLLECTIBLES_START)
                             {
                                 entity.SetAirRaw(x, y, 243);
                                 placedShip = true;
@@ -2150,7 +2150,7 @@ namespace Game
                         {
                             int x = random.Next(entity.GetWidth());
                             int y = random.Next(entity.GetEditableDepth());
-                            if (entity.GetGroundRaw(x, y) != 0 && entity.GetAirRaw(x, y) < 240)
+                            if (entity.GetGroundRaw(x, y) != 0 && entity.GetAirRaw(x, y) < Constant.TILE_COLLECTIBLES_START)
                             {
                                 entity.SetAirRaw(x, y, 244);
                                 placedRelic = true;
@@ -2178,7 +2178,7 @@ namespace Game
                         {
                             int x = random.Next(entity.GetWidth());
                             int y = random.Next(entity.GetEditableDepth());
-                            if (entity.GetGroundRaw(x, y) != 0 && entity.GetAirRaw(x, y) < 240)
+                            if (entity.GetGroundRaw(x, y) != 0 && entity.GetAirRaw(x, y) < Constant.TILE_COLLECTIBLES_START)
                             {
                                 entity.SetAirRaw(x, y, 245);
                                 placed437 = true;
@@ -2206,7 +2206,7 @@ namespace Game
                         {
                             int x = random.Next(entity.GetWidth());
                             int y = random.Next(entity.GetEditableDepth());
-                            if (entity.GetGroundRaw(x, y) == 1 && entity.GetAirRaw(x, y) < 240)
+                            if (entity.GetGroundRaw(x, y) == 1 && entity.GetAirRaw(x, y) < Constant.TILE_COLLECTIBLES_START)
                             {
                                 entity.SetAirRaw(x, y, 246);
                                 placedScrolls = true;
@@ -2234,7 +2234,7 @@ namespace Game
                         {
                             int x = random.Next(entity.GetWidth());
                             int y = random.Next(entity.GetEditableDepth());
-                            if (entity.GetGroundRaw(x, y) != 0 && entity.GetAirRaw(x, y) < 240)
+                            if (entity.GetGroundRaw(x, y) != 0 && entity.GetAirRaw(x, y) < Constant.TILE_COLLECTIBLES_START)
                             {
                                 entity.SetAirRaw(x, y, 247);
                                 placedBeandog = true;
@@ -2262,7 +2262,7 @@ namespace Game
                         {
                             int x = random.Next(entity.GetWidth());
                             int y = random.Next(entity.GetEditableDepth());
-                            if (entity.GetGroundRaw(x, y) != 0 && entity.GetAirRaw(x, y) < 240)
+                            if (entity.GetGroundRaw(x, y) != 0 && entity.GetAirRaw(x, y) < Constant.TILE_COLLECTIBLES_START)
                             {
                                 entity.SetAirRaw(x, y, 248);
                                 placedFossil = true;
@@ -2290,7 +2290,7 @@ namespace Game
                         {
                             int x = random.Next(entity.GetWidth());
                             int y = random.Next(entity.GetEditableDepth());
-                            if (entity.GetGroundRaw(x, y) == 1 && entity.GetAirRaw(x, y) < 240)
+                            if (entity.GetGroundRaw(x, y) == 1 && entity.GetAirRaw(x, y) < Constant.TILE_COLLECTIBLES_START)
                             {
                                 entity.SetAirRaw(x, y, 249);
                                 placedTrash = true;
@@ -2318,7 +2318,7 @@ namespace Game
                         {
                             int x = random.Next(entity.GetWidth());
                             int y = random.Next(entity.GetEditableDepth());
-                            if (entity.GetGroundRaw(x, y) != 0 && entity.GetAirRaw(x, y) < 240)
+                            if (entity.GetGroundRaw(x, y) != 0 && entity.GetAirRaw(x, y) < Constant.TILE_COLLECTIBLES_START)
                             {
                                 entity.SetAirRaw(x, y, 250);
                                 placedBlade = true;
@@ -2346,7 +2346,7 @@ namespace Game
                         {
                             int x = random.Next(entity.GetWidth());
                             int y = random.Next(entity.GetEditableDepth());
-                            if (entity.GetGroundRaw(x, y) != 0 && entity.GetAirRaw(x, y) < 240)
+                            if (entity.GetGroundRaw(x, y) != 0 && entity.GetAirRaw(x, y) < Constant.TILE_COLLECTIBLES_START)
                             {
                                 entity.SetAirRaw(x, y, 251);
                                 placedRobuddy = true;
@@ -2374,7 +2374,7 @@ namespace Game
                         {
                             int x = random.Next(entity.GetWidth());
                             int y = random.Next(entity.GetEditableDepth());
-                            if (entity.GetGroundRaw(x, y) != 0 && entity.GetAirRaw(x, y) < 240)
+                            if (entity.GetGroundRaw(x, y) != 0 && entity.GetAirRaw(x, y) < Constant.TILE_COLLECTIBLES_START)
                             {
                                 entity.SetAirRaw(x, y, 252);
                                 placedFootprint = true;
