@@ -2180,7 +2180,7 @@ namespace Game
                             int y = random.Next(entity.GetEditableDepth());
                             if (entity.GetGroundRaw(x, y) != 0 && entity.GetAirRaw(x, y) < Constant.TILE_COLLECTIBLES_START)
                             {
-                                entity.SetAirRaw(x, y, 245);
+                                entity.SetAirRaw(x, y, Constant.COLLECTIBLE_ID_DATACHIP);
                                 placed437 = true;
                             }
                             looper += 1;
