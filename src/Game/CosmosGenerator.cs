@@ -1635,7 +1635,7 @@ namespace Game
             {
                 for (int j = z - 2; j <= z + 2; j++)
                 {
-                    entity.SetGroundRaw(i, j, 134);
+                    entity.SetGroundRaw(i, j, Constant.TILE_PLATING);
                 }
             }
 
@@ -1768,16 +1768,16 @@ namespace Game
                             int x = (int)(Math.Sin(i * Constant.DEGREES_TO_RADIANS) * j);
                             int y = (int)(-Math.Cos(i * Constant.DEGREES_TO_RADIANS) * j * 0.5);
 
-                            entity.SetGroundRaw(centreX + x, centreY + y, 134);
+                            entity.SetGroundRaw(centreX + x, centreY + y, Constant.TILE_PLATING);
                         }
                     }
                     for (int i = 1; i < 31; i++)
                     {
-                        entity.SetGroundRaw(i, 8, 134);
+                        entity.SetGroundRaw(i, 8, Constant.TILE_PLATING);
                     }
                     for (int i = 1; i < 15; i++)
                     {
-                        entity.SetGroundRaw(16, i, 134);
+                        entity.SetGroundRaw(16, i, Constant.TILE_PLATING);
                     }
 
                     entity.SetGroundRaw(1, centreY, 104);
@@ -1794,7 +1794,7 @@ namespace Game
                             int x = (int)(Math.Sin(i * Constant.DEGREES_TO_RADIANS) * j);
                             int y = (int)(-Math.Cos(i * Constant.DEGREES_TO_RADIANS) * j * 0.5);
 
-                            entity.SetGroundRaw(centreX + x, centreY + y, 134);
+                            entity.SetGroundRaw(centreX + x, centreY + y, Constant.TILE_PLATING);
                         }
                     }
 
@@ -1818,7 +1818,7 @@ namespace Game
                                 entity.SetGroundRaw(centreX + planetDiam + x, centreY - planetRad + y, 130);
                             }
                         }
-                        entity.SetGroundRaw(centreX + planetDiam, centreY - planetRad, 134);
+                        entity.SetGroundRaw(centreX + planetDiam, centreY - planetRad, Constant.TILE_PLATING);
                     }
 
                     // Add docking ports
@@ -1840,7 +1840,7 @@ namespace Game
                     // Add ripcord
                     for (int i = 1; i < 32; i++)
                     {
-                        entity.SetGroundRaw(i, centreY, 134);
+                        entity.SetGroundRaw(i, centreY, Constant.TILE_PLATING);
                     }
                     for (int i = 0; i < 360; i += 5)
                     {
@@ -1875,7 +1875,7 @@ namespace Game
                     // It's a ripcord with vertical tubes bb
                     for (int i = 0; i < 32; i++)
                     {
-                        entity.SetGroundRaw(i, centreY, 134);
+                        entity.SetGroundRaw(i, centreY, Constant.TILE_PLATING);
                     }
                     for (int i = 0; i < 32; i++)
                     {
@@ -1886,7 +1886,7 @@ namespace Game
                     }
                     for (int i = 3; i < 31; i++)
                     {
-                        entity.SetGroundRaw(i, centreY, i % 4 == 0 ? (byte)110 : (byte)134);
+                        entity.SetGroundRaw(i, centreY, i % 4 == 0 ? (byte)110 : Constant.TILE_PLATING);
                         entity.SetGroundRaw(i, centreY + 1, i % 4 != 2 ? (byte)110 : (byte)0);
                         entity.SetGroundRaw(i, centreY + 2, i % 4 != 2 ? (byte)110 : (byte)0);
                         entity.SetGroundRaw(i, centreY + 3, i % 4 == 0 ? (byte)110 : (byte)0);
@@ -1934,7 +1934,7 @@ namespace Game
                         }
                         for (int i = centreX - width; i <= centreX + width; i++)
                         {
-                            entity.SetGroundRaw(i, j, 134);
+                            entity.SetGroundRaw(i, j, Constant.TILE_PLATING);
                         }
 
                         // Add docking port detail
@@ -1980,11 +1980,11 @@ namespace Game
                             entity.SetGroundRaw(i, j, i switch
                             {
                                 13 or 22 => 110,
-                                _ => 134,
+                                _ => Constant.TILE_PLATING,
                             });
                         }
 
-                        entity.SetGroundRaw(i, centreY, 134);
+                        entity.SetGroundRaw(i, centreY, Constant.TILE_PLATING);
 
                         // Add docking port detail
                         entity.SetGroundRaw(4, centreY, 104);
@@ -1995,16 +1995,16 @@ namespace Game
                     // it's a mess bb
                     for (int j = 2; j < 30; j++)
                     {
-                        entity.SetGroundRaw(j, centreY, 134);
+                        entity.SetGroundRaw(j, centreY, Constant.TILE_PLATING);
                     }
                     for (int j = 2; j < 14; j++)
                     {
-                        entity.SetGroundRaw(centreX, j, 134);
+                        entity.SetGroundRaw(centreX, j, Constant.TILE_PLATING);
                     }
                     for (int j = 6; j < 26; j++)
                     {
-                        entity.SetGroundRaw(j, j / 2, 134);
-                        entity.SetGroundRaw(j, 16 - (j / 2), 134);
+                        entity.SetGroundRaw(j, j / 2, Constant.TILE_PLATING);
+                        entity.SetGroundRaw(j, 16 - (j / 2), Constant.TILE_PLATING);
                     }
 
                     // Add cargo detail
