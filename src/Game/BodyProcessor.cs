@@ -373,7 +373,7 @@ namespace Game
             }
         }
 
-        private void ProcessMovement(Entity entity, int minBodyPosX, int maxBodyPosX, int minBodyPosY, int maxBodyPosY)
+        private void ProcessMovement(Entity entity, int minBodyPosX, int maxBodyPosX, int minBodyPosZ, int maxBodyPosZ)
         {
             if (!ProgramState.typing)
             {
@@ -381,7 +381,7 @@ namespace Game
                 {
                     if (input.upKey || input.wKey)
                     {
-                        if (GameState.bodyPosZ > minBodyPosY)
+                        if (GameState.bodyPosZ > minBodyPosZ)
                         {
                             GameState.bodyPosZ--;
                         }
@@ -391,7 +391,7 @@ namespace Game
 
                     if (input.downKey || input.sKey)
                     {
-                        if (GameState.bodyPosZ < maxBodyPosY)
+                        if (GameState.bodyPosZ < maxBodyPosZ)
                         {
                             GameState.bodyPosZ++;
                         }
