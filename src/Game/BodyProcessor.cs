@@ -1575,12 +1575,12 @@ namespace Game
 
         private void ClearArea(Entity entity, int x, int z, int size)
         {
-            byte stationFloor = (entity.type == 3) ? (byte)99 : (byte)98;
+            byte bareGround = (entity.type == 3) ? (byte)99 : (byte)98;
             for (int i = x; i < x + size; i++)
             {
                 for (int j = z; j < z + size; j++)
                 {
-                    entity.SetGroundRaw(i, j, stationFloor);
+                    entity.SetGroundRaw(i, j, bareGround);
                     entity.SetAirRaw(i, j, 218);
                 }
             }
