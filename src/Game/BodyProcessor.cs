@@ -1375,8 +1375,8 @@ namespace Game
                     {
                         if (entity != null)
                         {
-                            entity.x = (int)(Math.Sin(entity.angle * 0.017453292519943295) * entity.distance);
-                            entity.z = (int)(-Math.Cos(entity.angle * 0.017453292519943295) * 0.5 * entity.distance);
+                            entity.x = (int)(Math.Sin(entity.angle * Constant.DEGREES_TO_RADIANS) * entity.distance);
+                            entity.z = (int)(-Math.Cos(entity.angle * Constant.DEGREES_TO_RADIANS) * 0.5 * entity.distance);
                         }
                     }
                 }
