@@ -679,7 +679,7 @@ namespace Game
                 }
                 else
                 {
-                    GameState.buildChoice = (byte)(Constant.BUILD_MENU.Length - 1);
+                    GameState.buildChoice = Constant.BUILD_MENU.Length - 1;
                 }
             }
             else if (input.ctrlDownKey)
@@ -831,7 +831,7 @@ namespace Game
             {
                 for (int i = 0; i < buildTemplate.resources.GetLength(0); i++)
                 {
-                    InventoryUtil.Take(GameState.inventory, buildTemplate.resources[i, 0], (short)buildTemplate.resources[i, 1]);
+                    InventoryUtil.Take(GameState.inventory, buildTemplate.resources[i, 0], buildTemplate.resources[i, 1]);
                 }
             }
 
@@ -1253,13 +1253,13 @@ namespace Game
                                 break;
 
                             case "Grog α":
-                                GameUtil.SendTransmission((byte)0, ProgramState.language.GetText("grogADestroyed"));
+                                GameUtil.SendTransmission(0, ProgramState.language.GetText("grogADestroyed"));
                                 if (GameState.storyPoint == 10) { InventoryUtil.Give(GameState.inventory, 237); }
                                 GameState.storyPoint = 11;
                                 break;
 
                             case "Grog ß":
-                                GameUtil.SendTransmission((byte)0, ProgramState.language.GetText("grogBDestroyed"));
+                                GameUtil.SendTransmission(0, ProgramState.language.GetText("grogBDestroyed"));
                                 if (GameState.storyPoint == 10) { InventoryUtil.Give(GameState.inventory, 237); }
                                 GameState.storyPoint = 12;
                                 break;
@@ -1752,7 +1752,7 @@ namespace Game
                 Transmission transmission = GameUtil.GetCurrentTransmission();
                 if (transmission == null || !transmission.text.Equals(ProgramState.language.GetText("spaceStationDamage")))
                 {
-                    GameUtil.SendTransmission((byte)5, GameState.inSystem, GameState.inEntity, ProgramState.language.GetText("spaceStationDamage"));
+                    GameUtil.SendTransmission(5, GameState.inSystem, GameState.inEntity, ProgramState.language.GetText("spaceStationDamage"));
                 }
             }
         }
