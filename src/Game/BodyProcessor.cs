@@ -434,7 +434,7 @@ namespace Game
 
         private void Deconstruct(System inSystem, Entity entity, int playerTileX, int playerTileZ)
         {
-            if (GameState.shipComponents[3])
+            if (GameState.shipComponents[Constant.COMPONENT_TELEPOP])
             {
                 beeper.BeepError();
                 ProgramUtil.SetWarning(ProgramState.language.GetText("damagedUseTelepopper"));
@@ -491,7 +491,7 @@ namespace Game
                 beeper.BeepAcknowledge();
                 if (TileUtil.TileIsMinableOrExtractable(GameState.transientGroundTile))
                 {
-                    if (GameState.shipComponents[3])
+                    if (GameState.shipComponents[Constant.COMPONENT_TELEPOP])
                     {
                         ProgramUtil.SetWarning(ProgramState.language.GetText("telepopperMiningDoubled"));
                         GameState.mineTick = 40;
@@ -508,7 +508,7 @@ namespace Game
         {
             if (entity.type == 1 || entity.type == 4 || entity.type == 2 || entity.type == 3)
             {
-                if (GameState.shipComponents[3])
+                if (GameState.shipComponents[Constant.COMPONENT_TELEPOP])
                 {
                     beeper.BeepError();
                     ProgramUtil.SetWarning(ProgramState.language.GetText("damagedMisuseTelepopper"));
@@ -890,7 +890,7 @@ namespace Game
 
         private void BeamUp(Entity entity, int playerTileX, int playerTileZ)
         {
-            if (GameState.shipComponents[3])
+            if (GameState.shipComponents[Constant.COMPONENT_TELEPOP])
             {
                 beeper.BeepError();
                 ProgramUtil.SetWarning(ProgramState.language.GetText("damagedMisuseTelepopper"));
