@@ -355,12 +355,12 @@ namespace Game
                             }
                             else if (GameState.transientAirTile == 211)
                             {
-                                ProgramState.mode = 6;
+                                ProgramState.mode = Constant.MODE_CUTSCENE;
                                 GameState.cutsceneIndex = 1;
                                 GameState.cutsceneFrame = 0;
                                 GameState.cutsceneSlide = 0;
                                 entity.SetAir(32, 16, 0);
-                                InventoryUtil.Give(GameState.inventory, 238);
+                                InventoryUtil.Give(GameState.inventory, Constant.TILE_CARGO_SEED);
                             }
                         }
                         else if (input.oKey)
@@ -1168,7 +1168,7 @@ namespace Game
         {
             if (GameState.transientAirTile == 216 && GameUtil.SystemHasSun(inSystem) && input.fKey)
             {
-                ProgramState.mode = 6;
+                ProgramState.mode = Constant.MODE_CUTSCENE;
                 GameState.cutsceneIndex = 2;
                 GameState.cutsceneFrame = 0;
                 GameState.cutsceneSlide = 0;
@@ -1241,26 +1241,26 @@ namespace Game
                         {
                             case "Cattus Prime":
                             case "Doggus Prime":
-                                GameUtil.SendTransmission(GameState.doggos ? (byte)31 : (byte)26, ProgramState.language.GetText("cattusPrimeDestroyed"));
+                                GameUtil.SendTransmission(GameState.doggos ? Constant.CONTACT_SNARF_0 : Constant.CONTACT_ORIGIN_0, ProgramState.language.GetText("cattusPrimeDestroyed"));
                                 break;
 
                             case "Beep bop":
-                                GameUtil.SendTransmission(GameState.doggos ? (byte)31 : (byte)26, ProgramState.language.GetText("beeboopsDestroyed"));
+                                GameUtil.SendTransmission(GameState.doggos ? Constant.CONTACT_SNARF_0 : Constant.CONTACT_ORIGIN_0, ProgramState.language.GetText("beeboopsDestroyed"));
                                 break;
 
                             case "Lintor Prime":
-                                GameUtil.SendTransmission(GameState.doggos ? (byte)31 : (byte)26, ProgramState.language.GetText("lintoriansDestroyed"));
+                                GameUtil.SendTransmission(GameState.doggos ? Constant.CONTACT_SNARF_0 : Constant.CONTACT_ORIGIN_0, ProgramState.language.GetText("lintoriansDestroyed"));
                                 break;
 
                             case "Grog α":
                                 GameUtil.SendTransmission(0, ProgramState.language.GetText("grogADestroyed"));
-                                if (GameState.storyPoint == 10) { InventoryUtil.Give(GameState.inventory, 237); }
+                                if (GameState.storyPoint == 10) { InventoryUtil.Give(GameState.inventory, Constant.TILE_CARGO_STATION_SEED); }
                                 GameState.storyPoint = 11;
                                 break;
 
                             case "Grog ß":
                                 GameUtil.SendTransmission(0, ProgramState.language.GetText("grogBDestroyed"));
-                                if (GameState.storyPoint == 10) { InventoryUtil.Give(GameState.inventory, 237); }
+                                if (GameState.storyPoint == 10) { InventoryUtil.Give(GameState.inventory, Constant.TILE_CARGO_STATION_SEED); }
                                 GameState.storyPoint = 12;
                                 break;
                         }
