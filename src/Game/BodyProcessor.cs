@@ -36,22 +36,22 @@ namespace Game
 
             switch (entity.type)
             {
-                case 1:
+                case Constant.ENTITY_TYPE_ROCKS:
                     GameState.transientPlayerTileX = GameState.bodyPosX + 32;
                     GameState.transientPlayerTileZ = GameState.bodyPosZ + 16;
                     break;
 
-                case 2:
+                case Constant.ENTITY_TYPE_MOON:
                     GameState.transientPlayerTileX = GameState.bodyPosX + 64 + ((GameState.flipSide) ? 64 : 0);
                     GameState.transientPlayerTileZ = GameState.bodyPosZ + 16;
                     break;
 
-                case 3:
+                case Constant.ENTITY_TYPE_PLANET:
                     GameState.transientPlayerTileX = GameState.bodyPosX + 128 + ((GameState.flipSide) ? 128 : 0);
                     GameState.transientPlayerTileZ = GameState.bodyPosZ + 32;
                     break;
 
-                case 4:
+                case Constant.ENTITY_TYPE_GAS_GIANT:
                     GameState.transientPlayerTileX = GameState.bodyPosX + 64;
                     GameState.transientPlayerTileZ = GameState.bodyPosZ + 32;
                     break;
@@ -89,7 +89,7 @@ namespace Game
 
             int startX = 0;
             int endX = entity.GetEditableWidth();
-            if (entity.type == 3 || entity.type == 2)
+            if (entity.type == Constant.ENTITY_TYPE_PLANET || entity.type == Constant.ENTITY_TYPE_MOON)
             {
                 startX = (GameState.flipSide) ? entity.GetEditableWidth() : 0;
                 endX = (GameState.flipSide) ? entity.GetWidth() : entity.GetEditableWidth();
@@ -104,7 +104,7 @@ namespace Game
                 GameState.transientReflectionOffsetZ = (int)((entity.GetEditableDepth() / 8 + GameState.bodyPosZ) * 0.2f);
                 GameState.transientReflectionTile = entity.GetGround(playerTileX + GameState.transientReflectionOffsetX, playerTileZ + GameState.transientReflectionOffsetZ);
 
-                GameState.transientAirTile = (entity.type == 7) ? (byte)0 : entity.GetAirRaw(playerTileX, playerTileZ);
+                GameState.transientAirTile = (entity.type == Constant.ENTITY_TYPE_STATION) ? (byte)0 : entity.GetAirRaw(playerTileX, playerTileZ);
 
                 switch (GameState.transientAirTile)
                 {
@@ -223,19 +223,19 @@ namespace Game
                 {
                     switch (entity.type)
                     {
-                        case 1:
+                        case Constant.ENTITY_TYPE_ROCKS:
                             ProcessMovement(entity, -64, 64, -32, 32);
                             break;
 
-                        case 2:
+                        case Constant.ENTITY_TYPE_MOON:
                             ProcessMovement(entity, -96, 32, -24, 24);
                             break;
 
-                        case 3:
+                        case Constant.ENTITY_TYPE_PLANET:
                             ProcessMovement(entity, -192, 64, -48, 48);
                             break;
 
-                        case 4:
+                        case Constant.ENTITY_TYPE_GAS_GIANT:
                             ProcessMovement(entity, -128, 128, -64, 64);
                             break;
 
@@ -254,7 +254,7 @@ namespace Game
                         if (input.iKey)
                         {
                             beeper.BeepMessage();
-                            if (entity.type == 7)
+                            if (entity.type == Constant.ENTITY_TYPE_STATION)
                             {
                                 GameState.showInfoForTile = entity.GetGround(playerTileX, playerTileZ);
                             }
@@ -272,7 +272,7 @@ namespace Game
                             }
                         }
 
-                        if (entity.type == 1 || entity.type == 2 || entity.type == 3 || entity.type == 4 || entity.type == 7)
+                        if (entity.type == Constant.ENTITY_TYPE_ROCKS || entity.type == Constant.ENTITY_TYPE_MOON || entity.type == Constant.ENTITY_TYPE_PLANET || entity.type == Constant.ENTITY_TYPE_GAS_GIANT || entity.type == Constant.ENTITY_TYPE_STATION)
                         {
                             if (GameState.inSystem != 0 || GameState.inEntity != 0)
                             {
@@ -302,7 +302,7 @@ namespace Game
                                     }
                                     else
                                     {
-                                        if (entity.type != 7)
+                                        if (entity.type != Constant.ENTITY_TYPE_STATION)
                                         {
                                             if (input.lKey)
                                             {
@@ -335,7 +335,7 @@ namespace Game
 
                         if (input.fKey)
                         {
-                            if (entity.type == 2 || entity.type == 3)
+                            if (entity.type == Constant.ENTITY_TYPE_MOON || entity.type == Constant.ENTITY_TYPE_PLANET)
                             {
                                 beeper.BeepMessage();
                                 GameState.flipSide = !GameState.flipSide;
@@ -445,7 +445,7 @@ namespace Game
 
                 int startX = 0;
                 int endX = entity.GetEditableWidth();
-                if (entity.type == 2 || entity.type == 3)
+                if (entity.type == Constant.ENTITY_TYPE_MOON || entity.type == Constant.ENTITY_TYPE_PLANET)
                 {
                     if (GameState.flipSide)
                     {
@@ -464,7 +464,7 @@ namespace Game
                         GameUtil.ModifyEntityRating(entity, 0, -150);
                     }
 
-                    if (entity.GetGroundRaw(playerTileX, playerTileZ) != 0 || (entity.type != 7 && entity.GetAirRaw(playerTileX, playerTileZ) != 0))
+                    if (entity.GetGroundRaw(playerTileX, playerTileZ) != 0 || (entity.type != Constant.ENTITY_TYPE_STATION && entity.GetAirRaw(playerTileX, playerTileZ) != 0))
                     {
                         for (int i = 0; i < 8; i++)
                         {
@@ -474,7 +474,7 @@ namespace Game
                         CheckForSpaceStationDamage(inSystem, entity);
                     }
 
-                    if (entity.type != 7)
+                    if (entity.type != Constant.ENTITY_TYPE_STATION)
                     {
                         CheckTileDestroyedRatings(entity, entity.GetAirRaw(playerTileX, playerTileZ));
                     }
@@ -486,7 +486,7 @@ namespace Game
 
         private void Mine(Entity entity)
         {
-            if (entity.type != 7)
+            if (entity.type != Constant.ENTITY_TYPE_STATION)
             {
                 beeper.BeepAcknowledge();
                 if (TileUtil.TileIsMinableOrExtractable(GameState.transientGroundTile))
@@ -506,7 +506,7 @@ namespace Game
 
         private void Collect(Entity entity, int x, int z)
         {
-            if (entity.type == 1 || entity.type == 4 || entity.type == 2 || entity.type == 3)
+            if (entity.type == Constant.ENTITY_TYPE_ROCKS || entity.type == Constant.ENTITY_TYPE_GAS_GIANT || entity.type == Constant.ENTITY_TYPE_MOON || entity.type == Constant.ENTITY_TYPE_PLANET)
             {
                 if (GameState.shipComponents[Constant.COMPONENT_TELEPOP])
                 {
@@ -533,7 +533,7 @@ namespace Game
 
                         resourceCount = 0;
 
-                        byte empty = (entity.type == 3) ? (byte)15 : (byte)0;
+                        byte empty = (entity.type == Constant.ENTITY_TYPE_PLANET) ? (byte)15 : (byte)0;
                         SearchYardForResource(entity, x, z, airTile, empty);
 
                         beeper.BeepAcknowledge();
@@ -603,7 +603,7 @@ namespace Game
         private void ProcessBuildableEntity(Entity entity, int playerTileX, int playerTileZ)
         {
             // Planet or Gas Giant or Moon or Object:
-            if (entity.type == 1 || entity.type == 2 || entity.type == 3 || entity.type == 4)
+            if (entity.type == Constant.ENTITY_TYPE_ROCKS || entity.type == Constant.ENTITY_TYPE_MOON || entity.type == Constant.ENTITY_TYPE_PLANET || entity.type == Constant.ENTITY_TYPE_GAS_GIANT)
             {
                 if (GameState.inSystem != 0 || GameState.inEntity != 0)
                 {
@@ -700,7 +700,7 @@ namespace Game
         {
             int startX = 0;
             int endX = entity.GetEditableWidth();
-            if (entity.type == 2 || entity.type == 3)
+            if (entity.type == Constant.ENTITY_TYPE_MOON || entity.type == Constant.ENTITY_TYPE_PLANET)
             {
                 if (GameState.flipSide)
                 {
@@ -737,7 +737,7 @@ namespace Game
                     else
                     {
                         // On an Object or Gas Giant, tiles that need no ground may also be built on empty space.
-                        canPlace = (entity.type == 1 || entity.type == 4) ?
+                        canPlace = (entity.type == Constant.ENTITY_TYPE_ROCKS || entity.type == Constant.ENTITY_TYPE_GAS_GIANT) ?
                             (TileUtil.RequiresGround(buildTemplate.tile)) ? GameState.transientGroundTile == 98 || GameState.transientGroundTile == 99 : GameState.transientGroundTile == 0 || GameState.transientGroundTile == 98 || GameState.transientGroundTile == 99
                             :
                             GameState.transientGroundTile == 98 || GameState.transientGroundTile == 99;
@@ -783,7 +783,7 @@ namespace Game
         {
             int startX = 0;
             int endX = entity.GetEditableWidth();
-            if (entity.type == 2 || entity.type == 3)
+            if (entity.type == Constant.ENTITY_TYPE_MOON || entity.type == Constant.ENTITY_TYPE_PLANET)
             {
                 if (GameState.flipSide)
                 {
@@ -903,7 +903,7 @@ namespace Game
                 ProgramUtil.SetMessage(ProgramState.language.GetText("collectedCollectible", ProgramState.language.GetTileName(GameState.transientAirTile)));
                 GameState.headline = ProgramState.language.GetText("eventCollectible") + entity.name;
 
-                if (entity.type != 3)
+                if (entity.type != Constant.ENTITY_TYPE_PLANET)
                 {
                     entity.SetAirRaw(playerTileX, playerTileZ, 0);
                 }
@@ -931,7 +931,7 @@ namespace Game
 
                 ProgramUtil.SetMessage(ProgramState.language.GetText("received", ProgramState.language.GetTileName(transientAirTile) + " (x" + ProgramState.messageQuantity.ToString() + ")"));
 
-                if (entity.type != 3)
+                if (entity.type != Constant.ENTITY_TYPE_PLANET)
                 {
                     entity.SetAirRaw(playerTileX, playerTileZ, 0);
                 }
@@ -959,7 +959,7 @@ namespace Game
 
                 ProgramUtil.SetMessage(ProgramState.language.GetText("received", ProgramState.language.GetTileName(tile) + " (x" + ProgramState.messageQuantity.ToString() + ")"));
 
-                if (entity.type != 3)
+                if (entity.type != Constant.ENTITY_TYPE_PLANET)
                 {
                     entity.SetGroundRaw(playerTileX, playerTileZ, 98);
                 }
@@ -1094,7 +1094,7 @@ namespace Game
         {
             if (!ProgramState.typing)
             {
-                if (entity.type == 3)
+                if (entity.type == Constant.ENTITY_TYPE_PLANET)
                 {
                     if (input.leftKey)
                     {
@@ -1430,7 +1430,7 @@ namespace Game
             {
                 if (GameState.cosmosTick == 0)
                 {
-                    if (entity.type == 1 || entity.type == 2 || entity.type == 3 || entity.type == 4)
+                    if (entity.type == Constant.ENTITY_TYPE_ROCKS || entity.type == Constant.ENTITY_TYPE_MOON || entity.type == Constant.ENTITY_TYPE_PLANET || entity.type == Constant.ENTITY_TYPE_GAS_GIANT)
                     {
                         GameUtil.UpdateFirstFreeActiveTile();
                         GameUtil.CheckEntityForActiveTiles(entity, GameState.inSystem, GameState.inEntity);
@@ -1562,7 +1562,7 @@ namespace Game
 
         private void BuildGreyOrb(Entity entity, int x, int z)
         {
-            byte emptiness = (entity.type == 3) ? (byte)15 : (byte)0;
+            byte emptiness = (entity.type == Constant.ENTITY_TYPE_PLANET) ? (byte)15 : (byte)0;
             for (int i = x; i < x + 5; i++)
             {
                 for (int j = z; j < z + 5; j++)
@@ -1575,7 +1575,7 @@ namespace Game
 
         private void ClearArea(Entity entity, int x, int z, int size)
         {
-            byte bareGround = (entity.type == 3) ? (byte)99 : (byte)98;
+            byte bareGround = (entity.type == Constant.ENTITY_TYPE_PLANET) ? (byte)99 : (byte)98;
             for (int i = x; i < x + size; i++)
             {
                 for (int j = z; j < z + size; j++)
@@ -1596,7 +1596,7 @@ namespace Game
                     {
                         if (GameState.inSystem != GameState.lintorianSystem && GameState.inSystem != GameState.beeboopSystem && GameState.inSystem != GameState.grogSystem)
                         {
-                            if (entity.type == 2 || entity.type == 3)
+                            if (entity.type == Constant.ENTITY_TYPE_MOON || entity.type == Constant.ENTITY_TYPE_PLANET)
                             {
                                 int targetX = random.Next(entity.GetWidth());
                                 int targetZ = random.Next(entity.GetEditableDepth());
@@ -1658,15 +1658,15 @@ namespace Game
             {
                 switch (entity.type)
                 {
-                    case 2:
+                    case Constant.ENTITY_TYPE_MOON:
                         GameUtil.ProcessClouds(ref GameState.moonCloudMap, 160, 40);
                         break;
 
-                    case 3:
+                    case Constant.ENTITY_TYPE_PLANET:
                         GameUtil.ProcessClouds(ref GameState.planetCloudMap, 320, 80);
                         break;
 
-                    case 4:
+                    case Constant.ENTITY_TYPE_GAS_GIANT:
                         GameUtil.ProcessClouds(ref GameState.gasGiantCloudMap, 320, 80);
                         break;
                 }
@@ -1715,7 +1715,7 @@ namespace Game
 
         private void CheckFlippers(Entity entity, Beeper beeper)
         {
-            if (entity.type == 2 || entity.type == 3)
+            if (entity.type == Constant.ENTITY_TYPE_MOON || entity.type == Constant.ENTITY_TYPE_PLANET)
             {
                 int width = entity.GetEditableWidth();
 
@@ -1745,7 +1745,7 @@ namespace Game
 
         private void CheckForSpaceStationDamage(System system, Entity entity)
         {
-            if (entity.type == 7)
+            if (entity.type == Constant.ENTITY_TYPE_STATION)
             {
                 GameState.headline = ProgramState.language.GetText("eventSpaceStationAttack") + entity.name + ProgramState.language.GetText("eventIn") + system.name + ProgramState.language.GetText("eventSystem");
                 GameState.fine += 250;
