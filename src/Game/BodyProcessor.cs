@@ -37,23 +37,23 @@ namespace Game
             switch (entity.type)
             {
                 case Constant.ENTITY_TYPE_ROCKS:
-                    GameState.transientPlayerTileX = GameState.bodyPosX + 32;
-                    GameState.transientPlayerTileZ = GameState.bodyPosZ + 16;
+                    GameState.transientPlayerTileX = GameState.bodyPosX + Constant.ROCK_MID_X;
+                    GameState.transientPlayerTileZ = GameState.bodyPosZ + Constant.ROCK_MID_Z;
                     break;
 
                 case Constant.ENTITY_TYPE_MOON:
-                    GameState.transientPlayerTileX = GameState.bodyPosX + 64 + ((GameState.flipSide) ? 64 : 0);
-                    GameState.transientPlayerTileZ = GameState.bodyPosZ + 16;
+                    GameState.transientPlayerTileX = GameState.bodyPosX + Constant.ICE_MID_X + ((GameState.flipSide) ? 64 : 0);
+                    GameState.transientPlayerTileZ = GameState.bodyPosZ + Constant.ICE_MID_Z;
                     break;
 
                 case Constant.ENTITY_TYPE_PLANET:
-                    GameState.transientPlayerTileX = GameState.bodyPosX + 128 + ((GameState.flipSide) ? 128 : 0);
-                    GameState.transientPlayerTileZ = GameState.bodyPosZ + 32;
+                    GameState.transientPlayerTileX = GameState.bodyPosX + Constant.CLASSM_MID_X + ((GameState.flipSide) ? 128 : 0);
+                    GameState.transientPlayerTileZ = GameState.bodyPosZ + Constant.CLASSM_MID_Z;
                     break;
 
                 case Constant.ENTITY_TYPE_GAS_GIANT:
-                    GameState.transientPlayerTileX = GameState.bodyPosX + 64;
-                    GameState.transientPlayerTileZ = GameState.bodyPosZ + 32;
+                    GameState.transientPlayerTileX = GameState.bodyPosX + Constant.VOLCANIC_MID_X;
+                    GameState.transientPlayerTileZ = GameState.bodyPosZ + Constant.VOLCANIC_MID_Z;
                     break;
 
                 // Space Station and unknown
