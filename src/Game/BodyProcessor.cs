@@ -219,7 +219,7 @@ namespace Game
         {
             if (GameState.mineTick == 0)
             {
-                if (GameState.perspective == 0)
+                if (GameState.perspective == Constant.PERSPECTIVE_OVERVIEW)
                 {
                     switch (entity.type)
                     {

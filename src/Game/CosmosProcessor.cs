@@ -56,7 +56,7 @@ namespace Game
 
         private void ProcessMovementControls(System inSystem)
         {
-            if (GameState.perspective == 0 && !ProgramState.typing && GameState.systemAvailable)
+            if (GameState.perspective == Constant.PERSPECTIVE_OVERVIEW && !ProgramState.typing && GameState.systemAvailable)
             {
                 if (ActionUtil.CanPerform(1))
                 {
@@ -175,7 +175,7 @@ namespace Game
 
         private void ProcessPanningControls()
         {
-            if (GameState.perspective == 0 && !ProgramState.typing)
+            if (GameState.perspective == Constant.PERSPECTIVE_OVERVIEW && !ProgramState.typing)
             {
                 if (this.input.upKey || this.input.wKey)
                 {
@@ -215,7 +215,7 @@ namespace Game
 
         private void ProcessSystemControls(System inSystem)
         {
-            if (GameState.perspective == 0 && !ProgramState.keyLock)
+            if (GameState.perspective == Constant.PERSPECTIVE_OVERVIEW && !ProgramState.keyLock)
             {
                 if (this.input.iKey && GameState.systemAvailable)
                 {

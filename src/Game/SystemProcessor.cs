@@ -61,7 +61,7 @@ namespace Game
 
         private void ProcessControls(System inSystem)
         {
-            if (GameState.perspective == 0)
+            if (GameState.perspective == Constant.PERSPECTIVE_OVERVIEW)
             {
                 if (!ProgramState.typing)
                 {
