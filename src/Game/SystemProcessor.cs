@@ -207,14 +207,14 @@ namespace Game
             {
                 switch (entity.type)
                 {
-                    case 6:
+                    case Constant.ENTITY_TYPE_SHIP:
                         GameUtil.Transition(GameState.location, 1, 13);
                         break;
-                    case 5:
-                    case 8:
-                    case 9:
-                    case 10:
-                    case 11:
+                    case Constant.ENTITY_TYPE_MATERIAL:
+                    case Constant.ENTITY_TYPE_WHALE:
+                    case Constant.ENTITY_TYPE_WORM:
+                    case Constant.ENTITY_TYPE_HEART:
+                    case Constant.ENTITY_TYPE_HUSK:
                         GameUtil.Transition(GameState.location, 1, 13);
 
                         if (currentTransmission != null)
@@ -257,7 +257,7 @@ namespace Game
 
                         if (!GameState.hasFoundSanctuary)
                         {
-                            if (entity.type == 1 && entity.name.Equals(ProgramState.language.GetText("rocks") + " X"))
+                            if (entity.type == Constant.ENTITY_TYPE_ROCKS && entity.name.Equals(ProgramState.language.GetText("rocks") + " X"))
                             {
                                 GameUtil.SendTransmission(
                                     (byte)(GameState.doggos ? 27 : 0),
@@ -511,7 +511,7 @@ namespace Game
                     {
                         if (entity != null)
                         {
-                            if (entity.type == 6)
+                            if (entity.type == Constant.ENTITY_TYPE_SHIP)
                             {
                                 if (entity.target == null)
                                 {
@@ -606,7 +606,7 @@ namespace Game
                         int index = this.random.Next(inSystem.entities.Length);
                         Entity entity = inSystem.entities[index];
 
-                        if (entity != null && entity.type != 6)
+                        if (entity != null && entity.type != Constant.ENTITY_TYPE_SHIP)
                         {
                             ParticleUtil.EmitGravityParticle(
                                 entity.x, entity.z,
@@ -700,7 +700,7 @@ namespace Game
                 {
                     if (entity != null)
                     {
-                        if (entity.type == 6)
+                        if (entity.type == Constant.ENTITY_TYPE_SHIP)
                         {
                             entity.distance = entity.x;
                             entity.angle = entity.z;
