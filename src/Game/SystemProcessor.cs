@@ -193,7 +193,7 @@ namespace Game
             {
                 GameUtil.SendTransmission(
                     (byte)(GameState.doggos ? 27 : 0),
-                    ProgramState.language.GetText("petroopUsage", ProgramState.language.GetTileName(138))
+                    ProgramState.language.GetText("petroopUsage", ProgramState.language.GetTileName(Constant.TILE_FUEL))
                 );
             }
         }
@@ -231,7 +231,7 @@ namespace Game
                     default:
                         ParticleUtil.ClearParticles();
 
-                        GameUtil.Transition(2, GameState.perspective);
+                        GameUtil.Transition(Constant.LOCATION_BODY, GameState.perspective);
 
                         GameState.bodyPosX = entity.lastPlayerX;
                         GameState.bodyPosZ = entity.lastPlayerZ;
