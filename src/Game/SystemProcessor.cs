@@ -242,7 +242,7 @@ namespace Game
                         GameState.lastSystem = GameState.inSystem;
                         GameState.lastEntity = GameState.inEntity;
 
-                        if (GameState.storyPoint == 8)
+                        if (GameState.storyPoint == Constant.STORY_GROG_SEARCHING_FOR_HOME)
                         {
                             if (entity.name.Equals("Grog α") || entity.name.Equals("Grog ß"))
                             {
