@@ -146,7 +146,7 @@ namespace Game {
             byte groundTile = entity.GetGroundRaw(activeTile.X, activeTile.Z);
             byte airTile = entity.GetAirRaw(activeTile.X, activeTile.Z);
             if (TileUtil.AirTileTypeIsActive(airTile)) {
-              ProcessTile(entity, groundTile, airTile, activeTile.X, activeTile.Z, (entity.type == 3) ? (byte) 15 : (byte) 0, (system.type != 1 && system.type != 7 && system.type != 3), i);
+              ProcessTile(entity, groundTile, airTile, activeTile.X, activeTile.Z, (entity.type == Constant.ENTITY_TYPE_PLANET) ? (byte) 15 : (byte) 0, (system.type != 1 && system.type != 7 && system.type != 3), i);
             }
             else {
               TileUtil.ClearActiveTile(i);
@@ -297,10 +297,10 @@ namespace Game {
               case 192:
               case 196:
                 switch (entity.type) {
-                  case 2:
+                  case Constant.ENTITY_TYPE_MOON:
                     entity.SetGroundRaw(x, z, 98);
                     break;
-                  case 3:
+                  case Constant.ENTITY_TYPE_PLANET:
                     entity.SetGroundRaw(x, z, 99);
                     break;
                   default:
@@ -533,7 +533,7 @@ namespace Game {
             GameState.pickedFromX = x + random.Next(5) - 2;
             GameState.pickedFromZ = z + random.Next(5) - 2;
             if (entity.GetAir(GameState.pickedFromX, GameState.pickedFromZ) == 204) {
-              GameState.pickedTileResult = (entity.type == 3) ? (short) 15 : (short) 0;
+              GameState.pickedTileResult = (entity.type == Constant.ENTITY_TYPE_PLANET) ? (short) 15 : (short) 0;
               GameState.pickedResource = 128;
             }
           }
