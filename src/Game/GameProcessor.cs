@@ -533,7 +533,7 @@ namespace Game {
             GameState.pickedFromX = x + random.Next(5) - 2;
             GameState.pickedFromZ = z + random.Next(5) - 2;
             if (entity.GetAir(GameState.pickedFromX, GameState.pickedFromZ) == 204) {
-              GameState.pickedTileResult = (entity.type == Constant.ENTITY_TYPE_PLANET) ? (short) 15 : (short) 0;
+              GameState.pickedTileResult = (entity.type == Constant.ENTITY_TYPE_PLANET) ? 15 : 0;
               GameState.pickedResource = 128;
             }
           }
