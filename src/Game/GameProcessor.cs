@@ -65,7 +65,7 @@ namespace Game {
     private void ProcessGeneral() {
       if (!ProgramState.keyLock) {
         if (input.escapeKey || input.qKey) {
-          Save(4);
+          Save(Constant.MODE_MENU);
         }
       }
       storyProcessor.Process();
@@ -86,12 +86,12 @@ namespace Game {
         }
       }
       if (input.f5Key) {
-        Save(5);
+        Save(Constant.MODE_GAME);
       }
     }
     private void Save(byte transitionToMode) {
-      ProgramState.mode = 1;
-      ProgramState.menuMode = 0;
+      ProgramState.mode = Constant.MODE_SAVING;
+      ProgramState.menuMode = Constant.MENU_MAIN;
       GameState.highlightedCosmos = 0;
       ProgramState.savingTick = ProgramState.isWindows ? (short) 15 : (short) 40;
       ProgramUtil.SetMessage(null);
