@@ -57,14 +57,14 @@ namespace Game {
 
         public void Converse(System system, Entity entity) {
             bool isPort = GameUtil.IsEntityPiratePort(system, entity);
-            int isRecruit = random.Next(28);
+            int patronConversation = random.Next(28);
             /* Generic Conversation */
-            byte conversationValue = (byte)random.Next(16);
-            if (isRecruit == 0) {
-                conversationValue = 4;
+            byte patronFrame = (byte)random.Next(16);
+            if (patronConversation == 0) {
+                patronFrame = 4;
             }
             /* Chance to Recruit */
-            if ((isRecruit != 0) && (random.Next(5) == 0)) {
+            if ((patronConversation != 0) && (random.Next(5) == 0)) {
                 switch (random.Next(3)) {
                     case 0: GameState.conversationRecruitSpecies = 2; break;
                     case 1: GameState.conversationRecruitSpecies = 3; break;
@@ -91,10 +91,10 @@ namespace Game {
                 );
                 GameState.conversationCanBeRecruited = true;
             } else {
-                if (GameState.doggos && conversationValue >= 0 && conversationValue <= 3) {
-                    conversationValue += 27;
+                if (GameState.doggos && patronFrame >= 0 && patronFrame <= 3) {
+                    patronFrame += 27;
                 }
-                GameState.conversation = new Transmission(conversationValue, -1, -1, -1, -1, ProgramState.language.GetText("patronConversation" + isRecruit)); // patronConversation0-n
+                GameState.conversation = new Transmission(patronFrame, -1, -1, -1, -1, ProgramState.language.GetText("patronConversation" + patronConversation)); // patronConversation0-n
                 GameState.conversationCanBeRecruited = false;
             }
         }
