@@ -224,7 +224,7 @@ namespace Game {
                     if (InventoryUtil.GetAmount(GameState.inventory, (byte)GameState.currentMenu[GameState.menuChoice].ItemId) > amount) {
                         GameState.chits -= price;
                     }
-                    if (GameState.room == 8) {
+                    if (GameState.room == Constant.ROOM_PIRATE_PORT) {
                         GameState.headline = ProgramState.language.GetText("eventPirate") + entity.name;
                         return;
                     }
@@ -241,7 +241,7 @@ namespace Game {
                 if (InventoryUtil.Contains(GameState.inventory, (byte)GameState.currentMenu[GameState.menuChoice].ItemId)) {
                     GameState.chits += GameUtil.AdjustSellPrice(GameState.currentMenu[GameState.menuChoice].SellPrice, GameState.inEntity);
                     InventoryUtil.Take(GameState.inventory, (byte)GameState.currentMenu[GameState.menuChoice].ItemId);
-                    if (GameState.room == 8) {
+                    if (GameState.room == Constant.ROOM_PIRATE_PORT) {
                         GameState.headline = ProgramState.language.GetText("eventPirate") + entity.name;
                         return;
                     }
@@ -253,7 +253,7 @@ namespace Game {
 
         void Leave() {
             GameState.menuChoice = 0;
-            GameState.room = 5;
+            GameState.room = Constant.ROOM_SHIP_STARGAZE;
         }
     }
 }
