@@ -102,9 +102,9 @@ namespace Game {
         void ProposeJob(Entity entity) {
             int jobOptionIndex = (GameState.inSystem + GameState.inEntity + entity.varC) % Constant.WORK_OPTIONS.GetLength(0);
             byte jobTile = (byte)Constant.WORK_OPTIONS[jobOptionIndex, 0];
-            short jobAmount = (short)Constant.WORK_OPTIONS[jobOptionIndex, 1];
+            short jobAmount = Constant.WORK_OPTIONS[jobOptionIndex, 1];
             byte jobSpecies = (byte)Constant.WORK_OPTIONS[jobOptionIndex, 2];
-            short jobReward = (short)Constant.WORK_OPTIONS[jobOptionIndex, 3];
+            short jobReward = Constant.WORK_OPTIONS[jobOptionIndex, 3];
             byte jobType = (byte)Constant.WORK_OPTIONS[jobOptionIndex, 4];
             byte displaySpecies = GameUtil.GetRandomFrame(jobSpecies);
             string workConversation;
@@ -145,11 +145,11 @@ namespace Game {
         void HandleJobConversation(Entity entity) {
             if (input.hKey) {
                 byte jobTile = (byte)Constant.WORK_OPTIONS[GameState.jobIndex, 0];
-                short jobAmount = (short)Constant.WORK_OPTIONS[GameState.jobIndex, 1];
+                short jobAmount = Constant.WORK_OPTIONS[GameState.jobIndex, 1];
                 if (InventoryUtil.GetAmount(GameState.inventory, jobTile) >= jobAmount) {
                     beeper.BeepAcknowledge();
                     InventoryUtil.Take(GameState.inventory, jobTile, jobAmount);
-                    GameState.chits += (short)Constant.WORK_OPTIONS[GameState.jobIndex, 3];
+                    GameState.chits += Constant.WORK_OPTIONS[GameState.jobIndex, 3];
                     byte ratingTarget = (byte)Constant.WORK_OPTIONS[GameState.jobIndex, 4];
                     GameUtil.ModifyEntityRating(entity, ratingTarget, 50);
                     entity.varC += 1;
