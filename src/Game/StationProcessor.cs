@@ -661,7 +661,7 @@ namespace Game
             }
             else
             {
-                GameState.conversation = new Transmission((byte) species, -1, -1, -1, -1, ProgramState.language.GetText("patronConversation" + talk));
+                GameState.conversation = new Transmission(species, -1, -1, -1, -1, ProgramState.language.GetText("patronConversation" + talk));
                 GameState.conversationCanBeRecruited = false;
             }
         }
