@@ -274,7 +274,7 @@ namespace Game
 
                         if (entity.type == Constant.ENTITY_TYPE_ROCKS || entity.type == Constant.ENTITY_TYPE_MOON || entity.type == Constant.ENTITY_TYPE_PLANET || entity.type == Constant.ENTITY_TYPE_GAS_GIANT || entity.type == Constant.ENTITY_TYPE_STATION)
                         {
-                            if (GameState.inSystem != 0 || GameState.inEntity != 0)
+                            if (GameState.inSystem != Constant.LOCATION_ORIGIN || GameState.inEntity != Constant.LOCATION_ORIGIN)
                             {
                                 if (GameState.inSystem != GameState.lintorianSystem && GameState.inSystem != GameState.beeboopSystem && GameState.inSystem != GameState.grogSystem)
                                 {
@@ -605,7 +605,7 @@ namespace Game
             // Planet or Gas Giant or Moon or Object:
             if (entity.type == Constant.ENTITY_TYPE_ROCKS || entity.type == Constant.ENTITY_TYPE_MOON || entity.type == Constant.ENTITY_TYPE_PLANET || entity.type == Constant.ENTITY_TYPE_GAS_GIANT)
             {
-                if (GameState.inSystem != 0 || GameState.inEntity != 0)
+                if (GameState.inSystem != Constant.LOCATION_ORIGIN || GameState.inEntity != Constant.LOCATION_ORIGIN)
                 {
                     if (GameState.inSystem != GameState.lintorianSystem && GameState.inSystem != GameState.beeboopSystem && GameState.inSystem != GameState.grogSystem)
                     {
@@ -1592,7 +1592,7 @@ namespace Game
             {
                 if (GameState.inEntity % 3 == 0)
                 {
-                    if (GameState.inSystem != 0 || GameState.inEntity != 0)
+                    if (GameState.inSystem != Constant.LOCATION_ORIGIN || GameState.inEntity != Constant.LOCATION_ORIGIN)
                     {
                         if (GameState.inSystem != GameState.lintorianSystem && GameState.inSystem != GameState.beeboopSystem && GameState.inSystem != GameState.grogSystem)
                         {
