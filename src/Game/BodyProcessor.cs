@@ -895,7 +895,7 @@ namespace Game
                 beeper.BeepError();
                 ProgramUtil.SetWarning(ProgramState.language.GetText("damagedMisuseTelepopper"));
             }
-            else if (GameState.transientAirTile >= 240)
+            else if (GameState.transientAirTile >= Constant.TILE_COLLECTIBLES_START)
             {
                 beeper.BeepAcknowledge();
                 AttributeUtil.Add(GameState.collectibles, GameState.transientAirTile);
