@@ -14,7 +14,7 @@ class Graphics2D
         screen = new ColouredChar[ProgramState.screenWidth, ProgramState.screenHeight];
         GameState.bufferedIntroImage = new short[ProgramState.screenWidth, ProgramState.doubleScreenY];
         GameState.fadeImage = new short[ProgramState.midScreenX, ProgramState.screenHeight];
-        GameState.databaseFadeImage = new bool[56 + 3, 12 + 2];
+        GameState.databaseFadeImage = new bool[Constant.DATABASE_FADE_IMAGE_WIDTH, Constant.DATABASE_FADE_IMAGE_DEPTH];
         //initialise values
         for (int i = 0; i < ProgramState.midScreenX; i++)
         {
@@ -31,9 +31,9 @@ class Graphics2D
     /// </summary>
     public static void RefreshDatabaseFade()
     {
-        for (int i = 0; i < 56 + 3; i++)
+        for (int i = 0; i < Constant.DATABASE_FADE_IMAGE_WIDTH; i++)
         {
-            for (int j = 0; j < 12 + 2; j++)
+            for (int j = 0; j < Constant.DATABASE_FADE_IMAGE_DEPTH; j++)
             {
                 GameState.databaseFadeImage[i, j] = true;
             }
