@@ -477,14 +477,14 @@ class Graphics2D
     /// </summary>
     public static void DrawBox(short colour, int xStart, int yStart, int xEnd, int yEnd)
     {
-        for (int y = xStart; y < xEnd; y++)
+        for (int x = xStart; x < xEnd; x++)
         {
-            for (int x = yStart; x < yEnd; x++)
+            for (int y = yStart; y < yEnd; y++)
             {
-                if (y >= 0 && y < ProgramState.screenWidth && x >= 0 && x < ProgramState.screenHeight)
+                if (x >= 0 && x < ProgramState.screenWidth && y >= 0 && y < ProgramState.screenHeight)
                 {
-                    screen[y, x].Character = ' ';
-                    screen[y, x].BackColour = colour;
+                    screen[x, y].Character = ' ';
+                    screen[x, y].BackColour = colour;
                 }
             }
         }
@@ -495,22 +495,22 @@ class Graphics2D
     /// </summary>
     public static void DrawRoundedBox(short colour, int xStart, int yStart, int xEnd, int yEnd)
     {
-        for (int y = xStart; y < xEnd; y++)
+        for (int x = xStart; x < xEnd; x++)
         {
-            for (int x = yStart; x < yEnd; x++)
+            for (int y = yStart; y < yEnd; y++)
             {
-                if ((y == xStart && x == yStart) || (y == xEnd - 1 && x == yStart))
+                if ((x == xStart && y == yStart) || (x == xEnd - 1 && y == yStart))
                 {
-                    DrawCharacter(colour, '▄', y, x);
+                    DrawCharacter(colour, '▄', x, y);
                 }
-                else if ((y == xStart && x == yEnd - 1) || (y == xEnd - 1 && x == yEnd - 1))
+                else if ((x == xStart && y == yEnd - 1) || (x == xEnd - 1 && y == yEnd - 1))
                 {
-                    DrawCharacter(colour, '▀', y, x);
+                    DrawCharacter(colour, '▀', x, y);
                 }
-                else if (y >= 0 && y < ProgramState.screenWidth && x >= 0 && x < ProgramState.screenHeight)
+                else if (x >= 0 && x < ProgramState.screenWidth && y >= 0 && y < ProgramState.screenHeight)
                 {
-                    screen[y, x].Character = ' ';
-                    screen[y, x].BackColour = colour;
+                    screen[x, y].Character = ' ';
+                    screen[x, y].BackColour = colour;
                 }
             }
         }
