@@ -570,14 +570,14 @@ namespace Game
 						short ceilingTileValue = GameState.ceiling3dTiles[textureMapY, textureMapX];
 
 						if (!GetDitherState(screenX + (int)((GameState.camera3dX + GameState.camera3dZ + GameState.camera3dAngleY) % Constant.TWO), screenHeight - screenY * Constant.TWO, fogRange)) {
-							if (floorTileValue > (short)0) {
+							if (floorTileValue > 0) {
 								SetPixel(0, screenX, screenY + midScreenY);
 							}
-							if (ceilingTileValue > (short)0) {
+							if (ceilingTileValue > 0) {
 								SetPixel(0, screenX, midScreenY - screenY);
 							}
 						} else {
-							if (floorTileValue > (short)0) {
+							if (floorTileValue > 0) {
 								double subTileX = tileX % 8.0 / 8.0;
 								double subTileY = tileY % 8.0 / 8.0;
 								Texture floorTexture = Resource.floorTextures[floorTileValue];
@@ -594,7 +594,7 @@ namespace Game
 								}
 								SetPixel(floorTexture.bitmap[textureX, textureY], screenX, screenY + midScreenY);
 							}
-							if (ceilingTileValue > (short)0) {
+							if (ceilingTileValue > 0) {
 								double subTileX = tileX % 8.0 / 8.0;
 								double subTileY = tileY % 8.0 / 8.0;
 								Texture ceilingTexture = Resource.ceilingTextures[ceilingTileValue];
