@@ -43,11 +43,11 @@ namespace Game
 				foreach (Node3D node in geometry.nodes) {
 					if (node != null) {
 						double x = node.x * 4.0;
-						double y = node.z * 4.0;
-						node.angleToNode = AngleTo3D(new Coordinates3D(x, y));
+						double z = node.z * 4.0;
+						node.angleToNode = AngleTo3D(new Coordinates3D(x, z));
 						node.horizontalScale = Math.Sin((180.0 + node.angleToNode) * Constant.DEGREES_TO_RADIANS);
-						double denominator = Math.Sqrt((GameState.camera3dX - x) * (GameState.camera3dX - x) + (GameState.camera3dZ - y) * (GameState.camera3dZ - y));
-						node.distance = denominator * Math.Cos(node.horizontalScale);
+						double cameraDistance = Math.Sqrt((GameState.camera3dX - x) * (GameState.camera3dX - x) + (GameState.camera3dZ - z) * (GameState.camera3dZ - z));
+						node.distance = cameraDistance * Math.Cos(node.horizontalScale);
 					}
 
 					counter++;
