@@ -71,8 +71,8 @@ namespace Game {
             float vx = (random.Next(20) - 10) / 40f;
             float vz = (random.Next(20) - 10) / 40f;
             for (int i = radius; i >= -radius; i--) {
-                int x = (int)(Math.Cos(angle * 0.017453292519943295) * i);
-                int z = (int)(Math.Sin(angle * 0.017453292519943295) * i * 0.5f);
+                int x = (int)(Math.Cos(angle * Constant.DEGREES_TO_RADIANS) * i);
+                int z = (int)(Math.Sin(angle * Constant.DEGREES_TO_RADIANS) * i * 0.5f);
                 EmitGravityParticle(x, z, vx, vz, ticks, type);
             }
         }

@@ -576,8 +576,8 @@ namespace Game {
         public static void GenerateSanctuaryCloud(Entity entity, int x, int z) {
             for (int angle = 0; angle < 360; angle++) {
                 for (int radius = 1; radius < 6; radius++) {
-                    int tileX = (int)(x + Math.Cos(angle * 0.017453292519943295) * radius);
-                    int tileZ = (int)(z + Math.Sin(angle * 0.017453292519943295) * radius);
+                    int tileX = (int)(x + Math.Cos(angle * Constant.DEGREES_TO_RADIANS) * radius);
+                    int tileZ = (int)(z + Math.Sin(angle * Constant.DEGREES_TO_RADIANS) * radius);
                     if (tileX >= 0 && tileX < 63 && tileZ >= 0 && tileZ < 31) {
                         if (entity.GetAir(tileX, tileZ) == 16) {
                             entity.SetAir(tileX, tileZ, 0);
