@@ -17,7 +17,7 @@ namespace Game {
             GameState.checkForSuperStructureX = tileX;
             GameState.checkForSuperStructureZ = tileZ;
             byte groundTile = entity.GetGroundRaw(tileX, tileZ);
-            if (entity.type == 7) {
+            if (entity.type == Constant.ENTITY_TYPE_STATION) {
                 if (giveResourcesToPlayer && IsCargo(groundTile)) {
                     InventoryUtil.Give(GameState.inventory, groundTile);
                     if (ProgramState.lastMessageResource == groundTile) {
@@ -35,7 +35,7 @@ namespace Game {
             byte airTile = entity.GetAirRaw(tileX, tileZ);
             if (TileIsPassable(airTile) && airTile != 239) {
                 switch (entity.type) {
-                    case 2:
+                    case Constant.ENTITY_TYPE_MOON:
                         if (!TileIsPassable(groundTile)) {
                             if (giveResourcesToPlayer && IsCargo(groundTile)) {
                                 InventoryUtil.Give(GameState.inventory, groundTile);
@@ -51,7 +51,7 @@ namespace Game {
                             AddTile(entity, tileX, tileZ, 98);
                         }
                         break;
-                    case 3:
+                    case Constant.ENTITY_TYPE_PLANET:
                         if (!TileIsPassable(groundTile)) {
                             if (giveResourcesToPlayer && IsCargo(groundTile)) {
                                 InventoryUtil.Give(GameState.inventory, groundTile);
@@ -96,7 +96,7 @@ namespace Game {
                     ProgramState.lastMessageResource = airTile;
                     ProgramUtil.SetMessage(ProgramState.language.GetText("received", ProgramState.language.GetTileName(airTile) + " (x" + ProgramState.messageQuantity + ")"));
                 }
-                if (entity.type != 3) {
+                if (entity.type != Constant.ENTITY_TYPE_PLANET) {
                     if (airTile == 113 || airTile == 87) {
                         entity.SetGroundRaw(tileX, tileZ, 98);
                     }
