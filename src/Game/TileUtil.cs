@@ -82,7 +82,7 @@ namespace Game {
                         AddTile(entity, tileX, tileZ, 0);
                         break;
                 }
-            } else if (airTile >= 240) {
+            } else if (airTile >= Constant.TILE_COLLECTIBLES_START) {
                 ProgramUtil.SetMessage(ProgramState.language.GetText("collectibleWarning"));
             } else {
                 if (giveResourcesToPlayer && IsCargo(airTile)) {
