@@ -123,32 +123,32 @@ namespace Game
             bool hasFruit = false;
             for (byte i = 0; i < 16; i++)
             {
-                if (AttributeUtil.Contains(GameState.collectibles, (byte)(i + 240)))
+                if (AttributeUtil.Contains(GameState.collectibles, (byte)(i + Constant.TILE_COLLECTIBLES_START)))
                 {
                     hasFruit = true;
                     if (i < 3)
                     {
-                        Resource.wallTextures[40].DrawOn(Resource.items[i + 240], i % 3 * 11, 14);
+                        Resource.wallTextures[40].DrawOn(Resource.items[i + Constant.TILE_COLLECTIBLES_START], i % 3 * 11, 14);
                     }
                     else if (i < 6)
                     {
-                        Resource.wallTextures[41].DrawOn(Resource.items[i + 240], i % 3 * 11, 14);
+                        Resource.wallTextures[41].DrawOn(Resource.items[i + Constant.TILE_COLLECTIBLES_START], i % 3 * 11, 14);
                     }
                     else if (i < 9)
                     {
-                        Resource.wallTextures[42].DrawOn(Resource.items[i + 240], i % 3 * 11, 14);
+                        Resource.wallTextures[42].DrawOn(Resource.items[i + Constant.TILE_COLLECTIBLES_START], i % 3 * 11, 14);
                     }
                     else if (i < 12)
                     {
-                        Resource.wallTextures[40].DrawOn(Resource.items[i + 240], i % 3 * 11, 0);
+                        Resource.wallTextures[40].DrawOn(Resource.items[i + Constant.TILE_COLLECTIBLES_START], i % 3 * 11, 0);
                     }
                     else if (i < 15)
                     {
-                        Resource.wallTextures[41].DrawOn(Resource.items[i + 240], i % 3 * 11, 0);
+                        Resource.wallTextures[41].DrawOn(Resource.items[i + Constant.TILE_COLLECTIBLES_START], i % 3 * 11, 0);
                     }
                     else
                     {
-                        Resource.wallTextures[42].DrawOn(Resource.items[i + 240], i % 3 * 11, 0);
+                        Resource.wallTextures[42].DrawOn(Resource.items[i + Constant.TILE_COLLECTIBLES_START], i % 3 * 11, 0);
                     }
                 }
             }
