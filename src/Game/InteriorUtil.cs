@@ -67,7 +67,7 @@ namespace Game
                     int z = GameState.spaceStationMap.nodes[f.nodeIndexA].tileZ;
                     if (x >= 13 && z >= 36 && x <= 21 && z <= 40)
                     {
-                        int texture = x switch
+                        f.textureIndex = x switch
                         {
                             15 => GetCargoTexture(GameState.inventory[5 + (z - 36), 0]),
                             16 => GetCargoTexture(GameState.inventory[10 + (z - 36), 0]),
@@ -76,7 +76,6 @@ namespace Game
                             21 => GetCargoTexture(GameState.inventory[25 + (z - 36), 0]),
                             _ => GetCargoTexture(GameState.inventory[z - 36, 0])
                         };
-                        f.textureIndex = texture;
                     }
                 }
             }
