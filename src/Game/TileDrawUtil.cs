@@ -156,7 +156,7 @@ namespace Game {
 				Graphics2D.DrawCharacter(airForeground, airCharacter, drawX, drawY);
 			} else if (airBackground == 18) {
 				if (ProgramState.flash) {
-					Graphics2D.DrawCharacter(airForeground, (short)4, airCharacter, drawX, drawY);
+					Graphics2D.DrawCharacter(airForeground, 4, airCharacter, drawX, drawY);
 				} else {
 					Graphics2D.DrawCharacter(airForeground, airCharacter, drawX, drawY);
 				}
