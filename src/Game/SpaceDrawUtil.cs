@@ -246,8 +246,8 @@ namespace Game {
             if (entity != null) {
                 distance = (entity.x * entity.x) + (entity.z * entity.z * 4);
                 planetOffsetX = (int)(((360 - entity.angle + GameState.camera3dAngleY + 135.0) / 360.0) * ProgramState.screenWidth * 4.0);
-                if (GameState.perspective != 0 || GameState.location != 2) {
-                    if (ProgramState.mode != 4) {
+                if (GameState.perspective != Constant.PERSPECTIVE_OVERVIEW || GameState.location != Constant.LOCATION_BODY) {
+                    if (ProgramState.mode != Constant.MODE_MENU) {
                         planetOffsetY = -(int)(ProgramState.halfMidScreenY + GameState.camera3dAngleX);
                     }
                 }
