@@ -11,70 +11,70 @@ namespace Game {
                     switch (colour) {
                         case "0,0,0;": // black
                         case "12,12,12;": // black
-                            tileRow += (short) 0 + ",";
+                            tileRow += 0 + ",";
                             break;
                         case "0,0,255;": // blue
                         case "0,55,218;": // blue
-                            tileRow += (short) 1 + ",";
+                            tileRow += 1 + ",";
                             break;
                         case "0,128,0;": // green
                         case "19,161,14;": // green
-                            tileRow += (short) 2 + ",";
+                            tileRow += 2 + ",";
                             break;
                         case "0,128,128;": // cyan
                         case "58,150,221;": // cyan
-                            tileRow += (short) 3 + ",";
+                            tileRow += 3 + ",";
                             break;
                         case "255,0,0;": // red
                         case "197,15,31;": // red
-                            tileRow += (short) 4 + ",";
+                            tileRow += 4 + ",";
                             break;
                         case "128,0,128;": // magenta
                         case "136,23,152;": // magenta
-                            tileRow += (short) 5 + ",";
+                            tileRow += 5 + ",";
                             break;
                         case "128,128,0;": // brown
                         case "193,156,0;": // brown
-                            tileRow += (short) 6 + ",";
+                            tileRow += 6 + ",";
                             break;
                         case "192,192,192;": // white
                         case "204,204,204;": // white
-                            tileRow += (short) 7 + ",";
+                            tileRow += 7 + ",";
                             break;
                         case "128,128,128;": // grey
                         case "118,118,118;": // grey
-                            tileRow += (short) 8 + ",";
+                            tileRow += 8 + ",";
                             break;
                         case "0,128,255;": // bright blue
                         case "59,120,255;": // bright blue
-                            tileRow += (short) 9 + ",";
+                            tileRow += 9 + ",";
                             break;
                         case "0,255,0;": // bright green
                         case "22,198,12;": // bright green
-                            tileRow += (short) 10 + ",";
+                            tileRow += 10 + ",";
                             break;
                         case "0,255,255;": // bright cyan
                         case "97,214,214;": // bright cyan
-                            tileRow += (short) 11 + ",";
+                            tileRow += 11 + ",";
                             break;
                         case "255,0,128;": // light red
                         case "231,72,86;": // light red
-                            tileRow += (short) 12 + ",";
+                            tileRow += 12 + ",";
                             break;
                         case "255,0,255;": // bright magenta
                         case "180,0,158;": // bright magenta
-                            tileRow += (short) 13 + ",";
+                            tileRow += 13 + ",";
                             break;
                         case "255,255,128;": // yellow
                         case "249,241,165;": // yellow
-                            tileRow += (short) 14 + ",";
+                            tileRow += 14 + ",";
                             break;
                         case "255,255,255;": // bright white
                         case "242,242,242;": // bright white
-                            tileRow += (short) 15 + ",";
+                            tileRow += 15 + ",";
                             break;
                         default: // black
-                            tileRow += (short) 0 + ",";
+                            tileRow += 0 + ",";
                             break;
                     }
                 }
