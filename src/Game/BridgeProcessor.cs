@@ -19,7 +19,7 @@ namespace Game
 
         public void Process()
         {
-            long x = ProgramUtil.GetMillis();
+            long time = ProgramUtil.GetMillis();
             if (!ProgramState.keyLock && !ProgramState.typing)
             {
                 ProcessGeneralControls();
@@ -36,11 +36,11 @@ namespace Game
                     }
                 }
             }
-            if (GameState.lastBridgeMessageTime > -1 && x >= GameState.lastBridgeMessageTime + 30000)
+            if (GameState.lastBridgeMessageTime > -1 && time >= GameState.lastBridgeMessageTime + 30000)
             {
                 GameUtil.ResetBridge();
             }
-            ProcessEncounterTimer(x);
+            ProcessEncounterTimer(time);
         }
 
         private void ProcessGeneralControls()
