@@ -437,15 +437,15 @@ namespace Game
                     {
                         for (int j = 0; j < 4; j++)
                         {
-                            int num = random.Next(100);
-                            byte num2 = 0;
+                            int roll = random.Next(100);
+                            byte lowerBound = 0;
                             for (int k = 0; k < Constant.MATERIAL_LOOT_TABLE.GetLength(0); k++)
                             {
-                                if (num >= (int)num2 && num < Constant.MATERIAL_LOOT_TABLE[k, 2])
+                                if (roll >= lowerBound && roll < Constant.MATERIAL_LOOT_TABLE[k, 2])
                                 {
                                     InventoryUtil.Give(GameState.inventory, (byte)Constant.MATERIAL_LOOT_TABLE[k, 0], (byte)random.Next(1, Constant.MATERIAL_LOOT_TABLE[k, 1]));
                                 }
-                                num2 = (byte)Constant.MATERIAL_LOOT_TABLE[k, 2];
+                                lowerBound = (byte)Constant.MATERIAL_LOOT_TABLE[k, 2];
                             }
                         }
                         ProgramUtil.SetMessage(ProgramState.language.GetText("receivedLoot"));
