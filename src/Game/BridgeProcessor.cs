@@ -740,7 +740,7 @@ namespace Game
                     if (GameState.drawEvasion)
                     {
                         GameState.evasionAngle = ProgramUtil.WrapValue(GameState.evasionAngle + 18);
-                        GameState.bridgeDrawOffsetX = (short)(ProgramState.midScreenX + (Math.Sin((double)GameState.evasionAngle * 0.017453292519943295) * 5.0));
+                        GameState.bridgeDrawOffsetX = (short)(ProgramState.midScreenX + (Math.Sin(GameState.evasionAngle * Constant.DEGREES_TO_RADIANS) * 5.0));
                     }
                     GameState.encounterCountdown--;
                 }
