@@ -522,8 +522,8 @@ namespace Game
         {
             GameState.drawEvasion = false;
             GameState.drawRamLines = true;
-            GameState.bridgeDrawOffsetX = (short)(ProgramState.midScreenX - 2);
-            GameState.bridgeDrawOffsetY = (short)(ProgramState.midScreenY + 2);
+            GameState.bridgeDrawOffsetX = ProgramState.midScreenX - 2;
+            GameState.bridgeDrawOffsetY = ProgramState.midScreenY + 2;
             GameState.encounterCountdown = 5;
             GameUtil.AddRandomDamage(true);
         }
@@ -697,8 +697,8 @@ namespace Game
                                 GameUtil.AddRightBridgeMessage(ProgramState.language.GetText("zapAttacked"));
                                 GameState.drawEvasion = false;
                                 GameState.drawRamLines = true;
-                                GameState.bridgeDrawOffsetX = (short)(ProgramState.midScreenX - 2);
-                                GameState.bridgeDrawOffsetY = (short)(ProgramState.midScreenY + 2);
+                                GameState.bridgeDrawOffsetX = ProgramState.midScreenX - 2;
+                                GameState.bridgeDrawOffsetY = ProgramState.midScreenY + 2;
                                 GameState.encounterCountdown = 5;
                                 if (!GameState.shields)
                                 {
