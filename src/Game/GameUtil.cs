@@ -564,15 +564,15 @@ namespace Game
             SortActiveTiles();
         }
 
-        public static void CheckEntityForActiveTiles(Entity entity, int s, int e)
+        public static void CheckEntityForActiveTiles(Entity entity, int systemIndex, int entityIndex)
         {
             if (entity != null)
                 if (entity.type == 1 || entity.type == 2 || entity.type == 3 || entity.type == 4)
-                    for (int y = 0; y < entity.GetWidth(); ++y)
+                    for (int x = 0; x < entity.GetWidth(); ++x)
                         for (int z = 0; z < entity.GetEditableDepth(); ++z)
-                            if (TileUtil.AirTileTypeIsActive(entity.GetAirRaw(y, z)))
-                                if (!TileIsInActiveTiles(s, e, y, z))
-                                    AddTileToActiveTiles(s, e, y, z);
+                            if (TileUtil.AirTileTypeIsActive(entity.GetAirRaw(x, z)))
+                                if (!TileIsInActiveTiles(systemIndex, entityIndex, x, z))
+                                    AddTileToActiveTiles(systemIndex, entityIndex, x, z);
         }
 
         public static void UpdateFirstFreeActiveTile()
