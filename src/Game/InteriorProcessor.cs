@@ -400,7 +400,7 @@ namespace Game
 			if (GameState.player3dX == 36 && GameState.player3dZ == 19)
 			{
 				ProgramUtil.SetMessage(ObfuscationUtil.Deobfuscate("8DC5409C6BC0546F9BB27CC5770163BFAAA7C58B70"));
-				InteriorUtil.ChangeTile(GameState.spaceStationMap, 37, 19, (short)4, 6);
+				InteriorUtil.ChangeTile(GameState.spaceStationMap, 37, 19, 4, 6);
 			}
 			
 			if (GameState.player3dX == 36 && GameState.player3dZ == 20)
@@ -590,7 +590,7 @@ namespace Game
 		{
             GameState.room = 5;
             GameState.moveToWaypoint = GameState.seekingWaypoint = -1;
-            GameUtil.Transition(GameState.location, (byte)0);
+            GameUtil.Transition(GameState.location, 0);
 		}
 		
 		private void EnterAddonsShop()

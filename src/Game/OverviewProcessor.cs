@@ -26,12 +26,12 @@ namespace Game
 			{
 				GameState.leftBridgeChat = new string[6];
 				GameState.rightBridgeChat = new string[6];
-				GameUtil.Transition(GameState.location, (byte)1, (byte)13);
+				GameUtil.Transition(GameState.location, 1, 13);
 			}
 			else if (input.cKey)
-				GameUtil.Transition(GameState.location, (byte)1, (byte)14);
+				GameUtil.Transition(GameState.location, 1, 14);
 			else if (input.eKey)
-				GameUtil.Transition(GameState.location, (byte)1, (byte)15);
+				GameUtil.Transition(GameState.location, 1, 15);
 		}
 		
 		private void ProcessGeneralControls()
