@@ -189,7 +189,7 @@ namespace Game
 							if(ProgramState.languageSelector > 0){
 								ProgramState.languageSelector--;
 							}else{
-								ProgramState.languageSelector = (byte)(ProgramState.availableLanguages.Count - 1);
+								ProgramState.languageSelector = ProgramState.availableLanguages.Count - 1;
 							}
 							InitialisationUtil.SwitchLanguage(ProgramState.availableLanguages[ProgramState.languageSelector]);
 						}
