@@ -28,7 +28,7 @@ namespace Game
 			}else{
 				ProcessMenuInput();
 			}
-			if(menuMode == 0){
+			if(menuMode == Constant.MENU_MAIN){
 				ProcessGeneralInput();
 			}
 			ProcessTimers();
@@ -42,12 +42,12 @@ namespace Game
 
 		private void ProcessMenuInput(){
 			switch(ProgramState.menuMode){
-				case 0: ProcessMenuBarInput(); break;
-				case 1: ProcessPlayInput(); break;
-				case 2: ProcessGenerationInput(); break;
-				case 4: ProcessOptionsInput(); break;
-				case 3: ProcessCreditsInput(); break;
-				case 5: ProcessConfirmDeleteInput(); break;
+				case Constant.MENU_MAIN: ProcessMenuBarInput(); break;
+				case Constant.MENU_SAVE: ProcessPlayInput(); break;
+				case Constant.MENU_GENERATION: ProcessGenerationInput(); break;
+				case Constant.MENU_OPTIONS: ProcessOptionsInput(); break;
+				case Constant.MENU_CREDITS: ProcessCreditsInput(); break;
+				case Constant.MENU_DELETE_CONFIRM: ProcessConfirmDeleteInput(); break;
 			}
 		}
 
@@ -69,7 +69,7 @@ namespace Game
 		private void ProcessPlayInput(){
 			if(input.lKey || input.escapeKey || input.qKey || input.xKey){
 				beeper.BeepAcknowledge();
-				ProgramState.menuMode = 0;
+				ProgramState.menuMode = Constant.MENU_MAIN;
 			}
 			if(input.upKey || input.wKey){
 				beeper.BeepAcknowledge();
@@ -104,7 +104,7 @@ namespace Game
 			}else{
 				if(input.lKey || input.escapeKey || input.qKey || input.xKey){
 					beeper.BeepAcknowledge();
-					ProgramState.menuMode = 0;
+					ProgramState.menuMode = Constant.MENU_MAIN;
 				}
 				if(input.gKey){
 					if(ProgramState.savingTick <= 0 && WriteUtil.saveThread.Status != TaskStatus.Running && WriteUtil.generationThread.Status != TaskStatus.Running){
@@ -165,7 +165,7 @@ namespace Game
 				if(ProgramState.optionsModified){
 					WriteUtil.SaveConfig();
 				}
-				ProgramState.menuMode = 0;
+				ProgramState.menuMode = Constant.MENU_MAIN;
 			}
 			if(input.upKey || input.wKey){
 				beeper.BeepMessage();
@@ -319,7 +319,7 @@ namespace Game
 		private void ProcessCreditsInput(){
 			if(input.cKey || input.lKey || input.escapeKey || input.qKey || input.xKey){
 				beeper.BeepAcknowledge();
-				ProgramState.menuMode = 0;
+				ProgramState.menuMode = Constant.MENU_MAIN;
 			}
 		}
 
@@ -421,7 +421,7 @@ namespace Game
 			}
 			GameState.windowScale = 0;
 			ProgramState.loading = false;
-			ProgramState.menuMode = 1;
+			ProgramState.menuMode = Constant.MENU_SAVE;
 		}
 
 		private void ChooseCosmos(string prettyFileName){
@@ -459,7 +459,7 @@ namespace Game
 			GameState.justGenerated = false;
 			GameState.windowScale = 0;
 			GameState.desiredCosmosName = GenerateCosmosName();
-			ProgramState.menuMode = 2;
+			ProgramState.menuMode = Constant.MENU_GENERATION;
 		}
 
 		private void Generate(string desiredName){
@@ -476,19 +476,19 @@ namespace Game
 			beeper.BeepAcknowledge();
 			GameState.windowScale = 0;
 			ProgramState.optionsModified = false;
-			ProgramState.menuMode = 4;
+			ProgramState.menuMode = Constant.MENU_OPTIONS;
 		}
 
 		private void ChooseCredits(){
 			beeper.BeepAcknowledge();
 			GameState.windowScale = 0;
-			ProgramState.menuMode = 3;
+			ProgramState.menuMode = Constant.MENU_CREDITS;
 		}
 
 		private void ChooseDelete(){
 			beeper.BeepAcknowledge();
 			GameState.windowScale = 0;
-			ProgramState.menuMode = 5;
+			ProgramState.menuMode = Constant.MENU_DELETE_CONFIRM;
 		}
 
 		private void ChooseQuit(){
