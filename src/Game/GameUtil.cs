@@ -142,7 +142,7 @@ namespace Game
         // reset the ship and cancel missions when there is a self destruct
         public static void SelfDestruct()
         {
-            ProgramState.mode = 6;
+            ProgramState.mode = Constant.MODE_CUTSCENE;
             GameState.cutsceneIndex = 0;
             GameState.cutsceneFrame = 0;
             GameState.cutsceneSlide = 0;

@@ -63,7 +63,7 @@ namespace Game {
         }
 
         public void Start() {
-            while(ProgramState.mode != 0) {
+            while(ProgramState.mode != Constant.MODE_STOP) {
                 long startTime = ProgramUtil.GetMillis();
                 Process();
                 if(ProgramState.isWindows) {
@@ -82,7 +82,7 @@ namespace Game {
                 lastProcessFromUnityUpdate = time;
                 Process();
             }
-            if(ProgramState.mode == 0) {
+            if(ProgramState.mode == Constant.MODE_STOP) {
                 UnityConsole.Quit();
             }
         }
@@ -90,29 +90,29 @@ namespace Game {
         private void Process() {
             ProcessGeneral();
             switch(ProgramState.mode) {
-                case 2:
+                case Constant.MODE_SPLASH:
                     ProgramState.musicTrack = -1;
                     splashProcessor.Process(); break;
-                case 3:
+                case Constant.MODE_INTRO:
                     ProgramState.musicTrack = 0;
                     introProcessor.Process(); break;
-                case 4:
+                case Constant.MODE_MENU:
                     GameState.camPosX = 0;
                     GameState.camPosZ = 0;
                     menuProcessor.Process(); break;
-                case 1:
+                case Constant.MODE_SAVING:
                     if(WriteUtil.saveThread.IsCompleted) {
                         ProgramState.mode = ProgramState.transitionToMode;
-                        if(ProgramState.mode == 4) {
+                        if(ProgramState.mode == Constant.MODE_MENU) {
                             GameState.flipSide = false;
                         }
                     }
                     break;
-                case 5:
+                case Constant.MODE_GAME:
                     gameProcessor.Process(); break;
-                case 6:
+                case Constant.MODE_CUTSCENE:
                     cutsceneProcessor.Process(); break;
-                case 0:
+                case Constant.MODE_STOP:
                     break;
             }
             ProgramState.keyLock = input.GetAnyKey();
@@ -122,7 +122,7 @@ namespace Game {
         private void ProcessGeneral() {
             long time = ProgramUtil.GetMillis();
             beeper.on = ProgramState.beeperOn;
-            if(ProgramState.mode != 2) {
+            if(ProgramState.mode != Constant.MODE_SPLASH) {
                 if(time >= (lastMessageUpdate + 100)) {
                     if(ProgramState.messageTick > 0) {
                         ProgramState.messageTick--;

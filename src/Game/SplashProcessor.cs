@@ -51,10 +51,10 @@ namespace Game {
             ReadUtil.GetAnyCosmos();
             if(anyCosmosExists) {
                 ProgramState.musicTrack = 1;
-                ProgramState.mode = 4;
+                ProgramState.mode = Constant.MODE_MENU;
             }
             else {
-                ProgramState.mode = 3;
+                ProgramState.mode = Constant.MODE_INTRO;
             }
         }
     }
