@@ -210,7 +210,7 @@ namespace Game
 						ProgramState.refreshLinuxTerminalOnDraw = !ProgramState.refreshLinuxTerminalOnDraw;
 						break;
 					case "musicMode":
-						if(ProgramState.musicMode > 0){
+						if(ProgramState.musicMode > Constant.MUSIC_OFF){
 							ProgramState.musicMode--;
 						}
 						break;
@@ -276,7 +276,7 @@ namespace Game
 						ProgramState.refreshLinuxTerminalOnDraw = !ProgramState.refreshLinuxTerminalOnDraw;
 						break;
 					case "musicMode":
-						if(ProgramState.musicMode < 2){
+						if(ProgramState.musicMode < Constant.MUSIC_DYNAMIC){
 							ProgramState.musicMode++;
 						}
 						break;

@@ -173,7 +173,7 @@ namespace Game {
         private void ProcessMusic() {
             if(ProgramState.musicTrack != ProgramState.lastMusicTrack) {
                 try {
-                    if(ProgramState.musicMode != 0 && ProgramState.musicTrack > -1) {
+                    if(ProgramState.musicMode != Constant.MUSIC_OFF && ProgramState.musicTrack > -1) {
                         StopAllMusic();
                         music[ProgramState.musicTrack].controls.play();
                     }
@@ -184,7 +184,7 @@ namespace Game {
                 ProgramState.lastMusicTrack = ProgramState.musicTrack;
             }
             switch(ProgramState.musicMode) {
-                case 0:
+                case Constant.MUSIC_OFF:
                 default:
                     //off
                     if(ProgramState.musicMode != ProgramState.lastMusicMode) {
@@ -192,8 +192,8 @@ namespace Game {
                         StopAllMusic();
                     }
                     break;
-                case 1:
-                    if(ProgramState.lastMusicMode == 0) {
+                case Constant.MUSIC_CYCLE:
+                    if(ProgramState.lastMusicMode == Constant.MUSIC_OFF) {
                         ProgramState.musicTrack = 2;
                     }
                     try {
@@ -208,8 +208,8 @@ namespace Game {
                         //ignore   
                     }
                     break;
-                case 2:
-                    if(ProgramState.lastMusicMode == 0) {
+                case Constant.MUSIC_DYNAMIC:
+                    if(ProgramState.lastMusicMode == Constant.MUSIC_OFF) {
                         ProgramState.musicTrack = 2;
                     }
                     try {
