@@ -152,16 +152,16 @@ namespace Game
             {
                 switch (destruction.type)
                 {
-                    case 6:
-                    case 7:
+                    case Constant.ENTITY_TYPE_SHIP:
+                    case Constant.ENTITY_TYPE_STATION:
                         GameState.headline = ProgramState.language.GetText("eventDestructEntity") + destruction.name + ProgramState.language.GetText("eventIn") + system.name + ProgramState.language.GetText("eventSystem");
                         system.entities[GameState.inEntity] = null;
                         break;
-                    case 5:
-                    case 8:
-                    case 9:
-                    case 10:
-                    case 11:
+                    case Constant.ENTITY_TYPE_MATERIAL:
+                    case Constant.ENTITY_TYPE_WHALE:
+                    case Constant.ENTITY_TYPE_WORM:
+                    case Constant.ENTITY_TYPE_HEART:
+                    case Constant.ENTITY_TYPE_HUSK:
                         system.entities[GameState.inEntity] = null;
                         break;
                 }
@@ -386,7 +386,7 @@ namespace Game
                 case 17: InteriorUtil.Set3DToWaypoint(4); break;
             }
             Entity entity = GetCurrentEntity();
-            if ((entity != null) && (entity.type == 7))
+            if ((entity != null) && (entity.type == Constant.ENTITY_TYPE_STATION))
             {
                 GameState.transientPlayerTileX = GameState.bodyPosX + 16;
                 GameState.transientPlayerTileZ = GameState.bodyPosZ + 8;
@@ -405,7 +405,7 @@ namespace Game
             {
                 Entity entity = GameState.systems[GameState.inSystem].entities[GameState.inEntity];
                 if (entity != null)
-                    if (entity.type == 7 || entity.type == 1)
+                    if (entity.type == Constant.ENTITY_TYPE_STATION || entity.type == Constant.ENTITY_TYPE_ROCKS)
                         if (entity.IsEmpty())
                             GameState.systems[GameState.inSystem].entities[GameState.inEntity] = null;
             }
@@ -499,7 +499,7 @@ namespace Game
         public static bool IsEntityPiratePort(System system, Entity entity)
         {
             if (entity == null) return false;
-            if (entity.type == 7 &&
+            if (entity.type == Constant.ENTITY_TYPE_STATION &&
                 (system.x > 50 || system.x < -50 || system.z > 50 || system.z < -50) &&
                 (system.type == 1 || system.type == 3 || system.type == 7)) return true;
             return false;
@@ -567,7 +567,7 @@ namespace Game
         public static void CheckEntityForActiveTiles(Entity entity, int systemIndex, int entityIndex)
         {
             if (entity != null)
-                if (entity.type == 1 || entity.type == 2 || entity.type == 3 || entity.type == 4)
+                if (entity.type == Constant.ENTITY_TYPE_ROCKS || entity.type == Constant.ENTITY_TYPE_MOON || entity.type == Constant.ENTITY_TYPE_PLANET || entity.type == Constant.ENTITY_TYPE_GAS_GIANT)
                     for (int x = 0; x < entity.GetWidth(); ++x)
                         for (int z = 0; z < entity.GetEditableDepth(); ++z)
                             if (TileUtil.AirTileTypeIsActive(entity.GetAirRaw(x, z)))

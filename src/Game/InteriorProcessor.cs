@@ -149,7 +149,7 @@ namespace Game
 		            	NavigateToExit(isPiratePort);
 		        }
 
-		        if (entity != null && entity.type == 7 && entity.GetGround(GameState.transientPlayerTileX, GameState.transientPlayerTileZ) == 104)
+		        if (entity != null && entity.type == Constant.ENTITY_TYPE_STATION && entity.GetGround(GameState.transientPlayerTileX, GameState.transientPlayerTileZ) == 104)
 				{
 					if (input.nKey || input.pKey) SeekWaypoint(26);
 			        else if (input.yKey) SeekWaypoint(35);
