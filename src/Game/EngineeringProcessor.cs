@@ -175,7 +175,7 @@ namespace Game
                 {
                     for (int i = 0; i < template.resources.GetLength(0); i++)
                     {
-                        InventoryUtil.Take(GameState.inventory, (byte)template.resources[i, 0], (short)template.resources[i, 1]);
+                        InventoryUtil.Take(GameState.inventory, template.resources[i, 0], template.resources[i, 1]);
                     }
                 }
             }

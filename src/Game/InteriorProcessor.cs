@@ -469,7 +469,7 @@ namespace Game
 	                    && GameState.player3dZ == Constant.INTERIOR_WAYPOINTS[GameState.seekingWaypoint, 1])
 	                {
 	                    DetectWaypoint();
-	                    GameState.player3dDirection = (byte)Constant.INTERIOR_WAYPOINTS[GameState.seekingWaypoint, 2];
+	                    GameState.player3dDirection = Constant.INTERIOR_WAYPOINTS[GameState.seekingWaypoint, 2];
 	                    GameState.moveToWaypoint = GameState.seekingWaypoint = -1;
 	                }
 	            }
