@@ -59,7 +59,7 @@ namespace Game
         {
             if (GameState.menuChoice <= 0)
             {
-                GameState.menuChoice = (byte)(GameState.currentMenu.GetLength(0) - 1);
+                GameState.menuChoice = GameState.currentMenu.GetLength(0) - 1;
             }
             else
             {
@@ -69,7 +69,7 @@ namespace Game
 
         private void MoveShopChoiceDown()
         {
-            if (GameState.menuChoice >= (byte)(GameState.currentMenu.GetLength(0) - 1))
+            if (GameState.menuChoice >= GameState.currentMenu.GetLength(0) - 1)
             {
                 GameState.menuChoice = 0;
             }
