@@ -154,7 +154,7 @@ namespace Game
         public const int DATABASE_FADE_IMAGE_WIDTH = 56 + 3;
         public const int DATABASE_FADE_IMAGE_DEPTH = 12 + 2;
         public const int INTERVAL_DATABASE_FADE_DESTROY = 50;
-        public const int TRASMISSION_STATIC_UPDATE = 500;
+        public const int TRANSMISSION_STATIC_UPDATE = 500;
         public const byte FACING_NORTH = 0;
         public const byte FACING_NORTH_EAST = 1;
         public const byte FACING_EAST = 2;

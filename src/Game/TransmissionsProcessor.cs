@@ -32,7 +32,7 @@ namespace Game
 							GameState.viewingTransmission = GameState.transmissions.Count - 1;
 						}
 
-						GameState.transmissionStaticUpdate = ProgramUtil.GetMillis() + Constant.TRASMISSION_STATIC_UPDATE;
+						GameState.transmissionStaticUpdate = ProgramUtil.GetMillis() + Constant.TRANSMISSION_STATIC_UPDATE;
 					}
 					else if (input.ctrlDownKey)
 					{
@@ -45,7 +45,7 @@ namespace Game
 							GameState.viewingTransmission = 0;
 						}
 
-						GameState.transmissionStaticUpdate = ProgramUtil.GetMillis() + Constant.TRASMISSION_STATIC_UPDATE;
+						GameState.transmissionStaticUpdate = ProgramUtil.GetMillis() + Constant.TRANSMISSION_STATIC_UPDATE;
 					}
 				}
 			}
