@@ -95,13 +95,13 @@ namespace Game
                                 byte itemId = (byte)GameState.inventory[GameState.cargoChoice, 0];
                                 switch (itemId)
                                 {
-                                    case Constant.TILE_CARGO_ENGINE_RED:
+                                    case Constant.TILE_CARGO_ENGINE_PINK:
                                         GameState.engineColour = 12;
                                         break;
-                                    case Constant.TILE_CARGO_ENGINE_GREEN:
+                                    case Constant.TILE_CARGO_ENGINE_CYAN:
                                         GameState.engineColour = 9;
                                         break;
-                                    case Constant.TILE_CARGO_ENGINE_BLUE:
+                                    case Constant.TILE_CARGO_ENGINE_MINT:
                                         GameState.engineColour = 10;
                                         break;
                                     case Constant.TILE_CARGO_CLOAKING_DEVICE:

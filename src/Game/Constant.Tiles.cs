@@ -14,9 +14,9 @@ namespace Game
         public const byte TILE_CARGO_SEED = 238; // planet seed
         public const byte TILE_CARGO_STATION_SEED = 237; // station kit
         public const short TILE_CARGO_GROG_SKIN = 96; // organics
-        public const byte TILE_CARGO_ENGINE_RED = 147; // pink thruster trails
-        public const byte TILE_CARGO_ENGINE_GREEN = 148; // cyan thruster trails
-        public const byte TILE_CARGO_ENGINE_BLUE = 149; // mint thruster trails
+        public const byte TILE_CARGO_ENGINE_PINK = 147; // pink thruster trails
+        public const byte TILE_CARGO_ENGINE_CYAN = 148; // cyan thruster trails
+        public const byte TILE_CARGO_ENGINE_MINT = 149; // mint thruster trails
         // The add-on items, each installed as the add-on id of the same order: exterior manipulator, integrity field emitter,
         // zoom drive, radiation compensator, fuel pump and zipp engine
         public const byte TILE_CARGO_CLOAKING_DEVICE = 145;
