@@ -104,70 +104,70 @@ namespace Game
                                     case Constant.TILE_CARGO_ENGINE_MINT:
                                         GameState.engineColour = 10;
                                         break;
-                                    case Constant.TILE_CARGO_CLOAKING_DEVICE:
-                                        if (AttributeUtil.Contains(GameState.addons, Constant.TILE_INTERIOR_ADDON_CLOAKING_DEVICE))
+                                    case Constant.TILE_CARGO_EXTERIOR_MANIPULATOR:
+                                        if (AttributeUtil.Contains(GameState.addons, Constant.TILE_INTERIOR_ADDON_EXTERIOR_MANIPULATOR))
                                         {
                                             ProgramUtil.SetWarning(ProgramState.language.GetText("alreadyInstalled"));
                                             return;
                                         }
                                         else
                                         {
-                                            AttributeUtil.Add(GameState.addons, Constant.TILE_INTERIOR_ADDON_CLOAKING_DEVICE);
+                                            AttributeUtil.Add(GameState.addons, Constant.TILE_INTERIOR_ADDON_EXTERIOR_MANIPULATOR);
                                         }
                                         break;
-                                    case Constant.TILE_CARGO_CONVERSION_WARP:
-                                        if (AttributeUtil.Contains(GameState.addons, Constant.TILE_INTERIOR_ADDON_IMPROVED_WARP))
+                                    case Constant.TILE_CARGO_INTEGRITY_FIELD_EMITTER:
+                                        if (AttributeUtil.Contains(GameState.addons, Constant.TILE_INTERIOR_ADDON_INTEGRITY_FIELD_EMITTER))
                                         {
                                             ProgramUtil.SetWarning(ProgramState.language.GetText("alreadyInstalled"));
                                             return;
                                         }
                                         else
                                         {
-                                            AttributeUtil.Add(GameState.addons, Constant.TILE_INTERIOR_ADDON_IMPROVED_WARP);
+                                            AttributeUtil.Add(GameState.addons, Constant.TILE_INTERIOR_ADDON_INTEGRITY_FIELD_EMITTER);
                                         }
                                         break;
-                                    case Constant.TILE_CARGO_EXTRA_STORAGE:
-                                        if (AttributeUtil.Contains(GameState.addons, Constant.TILE_INTERIOR_ADDON_STORAGE_A))
+                                    case Constant.TILE_CARGO_ZOOM_DRIVE:
+                                        if (AttributeUtil.Contains(GameState.addons, Constant.TILE_INTERIOR_ADDON_ZOOM_DRIVE))
                                         {
                                             ProgramUtil.SetWarning(ProgramState.language.GetText("alreadyInstalled"));
                                             return;
                                         }
                                         else
                                         {
-                                            AttributeUtil.Add(GameState.addons, Constant.TILE_INTERIOR_ADDON_STORAGE_A);
+                                            AttributeUtil.Add(GameState.addons, Constant.TILE_INTERIOR_ADDON_ZOOM_DRIVE);
                                         }
                                         break;
-                                    case Constant.TILE_CARGO_EXTRA_STORAGE_B:
-                                        if (AttributeUtil.Contains(GameState.addons, Constant.TILE_INTERIOR_ADDON_STORAGE_B))
+                                    case Constant.TILE_CARGO_RADIATION_COMPENSATOR:
+                                        if (AttributeUtil.Contains(GameState.addons, Constant.TILE_INTERIOR_ADDON_RADIATION_COMPENSATOR))
                                         {
                                             ProgramUtil.SetWarning(ProgramState.language.GetText("alreadyInstalled"));
                                             return;
                                         }
                                         else
                                         {
-                                            AttributeUtil.Add(GameState.addons, Constant.TILE_INTERIOR_ADDON_STORAGE_B);
+                                            AttributeUtil.Add(GameState.addons, Constant.TILE_INTERIOR_ADDON_RADIATION_COMPENSATOR);
                                         }
                                         break;
-                                    case Constant.TILE_CARGO_EXTRA_STORAGE_C:
-                                        if (AttributeUtil.Contains(GameState.addons, Constant.TILE_INTERIOR_ADDON_STORAGE_C))
+                                    case Constant.TILE_CARGO_FUEL_PUMP:
+                                        if (AttributeUtil.Contains(GameState.addons, Constant.TILE_INTERIOR_ADDON_FUEL_PUMP))
                                         {
                                             ProgramUtil.SetWarning(ProgramState.language.GetText("alreadyInstalled"));
                                             return;
                                         }
                                         else
                                         {
-                                            AttributeUtil.Add(GameState.addons, Constant.TILE_INTERIOR_ADDON_STORAGE_C);
+                                            AttributeUtil.Add(GameState.addons, Constant.TILE_INTERIOR_ADDON_FUEL_PUMP);
                                         }
                                         break;
-                                    case Constant.TILE_CARGO_EXTRA_STORAGE_D:
-                                        if (AttributeUtil.Contains(GameState.addons, Constant.TILE_INTERIOR_ADDON_STORAGE_D))
+                                    case Constant.TILE_CARGO_ZIPP_ENGINE:
+                                        if (AttributeUtil.Contains(GameState.addons, Constant.TILE_INTERIOR_ADDON_ZIPP_ENGINE))
                                         {
                                             ProgramUtil.SetWarning(ProgramState.language.GetText("alreadyInstalled"));
                                             return;
                                         }
                                         else
                                         {
-                                            AttributeUtil.Add(GameState.addons, Constant.TILE_INTERIOR_ADDON_STORAGE_D);
+                                            AttributeUtil.Add(GameState.addons, Constant.TILE_INTERIOR_ADDON_ZIPP_ENGINE);
                                         }
                                         break;
                                 }

@@ -17,14 +17,13 @@ namespace Game
         public const byte TILE_CARGO_ENGINE_PINK = 147; // pink thruster trails
         public const byte TILE_CARGO_ENGINE_CYAN = 148; // cyan thruster trails
         public const byte TILE_CARGO_ENGINE_MINT = 149; // mint thruster trails
-        // The add-on items, each installed as the add-on id of the same order: exterior manipulator, integrity field emitter,
-        // zoom drive, radiation compensator, fuel pump and zipp engine
-        public const byte TILE_CARGO_CLOAKING_DEVICE = 145;
-        public const byte TILE_CARGO_CONVERSION_WARP = 146;
-        public const byte TILE_CARGO_EXTRA_STORAGE = 150;
-        public const byte TILE_CARGO_EXTRA_STORAGE_B = 151;
-        public const byte TILE_CARGO_EXTRA_STORAGE_C = 152;
-        public const byte TILE_CARGO_EXTRA_STORAGE_D = 153;
+        // The add-on items, each installed as the add-on id of the same name
+        public const byte TILE_CARGO_EXTERIOR_MANIPULATOR = 145;
+        public const byte TILE_CARGO_INTEGRITY_FIELD_EMITTER = 146;
+        public const byte TILE_CARGO_ZOOM_DRIVE = 150;
+        public const byte TILE_CARGO_RADIATION_COMPENSATOR = 151;
+        public const byte TILE_CARGO_FUEL_PUMP = 152;
+        public const byte TILE_CARGO_ZIPP_ENGINE = 153;
         public const byte TILE_FUEL = 138;
         public const byte TILE_METEOR = 47;
         public const byte TILE_WARP_PAD = 32; // meteors land only where the air holds nothing made

@@ -122,12 +122,12 @@ namespace Game
         // Add-on ids (GameState.addons)
         public const byte ADDON_ID_TRANSPORTER = 1;
         public const byte ADDON_ID_RATE_CONVERTER = 8;
-        public const byte TILE_INTERIOR_ADDON_CLOAKING_DEVICE = 1;
-        public const byte TILE_INTERIOR_ADDON_IMPROVED_WARP = 2;
-        public const byte TILE_INTERIOR_ADDON_STORAGE_A = 6;
-        public const byte TILE_INTERIOR_ADDON_STORAGE_B = 7;
-        public const byte TILE_INTERIOR_ADDON_STORAGE_C = 8;
-        public const byte TILE_INTERIOR_ADDON_STORAGE_D = 9;
+        public const byte TILE_INTERIOR_ADDON_EXTERIOR_MANIPULATOR = 1;
+        public const byte TILE_INTERIOR_ADDON_INTEGRITY_FIELD_EMITTER = 2;
+        public const byte TILE_INTERIOR_ADDON_ZOOM_DRIVE = 6;
+        public const byte TILE_INTERIOR_ADDON_RADIATION_COMPENSATOR = 7;
+        public const byte TILE_INTERIOR_ADDON_FUEL_PUMP = 8;
+        public const byte TILE_INTERIOR_ADDON_ZIPP_ENGINE = 9;
 
         // Fuel is converted to petroop when this many ticks have passed, fewer with the converting add-on
         public const int FUEL_CONVERSION_RATE_CONVERTER = 50;

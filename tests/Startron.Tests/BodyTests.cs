@@ -161,17 +161,17 @@ namespace Startron.Tests
             GameUtil.GiveStartCrew();
             GameState.location = Constant.LOCATION_BODY;
             rocks.SetAirRaw(X + 1, Z, Constant.TILE_AIR_SHIPYARD);
-            InventoryUtil.Give(GameState.inventory, Constant.TILE_CARGO_CLOAKING_DEVICE, 2);
-            for (GameState.cargoChoice = 0; GameState.inventory[GameState.cargoChoice, 0] != Constant.TILE_CARGO_CLOAKING_DEVICE; GameState.cargoChoice++) { }
+            InventoryUtil.Give(GameState.inventory, Constant.TILE_CARGO_EXTERIOR_MANIPULATOR, 2);
+            for (GameState.cargoChoice = 0; GameState.inventory[GameState.cargoChoice, 0] != Constant.TILE_CARGO_EXTERIOR_MANIPULATOR; GameState.cargoChoice++) { }
             CargoBayProcessor cargo = new CargoBayProcessor(input, TestGame.Beeper());
 
             input.fKey = true;
             cargo.Process();
-            Assert.True(AttributeUtil.Contains(GameState.addons, Constant.TILE_INTERIOR_ADDON_CLOAKING_DEVICE));
-            Assert.Equal(1, InventoryUtil.GetAmount(GameState.inventory, Constant.TILE_CARGO_CLOAKING_DEVICE));
+            Assert.True(AttributeUtil.Contains(GameState.addons, Constant.TILE_INTERIOR_ADDON_EXTERIOR_MANIPULATOR));
+            Assert.Equal(1, InventoryUtil.GetAmount(GameState.inventory, Constant.TILE_CARGO_EXTERIOR_MANIPULATOR));
 
             cargo.Process();
-            Assert.Equal(1, InventoryUtil.GetAmount(GameState.inventory, Constant.TILE_CARGO_CLOAKING_DEVICE));
+            Assert.Equal(1, InventoryUtil.GetAmount(GameState.inventory, Constant.TILE_CARGO_EXTERIOR_MANIPULATOR));
             Assert.Equal(ProgramState.language.GetText("alreadyInstalled"), ProgramState.warning);
         }
 
