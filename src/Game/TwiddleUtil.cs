@@ -24,8 +24,8 @@ namespace Game
         {
             try
             {
-                InventoryUtil.Give(GameState.inventory, (byte)118, 10);
-                InventoryUtil.Give(GameState.inventory, (byte)114, 10);
+                InventoryUtil.Give(GameState.inventory, 118, 10);
+                InventoryUtil.Give(GameState.inventory, 114, 10);
                 for (int i = 0; i < 30; i++)
                 {
                     if (!TileUtil.IsCargo(GameState.inventory[i, 0])) //if an item is not valid cargo, delete it from the inventory
@@ -57,9 +57,9 @@ namespace Game
         {
             try
             {
-                InventoryUtil.Give(GameState.inventory, (byte)141, 10);
-                InventoryUtil.Give(GameState.inventory, (byte)135, 10);
-                InventoryUtil.Give(GameState.inventory, (byte)129, 5);
+                InventoryUtil.Give(GameState.inventory, 141, 10);
+                InventoryUtil.Give(GameState.inventory, 135, 10);
+                InventoryUtil.Give(GameState.inventory, 129, 5);
 
             }
             catch (Exception e)
