@@ -38,7 +38,7 @@ namespace Game
                 if (GameState.perspective >= 2) //As of 0.100, interiors don't support 2d perspective
                 {
                     GameState.perspective = 1;
-                    GameState.room = 5;
+                    GameState.room = Constant.ROOM_SHIP_STARGAZE;
                 }
                 if (GameState.player3dX <= 0 || GameState.player3dZ <= 0) //older files can load in weird places
                 {
