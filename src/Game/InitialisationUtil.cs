@@ -11,7 +11,7 @@ namespace Game
         public static void ResetSettings()
         {
             SwitchLanguage("en-gb"); // Change to default interface language.
-            ProgramState.musicMode = 2; // Normal music.
+            ProgramState.musicMode = Constant.MUSIC_DYNAMIC; // Normal music.
             GameState.cosmosName = "no_name"; // Reset cosmos name.
             GameState.unlimitedMode = false;
             ProgramState.refreshLinuxTerminalOnDraw = true;

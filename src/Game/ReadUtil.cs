@@ -38,13 +38,13 @@ namespace Game
                                 {
                                     case "off":
                                     default:
-                                        ProgramState.musicMode = 0;
+                                        ProgramState.musicMode = Constant.MUSIC_OFF;
                                         break;
                                     case "cycle":
-                                        ProgramState.musicMode = 1;
+                                        ProgramState.musicMode = Constant.MUSIC_CYCLE;
                                         break;
                                     case "dynamic":
-                                        ProgramState.musicMode = 2;
+                                        ProgramState.musicMode = Constant.MUSIC_DYNAMIC;
                                         break;
                                 }
                                 ProgramState.lastMusicMode = ProgramState.musicMode;
