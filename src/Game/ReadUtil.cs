@@ -693,7 +693,7 @@ namespace Game
                          * causing the file to think there was a new column in the file */
                         if (cols[colIndex].Equals(" "))
                         {
-                            image[colIndex, rowIndex] = (Int16)Colour.WHITE;
+                            image[colIndex, rowIndex] = Colour.WHITE;
                         }
                         else
                         {
