@@ -263,7 +263,6 @@ namespace Game
                     string incomingTransmission = language.GetText("incomingTransmission");
                     for (int j = 0; j < incomingTransmission.Length; j++)
                     {
-                        char ignored = incomingTransmission[j];
                         language.incomingTransmissionBlank += " ";
                     }
 
