@@ -417,14 +417,14 @@ namespace Game
                                 string[] inventoryRead = line[1].Split(';');
                                 for(int currentColumnIndex = 0; currentColumnIndex < inventoryRead.Length - 1; currentColumnIndex ++)
                                 {
-                                    string[] i = inventoryRead[currentColumnIndex].Split(',');
-                                    for (int currentRowIndex = 0; currentRowIndex < i.Length; currentRowIndex++)
+                                    string[] slot = inventoryRead[currentColumnIndex].Split(',');
+                                    for (int currentRowIndex = 0; currentRowIndex < slot.Length; currentRowIndex++)
                                     {
                                         if(currentColumnIndex >= 30)
                                         {
                                             continue;
                                         }
-                                        GameState.inventory[currentColumnIndex, currentRowIndex] = Int16.Parse(i[currentRowIndex]);
+                                        GameState.inventory[currentColumnIndex, currentRowIndex] = Int16.Parse(slot[currentRowIndex]);
                                     }
                                 }
                                 continue;
