@@ -166,9 +166,9 @@ namespace Game
 			ceilingTextures = new Texture[9];
 
 			wallTextures[0] = new Texture(ReadUtil.LoadImage("texture/debug"), 32, 32);
-			short[,] white = new short[32, 32];
-			for (int x = 0; x < 32; x++) for (int y = 0; y < 32; y++) white[x, y] = 16;
-			wallTextures[70] = new Texture(white, 32, 32);
+			short[,] transparent = new short[32, 32];
+			for (int x = 0; x < 32; x++) for (int y = 0; y < 32; y++) transparent[x, y] = Colour.TRANSPARENT;
+			wallTextures[70] = new Texture(transparent, 32, 32);
 
 			wallTextures[1] = new Texture(ReadUtil.LoadImage("texture/wall/stationWall"), 32, 32);
 			wallTextures[5] = new Texture(ReadUtil.LoadImage("texture/wall/stationDoorClosed"), 32, 32);
