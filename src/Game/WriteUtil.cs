@@ -28,8 +28,8 @@ namespace Game {
         WriteLine(configFile, "obfuscatePlayerData", (ProgramState.obfuscatePlayerData ? "on" : "off"));
         WriteLine(configFile, "transitionCinematics", (GameState.transitionCinematics ? "on" : "off"));
         WriteLine(configFile, "beeper", (ProgramState.beeperOn ? "on" : "off"));
-        WriteLine(configFile, "neutralInterfaceColour", (int)ProgramState.neutralInterfaceColour);
-        WriteLine(configFile, "actionInterfaceColour", (int)ProgramState.actionInterfaceColour);
+        WriteLine(configFile, "neutralInterfaceColour", ProgramState.neutralInterfaceColour);
+        WriteLine(configFile, "actionInterfaceColour", ProgramState.actionInterfaceColour);
         WriteLine(configFile, "highlightCharacterMode", (ProgramState.highlightCharacterMode ? "on" : "off"));
       }
     }
@@ -50,8 +50,8 @@ namespace Game {
           file.WriteLine("playerDataObfuscated:" + GameState.playerDataObfuscated.ToString());
           file.WriteLine("doggos:" + GameState.doggos.ToString());
 
-          ObfuscateLine(file, "location", (int)GameState.location);
-          ObfuscateLine(file, "perspective", (int)GameState.perspective);
+          ObfuscateLine(file, "location", GameState.location);
+          ObfuscateLine(file, "perspective", GameState.perspective);
           ObfuscateLine(file, "room", GameUtil.SimplifyRoom(GameState.room));
           ObfuscateLine(file, "flipSide", GameState.flipSide ? 1 : 0);
 
