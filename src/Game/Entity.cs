@@ -131,10 +131,10 @@ namespace Game
         {
             switch (type)
             {
-                case 1: width = 64; editableWidth = 64; depth = 32; break;
-                case 2: width = 128; editableWidth = 64; depth = 32; break;
-                case 3: width = 256; editableWidth = 128; depth = 64; break;
-                case 4: width = 128; editableWidth = 128; depth = 64; break;
+                case Constant.ENTITY_TYPE_ROCKS: width = 64; editableWidth = 64; depth = 32; break;
+                case Constant.ENTITY_TYPE_MOON: width = 128; editableWidth = 64; depth = 32; break;
+                case Constant.ENTITY_TYPE_PLANET: width = 256; editableWidth = 128; depth = 64; break;
+                case Constant.ENTITY_TYPE_GAS_GIANT: width = 128; editableWidth = 128; depth = 64; break;
                 default: width = 32; editableWidth = 32; depth = 16; break;
             }
             map = new byte[width, depth * 2];
