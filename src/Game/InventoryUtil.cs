@@ -106,11 +106,11 @@ namespace Game
         public static void Swap(short[,] inventory, int indexA, int indexB)
         {
             short resourceA = inventory[indexA, 0];
-            short resourceB = inventory[indexA, 1];
+            short amountA = inventory[indexA, 1];
             inventory[indexA, 0] = inventory[indexB, 0];
             inventory[indexA, 1] = inventory[indexB, 1];
             inventory[indexB, 0] = resourceA;
-            inventory[indexB, 1] = resourceB;
+            inventory[indexB, 1] = amountA;
         }
     }
 }
