@@ -1635,13 +1635,13 @@ namespace Game
                     GameState.energyFunnelDrawToX++;
                 }
 
-                if (GameState.bodyPosX != GameState.lastBodyPosX || GameState.bodyPosZ != GameState.lastBodyPosY)
+                if (GameState.bodyPosX != GameState.lastBodyPosX || GameState.bodyPosZ != GameState.lastBodyPosZ)
                 {
                     EmitParticle(8, GameState.bodyPosX, GameState.bodyPosZ, random.Next(50), GameState.engineColour);
                 }
 
                 GameState.lastBodyPosX = GameState.bodyPosX;
-                GameState.lastBodyPosY = GameState.bodyPosZ;
+                GameState.lastBodyPosZ = GameState.bodyPosZ;
 
                 foreach (ShipParticle shipParticle in GameState.shipParticles)
                 {

@@ -124,7 +124,7 @@ namespace Game
         public static bool justGenerated;
         public static int lastActiveTile;
         public static int lastBodyPosX;
-        public static int lastBodyPosY;
+        public static int lastBodyPosZ;
         public static long lastBridgeMessageTime = -1;
         public static long lastCountdownTime;
         public static int lastEntity;
@@ -137,7 +137,7 @@ namespace Game
         public static int lastShipParticle;
         public static int lastSystem;
         public static int lastSystemPosX;
-        public static int lastSystemPosY;
+        public static int lastSystemPosZ;
         public static string[] leftBridgeChat;
         public static float lerpedGalaxyAngle;
         public static int lintorianSystem;

@@ -742,13 +742,13 @@ namespace Game
                     GameState.pulsarAngle += 360.0F;
                 }
 
-                if (GameState.systemPosX != GameState.lastSystemPosX || GameState.systemPosZ != GameState.lastSystemPosY)
+                if (GameState.systemPosX != GameState.lastSystemPosX || GameState.systemPosZ != GameState.lastSystemPosZ)
                 {
                     ParticleUtil.EmitShipParticle(8, GameState.systemPosX, GameState.systemPosZ, this.random.Next(50), GameState.engineColour);
                 }
 
                 GameState.lastSystemPosX = GameState.systemPosX;
-                GameState.lastSystemPosY = GameState.systemPosZ;
+                GameState.lastSystemPosZ = GameState.systemPosZ;
 
                 foreach (var shipParticle in GameState.shipParticles)
                 {
