@@ -280,7 +280,7 @@ namespace Game
                                 {
                                     if (input.tKey || input.backSpaceKey)
                                     {
-                                        if (ActionUtil.CanPerform(Constant.ACTION_CONSTRUCT))
+                                        if (ActionUtil.CanPerform(Constant.ACTION_DECONSTRUCT))
                                         {
                                             Deconstruct(inSystem, entity, playerTileX, playerTileZ);
                                         }

@@ -479,7 +479,7 @@ namespace Game
 				}
 			}
 			if ((GameState.inSystem != 0 || GameState.inEntity != 0) && !(GameState.inSystem == GameState.lintorianSystem || GameState.inSystem == GameState.beeboopSystem || GameState.inSystem == GameState.grogSystem)) {
-				if (ActionUtil.CanPerform(18)) {
+				if (ActionUtil.CanPerform(Constant.ACTION_DECONSTRUCT)) {
 					Graphics2D.DrawText(ProgramState.language.GetText("deconstruct"), x + 1, y + 5, 't');
 				}
 				if (GameState.transientGroundTile == Constant.TILE_GROUND_YARD && ActionUtil.CanPerform(Constant.ACTION_HARVEST)) {

@@ -81,7 +81,7 @@ namespace Game
         public const int ACTION_BUILDING = 5;
         public const int ACTION_HARVEST = 7;
         public const int ACTION_TRANSPORT = 8;
-        public const int ACTION_CONSTRUCT = 18;
+        public const int ACTION_DECONSTRUCT = 18;
         public const int ACTION_BUILD = 20;
         public const int ACTION_MINE = 21;
         public const int SECONDARY_SYSTEM_LIST_ID_BEAM_IN = 7;
