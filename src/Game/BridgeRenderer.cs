@@ -139,13 +139,13 @@ namespace Game {
                         // Break to prevent further drawing.
                         break;
 
-                    // Draw warp gates.
+                    // Draw hearts.
                     case 10:
                         // Draw particle relative to the point at the passed coordinates.
                         SpaceDrawUtil.DrawFilledCircle((ProgramState.flash ? (short)3 : (short)9), x + 5, y - 10, 3);
                         break;
 
-                    // Draw creatures.
+                    // Draw husks.
                     case 11:
                         // Draw fauna stars.
                         SpaceDrawUtil.DrawFilledCircle(15, x + 5, y - 10, 5);
@@ -254,9 +254,9 @@ namespace Game {
                         // Break to prevent further drawing.
                         break;
 
-                    // Draw nebulas.
+                    // Draw whales.
                     case 8:
-                        // Draw nebula stars.
+                        // Draw whale stars.
                         SpaceDrawUtil.DrawFilledCircle(12, x + 23, y - 15, 6);
                         SpaceDrawUtil.DrawFilledCircle(4, x + 24, y - 14, 6);
                         SpaceDrawUtil.DrawFilledCircle(12, x + 19, y - 13, 6);
@@ -271,7 +271,7 @@ namespace Game {
                         SpaceDrawUtil.DrawFilledCircle(4, x - 8, y - 16, 12);
                         SpaceDrawUtil.DrawFilledCircle(0, x, y - 12, 10);
 
-                        // Draw a nebula.
+                        // Draw a whale.
                         Graphics2D.DrawText("███", x - 6, y - 17);
                         Graphics2D.DrawText("██████", x - 9, y - 16);
                         Graphics2D.DrawText("█████", x - 9, y - 15);
@@ -294,9 +294,9 @@ namespace Game {
                         // Break to prevent further drawing.
                         break;
 
-                    // Draw pulsars.
+                    // Draw worms.
                     case 9:
-                        // Draw pulsar stars.
+                        // Draw worm stars.
                         SpaceDrawUtil.DrawFilledCircle(9, x + 23, y - 15, 6);
                         SpaceDrawUtil.DrawFilledCircle(8, x + 24, y - 14, 6);
                         SpaceDrawUtil.DrawFilledCircle(5, x + 19, y - 13, 7);
@@ -308,7 +308,7 @@ namespace Game {
                         SpaceDrawUtil.DrawFilledCircle(9, x - 9, y - 9, 8);
                         SpaceDrawUtil.DrawFilledCircle(8, x - 8, y - 8, 8);
 
-                        // Draw pulsar stars depending on the animation state.
+                        // Draw worm stars depending on the animation state.
                         SpaceDrawUtil.DrawFilledCircle((ProgramState.flash ? (short)3 : (short)9), x + 10, y - 8, 3);
 
                         // Break to prevent further drawing.
