@@ -20,7 +20,7 @@ namespace Game {
       }
     }
 
-    public static void DrawingPlayingCardFront(byte card, int x, int y, bool sideways) {
+    public static void DrawPlayingCardFront(byte card, int x, int y, bool sideways) {
       int width;
       int height;
       if (sideways) {
@@ -96,7 +96,7 @@ namespace Game {
       }
     }
 
-    public static void DrawingPlayingCardBack(int x, int y, bool sideways, short colour) {
+    public static void DrawPlayingCardBack(int x, int y, bool sideways, short colour) {
       int width;
       int height;
       if (sideways) {

@@ -31,7 +31,7 @@ namespace Game.Spacejack {
                     }
                 default: {
                         Graphics2D.DrawRoundedBox(7, midTableX - 5, midTableY - 3, midTableX + 5, midTableY + 3 + 1);
-                        MiniGameDrawUtil.DrawingPlayingCardBack(midTableX, midTableY - 1, false, cardBackColour);
+                        MiniGameDrawUtil.DrawPlayingCardBack(midTableX, midTableY - 1, false, cardBackColour);
                         break;
                     }
             }
@@ -39,10 +39,10 @@ namespace Game.Spacejack {
             foreach (Card c in SpacejackGameState.cards) {
                 if (c != null) {
                     if (c.shown || SpacejackGameState.mode == SpacejackConstant.REVEAL) {
-                        MiniGameDrawUtil.DrawingPlayingCardFront(c.face, c.x, c.y, c.sideways);
+                        MiniGameDrawUtil.DrawPlayingCardFront(c.face, c.x, c.y, c.sideways);
                     }
                     else {
-                        MiniGameDrawUtil.DrawingPlayingCardBack(c.x, c.y, c.sideways, cardBackColour);
+                        MiniGameDrawUtil.DrawPlayingCardBack(c.x, c.y, c.sideways, cardBackColour);
                     }
                 }
             }
